@@ -1,0 +1,15 @@
+using UnityEngine;
+
+using alsanor.spiritbubbles.game;
+using alsanor.spiritbubbles.elementlogic;
+
+namespace alsanor.spiritbubbles
+{
+	/// <summary>
+	/// Subclasses decide where the text is stored; callers only read and write Text.
+	/// </summary>
+	public abstract class ALocalizableComponent : MonoBehaviour
+	{
+		public abstract string Text { get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+namespace Alsanor.Tracking
+{
+    public interface ISessionTrackerData
+    {
+        int sessionCount
+        {
+            get;
+        }
+        
+        int totalPlaytimeSeconds
+        {
+            get;
+        }
+    }
+}

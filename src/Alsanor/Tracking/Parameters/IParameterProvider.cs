@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Alsanor.Tracking.Parameters
+{
+    public interface IParameterProvider
+    {
+        void AddParametersTo(Dictionary<string, object> data);
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Alsanor.Coroutines;
+
+/// <summary>
+/// Values follow declaration order, starting with Master at 0.
+/// </summary>
+public enum AudioGroup
+{
+	Master,
+	Music,
+	SFX,
+	Voice
+}

@@ -1,0 +1,11 @@
+namespace alsanor.spiritbubbles
+{
+	using UnityEngine;
+
+	/// <summary>
+	/// Has no members, so attaching it to a GameObject adds no behaviour.
+	/// </summary>
+	public class AutoTest : MonoBehaviour
+	{
+	}
+}

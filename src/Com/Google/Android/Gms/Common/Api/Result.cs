@@ -1,0 +1,9 @@
+namespace Com.Google.Android.Gms.Common.Api {
+	/// <summary>
+	/// Every result exposes its Status through getStatus.
+	/// </summary>
+	public interface Result
+	{
+		Status getStatus ();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Com.Google.Android.Gms.Common.Api {
+	/// <summary>
+	/// R is limited to Result types, so any callback result can report its Status.
+	/// </summary>
+	public interface ResultCallback<R> where R : Result
+	{
+		void onResult (R arg_Result_1);
+	}
+}

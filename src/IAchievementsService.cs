@@ -1,0 +1,8 @@
+namespace alsanor.spiritbubbles
+{
+   public interface IAchievementsService
+   {
+      void Unlock (string id);
+      void ShowAchievementUI ();
+   }
+}

@@ -1,0 +1,11 @@
+namespace alsanor.spiritbubbles
+{
+    public interface IHelpshiftService
+    {
+        void ShowFAQ();
+
+        void ShowRatingFeedback();
+
+        int GetNotificationCount();
+    }
+}

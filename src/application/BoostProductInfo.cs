@@ -1,0 +1,12 @@
+using alsanor.spiritbubbles.gameplay;
+using Alsanor.Utils;
+
+namespace alsanor.spiritbubbles.application
+{
+   public struct BoostProductInfo
+   {
+      public BoostType boostType;
+      public bool isUnlocked;
+      public int unlockLevel;
+   }
+}

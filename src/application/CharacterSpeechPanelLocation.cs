@@ -1,0 +1,9 @@
+namespace alsanor.spiritbubbles.application
+{
+   public enum CharacterSpeechPanelLocation
+   {
+      Bottom,
+      Middle,
+      Top
+   }
+}

@@ -1,0 +1,28 @@
+using alsanor.spiritbubbles.city;
+using alsanor.spiritbubbles.city.config;
+
+namespace alsanor.spiritbubbles.application
+{
+    /// <summary>
+    /// Input for one level run. Rewards and overrides default to empty objects, and the other
+    /// references may be null.
+    /// </summary>
+    public class GameplayStartParameters
+    {
+        public string levelName;
+        public string levelNumberText;
+        /// <summary>
+        /// LoadGameplayCommand checks IsValid before logging this, so it may hold an invalid path.
+        /// </summary>
+        public TierPath tierPath;
+        public LevelTierRewards potentialOneTimeRewards;
+        public ResourceRewards resourceRewards = new ResourceRewards();
+        public LevelTierOverrides overrides = new LevelTierOverrides();
+        public BuilderTierConfig builderReward;
+        public string backgroundId;
+        public string companionId;
+
+        // Tracking related data
+        public ShowMeButtonFlowTrackingData showMeButtonFlowTrackingData;
+    }
+}

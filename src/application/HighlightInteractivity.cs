@@ -1,0 +1,8 @@
+namespace alsanor.spiritbubbles.application
+{
+    public enum HighlightInteractivity
+    {
+        TapAnywhere,
+        TapInHighlight
+    }
+}

@@ -1,0 +1,8 @@
+namespace alsanor.spiritbubbles.application
+{
+    public enum HighlightShape
+    {
+        RoundRect,
+        Circle
+    }
+}

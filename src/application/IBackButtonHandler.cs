@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.application
+{
+    public interface IBackButtonHandler
+    {
+        void OnBackButton();
+    }
+}

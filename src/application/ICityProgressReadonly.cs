@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.application
+{
+   public interface ICityProgressReadonly
+   {
+      ResourceCollection GetResources();
+   }
+}

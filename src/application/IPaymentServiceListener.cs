@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.application
+{
+    public interface IPaymentServiceListener
+    {
+        void OnBuyProductWasSuccessful(string productId);
+    }
+}

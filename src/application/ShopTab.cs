@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace alsanor.spiritbubbles.application
+{
+	/// <summary>
+	/// Empty base type, so TabsPanel can keep any kind of tab in one list.
+	/// </summary>
+	public class ShopTab : MonoBehaviour
+	{
+	}
+}

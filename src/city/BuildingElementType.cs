@@ -1,0 +1,11 @@
+namespace alsanor.spiritbubbles.city
+{
+   public enum BuildingElementType
+   {
+      ConstructionSite,
+      BlockingConstructionSite,
+      CrimeScene,
+      TraderShop,
+      ResourceProgressBar
+   }
+}

@@ -1,0 +1,8 @@
+namespace alsanor.spiritbubbles.city
+{
+   public enum BuildingSelectionType
+   {
+      Building,
+      UpgradeButton
+   }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace alsanor.spiritbubbles.city.config
+{
+   public interface IBuildersDependentConfig
+   {
+      NodePath GetPath();
+      List<BuilderLocation> GetBuilders();
+      BuildingType GetBuilderType();
+   }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using alsanor.spiritbubbles.foundation;
+using Alsanor.Coroutines;
+
+namespace alsanor.spiritbubbles.foundation
+{
+    public interface IBehaviourData<T> where T : MonoBehaviour
+    {
+        T Behaviour { get; set; }
+    }
+
+    public interface INotifiablePooledBehaviour
+    {
+        void OnSpawned();
+    }
+}

@@ -1,0 +1,12 @@
+using Alsanor.Coroutines;
+
+namespace alsanor.spiritbubbles.foundation
+{
+
+    public enum DefaultModalUserAction
+    {
+        Ok,
+        Cancel
+    }
+
+}

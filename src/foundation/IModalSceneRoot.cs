@@ -1,0 +1,22 @@
+using UnityEngine;
+using Alsanor.Coroutines;
+
+namespace alsanor.spiritbubbles.foundation
+{
+    public interface IModalSceneRoot
+    {
+        void SetZIndex(int index);
+
+        bool RequiresDarkBackground { get; }
+        Coroutine Open();
+        Coroutine Suspend();
+        Coroutine Resume();
+        Coroutine Close();
+
+        bool ShouldDismissOnResume { get; }
+
+        void ResumeAndDismiss();
+
+        void CI_Dismiss();
+    }
+}

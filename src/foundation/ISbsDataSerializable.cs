@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.foundation
+{
+   public interface ISbsDataSerializable
+   {
+      JsonSerializedSBSData ToSbsData();
+   }
+}

@@ -1,0 +1,10 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+   public enum BubbleState
+   {
+      Shot,
+      Grid,
+      Falling,
+      Destroyed
+   }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Alsanor.Coroutines;
+using Alsanor.Signals;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+   public interface IAdjacentNodeScanner
+   {
+      float GetAdjacentNodeScanRadius();
+
+      float GetCollisionRadius();
+   }
+}

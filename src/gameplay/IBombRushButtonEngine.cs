@@ -1,0 +1,16 @@
+using UnityEngine;
+using Alsanor.Coroutines;
+using Alsanor.Signals;
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface IBombRushButtonEngine : IBaseEngine
+    {
+        void Show();
+        void Hide();
+
+        Coroutine PlayActivationAnimation();
+        ButtonSignal RequestActivationSignal { get; }
+    }
+}

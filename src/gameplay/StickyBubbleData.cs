@@ -1,0 +1,20 @@
+using UnityEngine;
+using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.level.config;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+	/// <summary>
+	/// Each sticky bubble owns exactly one grid node, created with it and not replaceable from
+	/// outside.
+	/// </summary>
+	public class StickyBubbleData : BehaviourData<StickyBubbleBehaviour>, IGridNodeData
+	{
+		public GridNodeData GridNodeData { get; private set; }
+
+		public StickyBubbleData()
+		{
+			GridNodeData = new GridNodeData(this);
+		}
+	}
+}
