@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using alsanor.spiritbubbles.game;
-using alsanor.spiritbubbles.elementlogic;
-
 namespace alsanor.spiritbubbles
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alsanor.Coroutines;
 
 /// <summary>
 /// Values follow declaration order, starting with Master at 0.

@@ -26,7 +26,7 @@ namespace alsanor.spiritbubbles
 
         public void Init()
         {
-            ErrorAnalytics.Init((int) SbsEnvironment.CurrentId, 50, false);
+            ErrorAnalytics.Init((int) SbsEnvironment.CurrentEnvironment, 50, false);
             ErrorAnalytics.SetExceptionCallback(HandleException);
             ErrorAnalytics.SetParsedExceptionUpdater(this);
             SBDebug.AddBreadcrumb("Setup ErrorAnalytics");

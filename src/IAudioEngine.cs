@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alsanor.Coroutines;
 using alsanor.spiritbubbles.foundation;
 
 public interface IAudioEngine : IBaseEngine

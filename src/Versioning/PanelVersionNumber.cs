@@ -10,9 +10,9 @@ namespace Versioning
 
         void Start()
         {
-            // The label shows only in environments ordered at or before DEBUG_PLAYBACK, e.g.
-            // "1.2.3-debug". In every other environment the panel removes itself.
-            if (SbsEnvironment.CurrentEnvironment <= SbsEnvironmentName.DEBUG_PLAYBACK)
+            // The label shows only in environments ordered before PRODUCTION, e.g.
+            // "1.2.3-staging". In production the panel removes itself.
+            if (SbsEnvironment.CurrentEnvironment < SbsEnvironment.Environment.PRODUCTION)
             {
                 labelVersionNumber.text = string.Format(
                     "{0}-{1}",

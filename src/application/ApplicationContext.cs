@@ -1,6 +1,4 @@
-using strange.extensions.context.api;
 using strange.extensions.context.impl;
-using strange.extensions.mediation.impl;
 using alsanor.spiritbubbles.foundation;
 using System.Collections.Generic;
 using strange.extensions.injector.api;

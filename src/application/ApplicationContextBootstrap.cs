@@ -1,9 +1,6 @@
 using alsanor.spiritbubbles.foundation;
 using UnityEngine;
-using strange.extensions.mediation.impl;
 using strange.extensions.context.impl;
-using strange.framework.api;
-using strange.extensions.context.api;
 using strange.extensions.injector.api;
 
 namespace alsanor.spiritbubbles.application
@@ -52,7 +49,7 @@ namespace alsanor.spiritbubbles.application
             crossContextBinder.Bind<ICoinsShopDescriptionsConfig>().ToValue(coinsShopDescriptions).CrossContext();
             crossContextBinder.Bind<IBoostDescriptionConfig>().ToValue(boostDescriptions).CrossContext();
             crossContextBinder.Bind<IDailyChallengeItemDescriptionsConfig>().ToValue(dailyChallengeItemDescriptions).CrossContext();
-            crossContextBinder.Bind<foundation.actors.ui.ICharacterDescriptionsConfig>().ToValue(characterDescriptionsConfig).CrossContext();
+            crossContextBinder.Bind<ICharacterDescriptionsConfig>().ToValue(characterDescriptionsConfig).CrossContext();
 
             TrackingService trackingService = GameObject.FindObjectOfType<TrackingService>();
             crossContextBinder.Bind<ITrackingService>().ToValue(trackingService).CrossContext();

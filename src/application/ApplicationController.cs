@@ -1,6 +1,5 @@
 using Alsanor.Signals;
 using alsanor.spiritbubbles.foundation;
-using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using System.Collections;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using alsanor.spiritbubbles.city;
-using alsanor.spiritbubbles.city.locations;
-using alsanor.spiritbubbles.integration;
 using Alsanor.Tracking.Parameters;
 
 namespace alsanor.spiritbubbles.application

@@ -2,16 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using InjectorFramework;
 using JetBrains.Annotations;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using alsanor.spiritbubbles.ads;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay;
-using alsanor.spiritbubbles.userdata;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using alsanor.spiritbubbles.city;
-using alsanor.spiritbubbles.city.state;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.foundation.state;
 using alsanor.spiritbubbles.application;
-using alsanor.spiritbubbles.strings;
 
 namespace alsanor.spiritbubbles.application
 {

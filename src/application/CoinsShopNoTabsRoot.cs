@@ -4,7 +4,6 @@ using Alsanor.Services.InAppPurchase;
 using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.foundation.config;
 
 namespace alsanor.spiritbubbles.application
 {

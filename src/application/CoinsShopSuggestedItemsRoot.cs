@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using System.Collections.Generic;
-using alsanor.spiritbubbles.foundation.config;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using alsanor.spiritbubbles.city.state;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.foundation.state;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.application

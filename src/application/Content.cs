@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.foundation.state;
 using alsanor.spiritbubbles.gameplay.config;
 
 using Component = UnityEngine.Component;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.city.config;
-using alsanor.spiritbubbles.city.state;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using alsanor.spiritbubbles.gameplay;
-using alsanor.spiritbubbles.gameplay.state.goals;
 
 namespace alsanor.spiritbubbles.application
 {

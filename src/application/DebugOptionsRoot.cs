@@ -105,7 +105,7 @@ namespace alsanor.spiritbubbles.application
 
 			// Outside PROD every element in elementsToHideInStaging is deactivated. In PROD they
 			// keep their scene state.
-			if(SbsEnvironment.CurrentEnvironment != SbsEnvironment.Environment.PROD) {
+			if(SbsEnvironment.CurrentEnvironment != SbsEnvironment.Environment.PRODUCTION) {
 				foreach (RectTransform elt in elementsToHideInStaging) {
 					elt.gameObject.SetActive (false);
 				}

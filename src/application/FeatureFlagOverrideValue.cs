@@ -2,7 +2,7 @@ namespace alsanor.spiritbubbles.application
 {
    public enum FeatureFlagOverrideValue
    {
-      NoChange,
+      FollowRemote,
       ForceEnabled,
       ForceDisabled
    }

@@ -1,5 +1,4 @@
 using alsanor.spiritbubbles.gameplay;
-using Alsanor.Utils;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -1,6 +1,4 @@
 using System.Collections;
-using strange.extensions.command.api;
-using strange.extensions.command.impl;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using alsanor.spiritbubbles.city;

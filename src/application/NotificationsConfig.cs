@@ -1,6 +1,5 @@
 using System;
 using alsanor.spiritbubbles.city;
-using alsanor.spiritbubbles.foundation.state;
 using UnityEngine;
 
 namespace alsanor.spiritbubbles.application

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using TMPro;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.city;
-using alsanor.spiritbubbles.foundation.config;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -6,7 +6,6 @@ using Alsanor.Services.Payment;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using Alsanor.Services;
-using Alsanor.Lambda.Control.Concurrent;
 using Alsanor.Lambda.Data;
 using Alsanor.ThreadSafe.Async;
 

@@ -12,7 +12,7 @@ namespace alsanor.spiritbubbles.application
         [Inject]
         public ITrackingService _trackingService { private get; set; }
         
-        public Coroutine ExecuteAsync(PaymentFlowTrackingData flowTrackingData, bool hideTabs)
+        public Coroutine ExecuteAsync(PaymentFlowTrackingData flowTrackingData, bool hideTabs = false)
         {
             return StartCoroutine(Run(flowTrackingData, hideTabs));
         }

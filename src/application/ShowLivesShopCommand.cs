@@ -2,7 +2,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using JetBrains.Annotations;
 using UnityEngine;
-using alsanor.spiritbubbles.ads;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 

@@ -16,6 +16,6 @@ namespace alsanor.spiritbubbles.application
 
         public string SourceType { get; private set; }
         public string SourceName { get; private set; }
-        public int LevelName { get; set; }
+        public string LevelName { get; set; }
     }
 }

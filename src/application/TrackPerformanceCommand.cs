@@ -13,12 +13,12 @@ namespace alsanor.spiritbubbles.application
 		private PerformanceTracker _performanceTracker;
 
 		/// <summary>
-		/// Returns this, so the caller can keep it and call Stop later. With the flag off or on a
-		/// dry run no tracker is made, and Stop does nothing.
+		/// Returns this, so the caller can keep it and call Stop later. With the flag off or with
+		/// skipTrack set no tracker is made, and Stop does nothing.
 		/// </summary>
-		public TrackPerformanceCommand Start(string operation, string parameter, bool isDryRun)
+		public TrackPerformanceCommand Start(string operation, string parameter, bool skipTrack)
 		{
-		    if (_featureFlags.trackPerformance && !isDryRun)
+		    if (_featureFlags.trackPerformance && !skipTrack)
 		    {
 				_performanceTracker = PerformanceTracker.Run(operation, parameter, 0.1f);
 		    }

@@ -1,5 +1,4 @@
 using System;
-using strange.extensions.command.impl;
 using alsanor.spiritbubbles.foundation;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.gameplay;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spine.Unity;
 using alsanor.spiritbubbles.foundation;
 #pragma warning disable 618
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Alsanor.Signals;
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 using alsanor.spiritbubbles;
 using Alsanor.Unity;
 

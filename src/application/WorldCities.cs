@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using alsanor.spiritbubbles.foundation.state;
-using UnityEngine.Assertions;
 
 namespace alsanor.spiritbubbles.application
 {
@@ -46,6 +44,16 @@ namespace alsanor.spiritbubbles.application
         public List<string> GetCityIds()
         {
             return _contentListing.ListCityContent().ConvertAll(city => city.GetWorldCityConfig().cityId);
+        }
+
+        /// <summary>
+        /// A copy of the listing sorted by cityIndex, so the listing itself keeps its order.
+        /// </summary>
+        public List<ICityContentListing> GetCitiesInOrderOfIndex()
+        {
+            var cities = new List<ICityContentListing>(_contentListing.ListCityContent());
+            cities.Sort((a, b) => a.GetWorldCityConfig().cityIndex.CompareTo(b.GetWorldCityConfig().cityIndex));
+            return cities;
         }
 
         public ICityContentListing GetCityContentForIndex(int cityIndex)

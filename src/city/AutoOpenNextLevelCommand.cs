@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Alsanor.UnityFramework.DependencyInjection;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 

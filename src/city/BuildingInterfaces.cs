@@ -1,6 +1,5 @@
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
-using Alsanor.Coroutines;
 using Alsanor.Signals;
 using UnityEngine;
 

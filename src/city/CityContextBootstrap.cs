@@ -1,7 +1,5 @@
 using strange.extensions.injector.api;
-using strange.extensions.command.impl;
 using Alsanor.Signals;
-using Alsanor.Foundation.Json;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.application;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Alsanor.UnityFramework.DependencyInjection;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 
@@ -45,9 +44,9 @@ namespace alsanor.spiritbubbles.city
 			worldButton.AddClickListener(HandleWorldButtonPressed);
 			shopButton.AddClickListener(HandleShopButtonPressed);
 
-			// The debug options button stays visible only in DEBUG. The version panel also shows
-			// in other environments up to DEBUG_PLAYBACK.
-			if(SbsEnvironment.CurrentEnvironment != SbsEnvironmentName.DEBUG)
+			// The debug options button stays visible only in CI. The version panel also shows
+			// in STAGING.
+			if(SbsEnvironment.CurrentEnvironment != SbsEnvironment.Environment.CI)
 			{
 				debugOptionsButton.gameObject.SetActive(false);
 			}

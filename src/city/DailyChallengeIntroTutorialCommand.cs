@@ -1,4 +1,3 @@
-using strange.extensions.command.impl;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,7 +43,7 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_daily_challenge_intro_concept, wait:true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_daily_challenge_intro_concept, isFacingRight: true);
 
 			// Highlight
 			HighlightAreaRoot.Data highlightPanelData = new HighlightAreaRoot.Data().

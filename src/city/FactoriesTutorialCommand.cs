@@ -1,5 +1,4 @@
 using System.Collections;
-using strange.extensions.command.impl;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 
@@ -26,7 +25,7 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_factory_concept, wait: true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_factory_concept, isFacingRight: true);
 
 			// Highlight 
 			Rect factoryRect = _cityEngine.ScreenRectOfBuildingNode(focusedNodePath);

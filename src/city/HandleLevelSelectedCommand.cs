@@ -144,12 +144,12 @@ namespace alsanor.spiritbubbles.city
             dialogData.hasPreviousLevel = _previousNodePath.IsValid();
             dialogData.highlightData = _highlightData;
             // buildersPresence is keyed by the 1-based tier number. Tiers with no builder, or a
-            // NONE builder, are left out. For example, builders at list indices 0 and 2 give keys
+            // None builder, are left out. For example, builders at list indices 0 and 2 give keys
             // 1 and 3.
             for (int tier = 1; tier <= _currentLevelNodeConfig.tiers.Count; tier++)
             {
                 BuilderTierConfig builder = _currentLevelNodeConfig.tiers[tier - 1].builder;
-                if (builder != null && builder.type != BuilderType.NONE)
+                if (builder != null && builder.type != BuildingType.None)
                 {
                     dialogData.buildersPresence[tier] = builder;
                 }

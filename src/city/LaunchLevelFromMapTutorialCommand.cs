@@ -1,5 +1,4 @@
 using System.Collections;
-using strange.extensions.command.impl;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 
@@ -26,7 +25,7 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_welcome_intro, wait: true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_welcome_intro, isFacingRight: true);
 
 			// Logged only after the welcome speech, which waits for the player.
 			_commandFactory.Get<TrackFunnelCommand>().Execute(FunnelStep.pockets_greetings_continue);

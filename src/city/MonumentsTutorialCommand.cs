@@ -1,5 +1,4 @@
 using System.Collections;
-using strange.extensions.command.impl;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 
@@ -26,7 +25,7 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_monument_concept, wait: true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_monument_concept, isFacingRight: true);
 			// Logged after the concept speech, which waits for the player.
 			_commandFactory.Get<TrackFunnelCommand>().Execute(FunnelStep.monument_info_continue);
 			// Highlight 

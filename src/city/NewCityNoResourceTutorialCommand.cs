@@ -1,4 +1,3 @@
-using strange.extensions.command.impl;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,7 +27,7 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_new_city_intro, wait: true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_new_city_intro, isFacingRight: true);
 
 			// Highlight resource panel
 			IResourceBarEngine resourceBarEngine = _auxScenesHolder.resourceBarEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Alsanor.UnityFramework.DependencyInjection;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
@@ -60,11 +59,11 @@ namespace alsanor.spiritbubbles.city
 			}
 
 			examinedNodes.Sort(CompareNodeByCompletionAndLevel);
-			// Keeps at most the 10 highest-ranked candidates; the recommendation is taken from
-			// these.
+			// Keeps at most the 10 highest-ranked candidates; the recommendation is picked at
+			// random from these.
 			examinedNodes = examinedNodes.GetRange(0, Math.Min(10, examinedNodes.Count));
 
-			NodePath recommendedLevel = examinedNodes.Any();
+			NodePath recommendedLevel = examinedNodes[UnityEngine.Random.Range(0, examinedNodes.Count)];
 			if(_showMeButtonFlowTrackingData != null)
 			{
 				_showMeButtonFlowTrackingData.LevelName = new TierPath(recommendedLevel, _cityModel.GetCurrentTier(recommendedLevel)).ToFormattedId();

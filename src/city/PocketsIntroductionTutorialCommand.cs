@@ -1,5 +1,4 @@
 using System.Collections;
-using strange.extensions.command.impl;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 
@@ -26,15 +25,15 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Pelican, LocaKeys.TUTORIAL_speech_pockets_intro_replica_1, wait: false);
+				.ExecuteAsync(CharacterType.Pelican, LocaKeys.TUTORIAL_speech_pockets_intro_replica_1, isFacingRight: false);
 
 			// The speech lines alternate between characters, and only this Raccoon line passes
-			// wait: true.
+			// isFacingRight: true.
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_pockets_intro_replica_2, wait: true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_pockets_intro_replica_2, isFacingRight: true);
 
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Pelican, LocaKeys.TUTORIAL_speech_pockets_intro_replica_3, wait: false);
+				.ExecuteAsync(CharacterType.Pelican, LocaKeys.TUTORIAL_speech_pockets_intro_replica_3, isFacingRight: false);
 
 			// Highlight 
 			Rect levelNodeRect = _cityEngine.ScreenRectOfLevelNode(focusedNodePath);

@@ -1,4 +1,3 @@
-using strange.extensions.command.impl;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -52,7 +51,7 @@ namespace alsanor.spiritbubbles.city
 
 			// explain concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_resources_collection_concept, wait: true);
+				.ExecuteAsync(CharacterType.Raccoon, LocaKeys.TUTORIAL_speech_resources_collection_concept, isFacingRight: true);
 
 			// Logged after the concept speech, which waits for the player.
 			_commandFactory.Get<TrackFunnelCommand>().Execute(FunnelStep.safe_tomatos_continue);

@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
-using Alsanor.UnityFramework.DependencyInjection;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.quests;
 
 namespace alsanor.spiritbubbles.city
 {

@@ -65,7 +65,7 @@ namespace alsanor.spiritbubbles.city {
       if (hasAnyUnlocked) {
         selectedIndex = RandomIndexGenerator.GetIndex(chanceArray, validRewardsArray);
         _validReward = true;
-      } else if (SbsEnvironment.CurrentEnvironment != SbsEnvironmentType.Production) {
+      } else if (SbsEnvironment.CurrentEnvironment != SbsEnvironment.Environment.PRODUCTION) {
         SBDebug.LogError("No boosts unlocked to reward for daily challenge. This really shouldn't happen.");
       }
 

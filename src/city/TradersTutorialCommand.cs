@@ -1,5 +1,4 @@
 using System.Collections;
-using strange.extensions.command.impl;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 
@@ -26,7 +25,7 @@ namespace alsanor.spiritbubbles.city
 
 			// echo concept
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>()
-				.ExecuteAsync(CharacterType.Crocodile, LocaKeys.TUTORIAL_speech_trader_concept, wait: true);
+				.ExecuteAsync(CharacterType.Crocodile, LocaKeys.TUTORIAL_speech_trader_concept, isFacingRight: true);
 
 			// Highlight 
 			Rect traderRect = _cityEngine.ScreenRectOfBuildingNode(focusedNodePath);

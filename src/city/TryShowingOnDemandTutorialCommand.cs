@@ -54,7 +54,7 @@ namespace alsanor.spiritbubbles.city
                 var conditionSatisfied = false;
                 switch (tutorial.trigger)
                 {
-                    case CityOnDemandTutorial.Trigger.OpeningBuildMonumentScreen:
+                    case CityOnDemandTutorial.Trigger.NotEnoughResourcesForMonument:
                         // Qualifies only when the current resources do not cover the monument's
                         // build price.
                         if (tutorialContext.isOpeningBuildMonumentScreen)

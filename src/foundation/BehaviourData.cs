@@ -1,6 +1,5 @@
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
-using Alsanor.Coroutines;
 
 namespace alsanor.spiritbubbles.foundation
 {

@@ -1,4 +1,3 @@
-using Alsanor.Coroutines;
 
 namespace alsanor.spiritbubbles.foundation
 {

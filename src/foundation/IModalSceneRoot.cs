@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alsanor.Coroutines;
 
 namespace alsanor.spiritbubbles.foundation
 {

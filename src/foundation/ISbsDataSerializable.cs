@@ -1,3 +1,5 @@
+using Alsanor.Services.Core.Data;
+
 namespace alsanor.spiritbubbles.foundation
 {
    public interface ISbsDataSerializable

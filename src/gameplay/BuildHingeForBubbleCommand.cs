@@ -1,4 +1,3 @@
-using strange.extensions.pool.api;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay {

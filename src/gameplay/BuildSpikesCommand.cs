@@ -1,5 +1,4 @@
 using alsanor.spiritbubbles.foundation;
-using strange.extensions.command.impl;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.gameplay.config;
 

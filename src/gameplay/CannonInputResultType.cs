@@ -8,6 +8,7 @@ namespace alsanor.spiritbubbles.gameplay
       AimAndShoot,
       PauseAiming,
       StopAiming,
+      RotateBack,
       SwapBubbles
    }
 }

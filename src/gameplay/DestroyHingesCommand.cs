@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using strange.extensions.pool.api;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.gameplay.config;

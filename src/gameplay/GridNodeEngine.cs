@@ -1,15 +1,25 @@
 using System.Collections.Generic;
 using strange.extensions.injector.api;
-using strange.extensions.pool.api;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 
 
 namespace alsanor.spiritbubbles.gameplay {
     /// <summary>
-    /// Marker interface; it adds nothing to IBaseEngine.
+    /// The grid node queries and joint operations that commands call; GridNodeEngine implements them.
     /// </summary>
     public interface IGridNodeEngine : IBaseEngine {
+        void ConnectNodes(List<GridNodeEngine.ConnectNodesVO> connections);
+        void ConnectNodes(GridNodeData node1, GridNodeData node2);
+        void DisconnectNode(GridNodeData gridNodeData);
+        void SetIsCulled(GridNodeData gridNodeData, bool isCulled);
+        List<GridNodeData> FindGridNodesInArea(CircularAreaVO area, bool onlyInGrid);
+        List<GridNodeData> GetSurroundingNodes(GridNodeData gridNodeData, float scanRadiusCoefficient, bool onlyInGrid);
+        List<GridNodeData> GetSurroundingNodes(GridNodeData gridNodeData, bool onlyInGrid);
+        Vector3 GetGridNodePosition(GridNodeData gridNodeData);
+        Vector2 GetFakeCollisionForcedPoweredVelocity(GridNodeData data);
+        void ApplyForceToGridNode(GridNodeData nodeData, Vector2 force);
+        void SnapGridNode(GridNodeData collidingNode, GridNodeData targetNode);
     }
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alsanor.Coroutines;
 using Alsanor.Signals;
 
 namespace alsanor.spiritbubbles.gameplay

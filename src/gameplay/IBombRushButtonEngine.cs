@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alsanor.Coroutines;
 using Alsanor.Signals;
 using alsanor.spiritbubbles.foundation;
 

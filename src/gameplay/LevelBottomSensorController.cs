@@ -1,6 +1,5 @@
 using UnityEngine;
 using Alsanor.Signals;
-using alsanor.spiritbubbles.communication;
 using alsanor.spiritbubbles.foundation;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.gameplay.config;

@@ -1,6 +1,4 @@
 using System.Collections;
-using strange.extensions.command.impl;
-using strange.extensions.context.api;
 using strange.extensions.injector.api;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Substance.Game;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;

@@ -4,7 +4,6 @@ using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 using alsanor.spiritbubbles.gameplay.foundation;
-using alsanor.spiritbubbles.level.config;
 
 namespace alsanor.spiritbubbles.gameplay
 {

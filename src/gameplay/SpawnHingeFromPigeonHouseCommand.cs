@@ -4,7 +4,6 @@ using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.gameplay.config;
-using alsanor.spiritbubbles.gameplay.shooter;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.level.config;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -206,7 +206,7 @@ namespace alsanor.spiritbubbles.gameplay
         {
             ActivateTurbineFire();
             turbineRenderer.sprite = turbineOn;
-            AudioEngine.Instance.PlaySFX(Sounds.Gameplay.GP_TURBINE_BUBBLES, isLooping: false, volume: 0.2f);
+            AudioEngine.Instance.PlaySFX(Sounds.Gameplay.GP_TURBINE_BUBBLES, duck: false, volume: 0.2f);
         }
 
         private void OnFlyingEnd()

@@ -7,6 +7,7 @@ namespace alsanor.spiritbubbles.gameplay
     public interface ITurbineEngine
     {
         Signal<GridNodeData> GridNodePassedTurbineSignal { get; }
+        void OnTurbineFall(List<TurbineData> turbines);
     }
 
     /// <summary>

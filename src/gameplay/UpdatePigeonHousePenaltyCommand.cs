@@ -1,5 +1,4 @@
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.modelView.modifier;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -1,6 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using alsanor.spiritbubbles.application;
 
 namespace alsanor.spiritbubbles.worldhub
 {

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    /// <summary>
+    /// Plays Unity's part: sets the data and save folders, holds the scene table, creates the launcher scene, runs
+    /// the player loop and feeds input lines (from a script file given as argument, or standard input):
+    /// show | tap PATH | touch X Y | drag X Y | release X Y | back | wait SECONDS | quit
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string save = Path.Combine(Directory.GetCurrentDirectory(), "save");
+            TextReader input = Console.In;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--save" && i + 1 < args.Length)
+                {
+                    save = args[++i];
+                }
+                else
+                {
+                    input = new StringReader(File.ReadAllText(args[i]));
+                }
+            }
+            Directory.CreateDirectory(save);
+            Engine.Configure(AppContext.BaseDirectory, save);
+            Engine.SceneBuilder = SceneTable.Build;
+            SceneTable.Build("Launcher");
+            Engine.RunUntilIdle();
+
+            string line;
+            while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+            {
+                if (!Run(line.Trim()))
+                {
+                    break;
+                }
+                Engine.RunUntilIdle();
+            }
+            if (!Engine.QuitRequested)
+            {
+                Engine.Quit();
+            }
+            return 0;
+        }
+
+        private static bool Run(string line)
+        {
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                return true;
+            }
+            Console.WriteLine("> " + line);
+            var parts = line.Split(new[] { ' ' }, 2);
+            string argument = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            switch (parts[0])
+            {
+                case "show":
+                    Show();
+                    break;
+                case "tap":
+                    Tap(argument);
+                    break;
+                case "touch":
+                    Input.SimulatePointer(true, Point(argument));
+                    break;
+                case "drag":
+                    Input.SimulatePointer(true, Point(argument));
+                    break;
+                case "release":
+                    Input.SimulatePointer(false, Point(argument));
+                    break;
+                case "back":
+                    Input.SimulateKey(KeyCode.Escape);
+                    break;
+                case "wait":
+                    Engine.RunFor(float.Parse(argument, CultureInfo.InvariantCulture));
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine("? unknown command: " + parts[0]);
+                    break;
+            }
+            return true;
+        }
+
+        private static Vector2 Point(string argument)
+        {
+            var xy = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+        }
+
+        public static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
+        }
+
+        private static void Show()
+        {
+            Console.WriteLine("scenes: " + string.Join(", ", SceneManager.OpenSceneNames));
+            foreach (var button in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().Where(b => b.isActiveAndEnabled && b.interactable))
+            {
+                Console.WriteLine("button: " + PathOf(button.transform));
+            }
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+            {
+                Console.WriteLine("text: " + PathOf(text.transform) + " = " + text.text);
+            }
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+            {
+                Console.WriteLine("text: " + PathOf(text.transform) + " = " + text.text);
+            }
+        }
+
+        private static void Tap(string path)
+        {
+            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>()
+                .FirstOrDefault(b => b.isActiveAndEnabled && b.interactable && PathOf(b.transform) == path);
+            if (button == null)
+            {
+                Console.WriteLine("? no active button at " + path);
+                return;
+            }
+            button.onClick.Invoke();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Alsanor.Signals;
+using UnityEngine.UI;
+
+namespace alsanor.spiritbubbles
+{
+    /// <summary>
+    /// Signal raised by a button: BindToButton dispatches it on every click.
+    /// </summary>
+    public class ButtonSignal : Signal
+    {
+        public void BindToButton(Button button)
+        {
+            button.onClick.AddListener(Dispatch);
+        }
+    }
+
+    /// <summary>
+    /// Signal raised by a button with a value, dispatched by the button's click handler.
+    /// </summary>
+    public class ButtonSignal<T> : Signal<T>
+    {
+    }
+}

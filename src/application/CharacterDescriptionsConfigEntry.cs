@@ -1,0 +1,9 @@
+namespace alsanor.spiritbubbles.application
+{
+    [System.Serializable]
+    public class CharacterDescriptionsConfigEntry
+    {
+        public CharacterType characterType;
+        public string tutorialSpeechSpineCharacterId;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace alsanor.spiritbubbles.application
+{
+    [System.Serializable]
+    public class CoinsPackageDescription
+    {
+        public string productName;
+        public Sprite icon;
+    }
+}

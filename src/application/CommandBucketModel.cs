@@ -1,0 +1,9 @@
+namespace alsanor.spiritbubbles.application
+{
+    /// <summary>
+    /// The server-granted commands (see SbsCommandType) waiting to be applied to the user data.
+    /// </summary>
+    public class CommandBucketModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace alsanor.spiritbubbles.application
+{
+    [System.Serializable]
+    public class DailyChallengeItemDescription
+    {
+        public Sprite hudIcon;
+        public Sprite dailyChallengeDialogIcon;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace alsanor.spiritbubbles.application
+{
+    [System.Serializable]
+    public class ResourceDescriptionConfigEntry
+    {
+        public Resource.Type resourceType;
+        public Sprite icon;
+    }
+}

@@ -1,0 +1,16 @@
+using alsanor.spiritbubbles.application;
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.city
+{
+    public class UnfreezeResourceBarLabelsCommand : BaseCommand
+    {
+        [Inject]
+        public AuxEnginesHolder _auxEnginesHolder { private get; set; }
+
+        public void Execute()
+        {
+            _auxEnginesHolder.resourceBarEngine.UnfreezeDisplayAmountLabels();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace alsanor.spiritbubbles.foundation
+{
+    public interface IBaseEngine
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+    public class GameplayStoryElementData
+    {
+        public string elementType;
+    }
+}

@@ -1,0 +1,10 @@
+using Alsanor.Signals;
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface ICauldronsEngine : IBaseEngine
+    {
+        Signal<BubbleData> BubbleCollectedSignal { get; }
+    }
+}

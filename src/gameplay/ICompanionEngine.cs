@@ -1,0 +1,9 @@
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface ICompanionEngine : IBaseEngine
+    {
+        void PlayCharacterAnimation(CompanionCharacterAnimation animation);
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface IFireObjectiveEngine : IBaseEngine
+    {
+        void CreateFlammables(List<FireObjectiveEngine.CreateFlammableVO> flammables);
+        void CreateDelimiters(List<FireObjectiveEngine.CreateDelimiterVO> delimiters);
+        void ChangeFlammableLitStatus(FireObjectiveFlammableData flammable, bool isLit);
+        void ChangeDelimiterOpenStatus(FireObjectiveDelimiterData delimiter, bool isOpen);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface IGameplayCameraEngine
+    {
+        Camera GetCamera();
+    }
+}

@@ -1,0 +1,10 @@
+using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.gameplay.config;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface IGameplayStoryElementEngine : IBaseEngine
+    {
+        void CreateStoryElement(GameplayStoryElementData data, GameplayStoryElementConfig config);
+    }
+}

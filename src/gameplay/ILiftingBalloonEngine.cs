@@ -1,0 +1,10 @@
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface ILiftingBalloonEngine : IBaseEngine
+    {
+        void SetLevelHeight(float levelHeight);
+        void CreateBalloon(LiftingBalloonEngine.CreateBalloonVO balloon);
+    }
+}

@@ -1,0 +1,9 @@
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+    public interface ISpikesEngine : IBaseEngine
+    {
+        void CreateSpikes(SpikesEngine.CreateSpikesVO spikes);
+    }
+}

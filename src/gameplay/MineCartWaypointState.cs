@@ -1,0 +1,9 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+    public enum MineCartWaypointState
+    {
+        NotPassed,
+        Next,
+        Passed
+    }
+}

@@ -1,0 +1,8 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+    public enum PauseReason
+    {
+        GameLogic,
+        Tutorial
+    }
+}

@@ -1,0 +1,11 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+    public enum PigeonHouseBubblePosition
+    {
+        TopLeft,
+        TopRight,
+        BottomRight,
+        BottomLeft,
+        Bottom
+    }
+}

@@ -1,0 +1,10 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+    public enum PowerUpSpawningDirection
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

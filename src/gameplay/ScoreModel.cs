@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+    public class ScoreModel
+    {
+        public int score;
+    }
+}

@@ -1,0 +1,11 @@
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    public enum HingeType
+    {
+        None,
+        Normal,
+        Golden,
+        Helicopter,
+        GoldenHelicopter
+    }
+}

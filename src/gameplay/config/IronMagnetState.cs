@@ -1,0 +1,8 @@
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    public enum IronMagnetState
+    {
+        Active,
+        Inactive
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    /// <summary>
+    /// One level as stored in a city's levels bundle or in an inline "!!!JSON:" level. The
+    /// misspelt levelColorGroupProbabilties is the name the level data uses.
+    /// </summary>
+    [Serializable]
+    public class LevelConfig
+    {
+        public ObjectiveType objectiveType;
+        public int objectiveGoal;
+        public int numberOfShots;
+        public Companion designatedCompanion;
+        public List<LevelFeatureOverride> levelFeatureOverrides = new List<LevelFeatureOverride>();
+        public float[] levelColorGroupProbabilties;
+        public CannonSpawningRuleConfig[] cannonSpawningRules;
+
+        public List<BubbleConfig> bubbles = new List<BubbleConfig>();
+        public List<IronBubbleConfig> ironBubbles = new List<IronBubbleConfig>();
+        public List<IronMagnetConfig> ironMagnets = new List<IronMagnetConfig>();
+        public List<StickyBubbleConfig> stickyBubbles = new List<StickyBubbleConfig>();
+        public List<SpikesConfig> spikes = new List<SpikesConfig>();
+        public List<BouncerConfig> bouncers = new List<BouncerConfig>();
+        public List<StringBouncerConfig> stringBouncers = new List<StringBouncerConfig>();
+        public List<LiftingBalloonConfig> liftingBalloons = new List<LiftingBalloonConfig>();
+        public List<RopeConfig> ropes = new List<RopeConfig>();
+        public List<GameplayStoryElementConfig> storyElements = new List<GameplayStoryElementConfig>();
+        public List<TorchConfig> torches = new List<TorchConfig>();
+        public List<TorchRoomDelimiterConfig> torchRoomDelimiters = new List<TorchRoomDelimiterConfig>();
+        public List<MineCartWaypointConfig> mineCartWaypoints = new List<MineCartWaypointConfig>();
+        public List<ObjectiveBalloonConfig> objectiveBalloons = new List<ObjectiveBalloonConfig>();
+        public List<ObjectiveCollectibleConfig> objectiveCollectibles = new List<ObjectiveCollectibleConfig>();
+        public List<PigeonHouseConfig> pigeonHouses = new List<PigeonHouseConfig>();
+        public LevelLogicConfig logic = new LevelLogicConfig();
+
+        /// <summary>
+        /// Height of the level's playfield, the top the camera may scroll to.
+        /// </summary>
+        public float LevelHeight
+        {
+            get { throw new NotImplementedException("J21"); }
+        }
+
+        public void ValidateVersion()
+        {
+            throw new NotImplementedException("J21");
+        }
+    }
+}

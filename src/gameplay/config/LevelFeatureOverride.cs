@@ -1,0 +1,7 @@
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    public enum LevelFeatureOverride
+    {
+        SkipObjectiveDialog
+    }
+}

@@ -1,0 +1,9 @@
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    public enum LogicTriggerType
+    {
+        LevelStart,
+        LateLevelStart,
+        ShotFinished
+    }
+}

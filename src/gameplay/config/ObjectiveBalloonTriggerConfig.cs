@@ -1,0 +1,10 @@
+using System;
+
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    [Serializable]
+    public class ObjectiveBalloonTriggerConfig
+    {
+        public int id;
+    }
+}

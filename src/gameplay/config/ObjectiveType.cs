@@ -1,0 +1,12 @@
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    public enum ObjectiveType
+    {
+        Balloon,
+        Collectibles,
+        Fire,
+        MineCart,
+        PigeonHouse,
+        GoldenHinges
+    }
+}

@@ -1,0 +1,10 @@
+namespace alsanor.spiritbubbles.gameplay.config
+{
+    public enum PowerUpType
+    {
+        Bomb,
+        Firecracker,
+        JumpingBomb,
+        FireBomb
+    }
+}

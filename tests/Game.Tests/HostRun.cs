@@ -1,0 +1,48 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+    /// <summary>Starts the game as the host does, in its own process and save folder, fed with input lines.</summary>
+    public sealed class HostRun
+    {
+        public string SaveFolder { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        public string Run(params string[] lines)
+        {
+            var script = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(script, lines);
+            var start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            start.ArgumentList.Add(typeof(Host.Program).Assembly.Location);
+            start.ArgumentList.Add("--save");
+            start.ArgumentList.Add(SaveFolder);
+            start.ArgumentList.Add(script);
+            using (var process = Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                File.Delete(script);
+                return output + error.Result;
+            }
+        }
+
+        /// <summary>Asserts that the texts appear in the output in this order, and returns the output.</summary>
+        public static void InOrder(string output, params string[] texts)
+        {
+            int at = 0;
+            foreach (var text in texts)
+            {
+                int found = output.IndexOf(text, at, StringComparison.Ordinal);
+                Xunit.Assert.True(found >= 0, "missing in order: \"" + text + "\"\n--- output ---\n" + output);
+                at = found + text.Length;
+            }
+        }
+    }
+}
