@@ -11,7 +11,7 @@ namespace Host
     /// <summary>
     /// Plays Unity's part: sets the data and save folders, holds the scene table, creates the launcher scene, runs
     /// the player loop and feeds input lines (from a script file given as argument, or standard input):
-    /// show | tap PATH | touch X Y | drag X Y | release X Y | back | wait SECONDS | quit
+    /// show | tap PATH | touch X Y | drag X Y | release X Y | back | pause | resume | wait SECONDS | quit
     /// </summary>
     public static class Program
     {
@@ -24,6 +24,10 @@ namespace Host
                 if (args[i] == "--save" && i + 1 < args.Length)
                 {
                     save = args[++i];
+                }
+                else if (args[i] == "--language" && i + 1 < args.Length)
+                {
+                    Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i]);
                 }
                 else
                 {
@@ -80,6 +84,12 @@ namespace Host
                     break;
                 case "back":
                     Input.SimulateKey(KeyCode.Escape);
+                    break;
+                case "pause":
+                    Engine.Pause(true);
+                    break;
+                case "resume":
+                    Engine.Pause(false);
                     break;
                 case "wait":
                     Engine.RunFor(float.Parse(argument, CultureInfo.InvariantCulture));

@@ -1,3 +1,4 @@
+using Helpshift;
 using UnityEngine;
 
 namespace alsanor.spiritbubbles.application
@@ -7,24 +8,29 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class HelpshiftService : MonoBehaviour, IHelpshiftService
     {
+        private const string API_KEY = "YOUR_HELPSHIFT_API_KEY";
+        private const string DOMAIN = "example.helpshift.com";
+        private const string APP_ID = "YOUR_HELPSHIFT_APP_ID";
+
         public void Init()
         {
-            throw new System.NotImplementedException("J37");
+            HelpshiftSdk.getInstance().install(API_KEY, DOMAIN, APP_ID);
+            SBDebug.AddBreadcrumb("Setup Helpshift");
         }
 
         public void ShowFAQ()
         {
-            throw new System.NotImplementedException("J37");
+            HelpshiftSdk.getInstance().showFAQs();
         }
 
         public void ShowRatingFeedback()
         {
-            throw new System.NotImplementedException("J37");
+            HelpshiftSdk.getInstance().showConversation();
         }
 
         public int GetNotificationCount()
         {
-            throw new System.NotImplementedException("J37");
+            return HelpshiftSdk.getInstance().getNotificationCount(false);
         }
     }
 }

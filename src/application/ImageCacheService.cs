@@ -21,6 +21,7 @@ namespace alsanor.spiritbubbles.application
         public void Initialize()
         {
             _sprites = new Dictionary<string, Sprite>();
+            SBDebug.AddBreadcrumb("Setup ImageCacheService");
         }
 
         public bool HasSprite(string id)

@@ -7,9 +7,13 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class UnlockExtendedLivesCommand : BaseCommand
     {
+        [Inject] public UserDataModel _userDataModel { private get; set; }
+        [Inject] public CommandFactory _commandFactory { private get; set; }
+
         public void Execute()
         {
-            throw new System.NotImplementedException("J33");
+            _userDataModel.inventory.livesModel.hasBoughtExtendedLives = true;
+            _commandFactory.Get<SaveUserDataCommand>().Execute();
         }
     }
 }

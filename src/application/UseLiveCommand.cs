@@ -8,9 +8,20 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class UseLiveCommand : BaseCommand
     {
+        [Inject] public UserDataModel _userDataModel { private get; set; }
+        [Inject] public ConfigService _configService { private get; set; }
+        [Inject] public CommandFactory _commandFactory { private get; set; }
+
         public void Execute(DateTime utcNow)
         {
-            throw new NotImplementedException("J30");
+            LivesModel livesModel = _userDataModel.inventory.livesModel;
+            LivesConfig livesConfig = _configService.GetConfig<LivesConfig>();
+            if (livesConfig.IsFull(livesModel))
+            {
+                livesModel.nextIncrementTime = utcNow.AddSeconds(livesConfig.incrementTimeIntervalSeconds);
+            }
+            livesModel.lives--;
+            _commandFactory.Get<SaveUserDataCommand>().Execute();
         }
     }
 }

@@ -10,8 +10,8 @@ namespace TMPro
         private static readonly Regex RichTextTag = new Regex("<[^<>]+>");
 
         [SerializeField] private string m_text = string.Empty;
-        [SerializeField] private TMP_FontAsset m_fontAsset;
-        [SerializeField] private Material m_sharedMaterial;
+        [SerializeField] private TMP_FontAsset m_fontAsset = (TMP_FontAsset)Resources.NamedAsset(typeof(TMP_FontAsset), "Default Font");
+        [SerializeField] private Material m_sharedMaterial = (Material)Resources.NamedAsset(typeof(Material), "Default Font - Outline");
         [SerializeField] private int m_maxVisibleCharacters = int.MaxValue;
 
         private TMP_TextInfo _textInfo = new TMP_TextInfo(0, new TMP_PageInfo[0]);

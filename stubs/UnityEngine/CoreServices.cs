@@ -382,7 +382,7 @@ namespace UnityEngine
 
         private static void Write(LogType type, string message, string stackTrace)
         {
-            Console.WriteLine("[" + type + "] " + message);
+            Console.WriteLine("[" + type + "] " + message + (type == LogType.Exception ? "\n" + stackTrace : string.Empty));
             Application.RaiseLog(message, stackTrace, type);
         }
 

@@ -9,6 +9,9 @@ namespace Game.Tests
     {
         public string SaveFolder { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The device language (a UnityEngine.SystemLanguage name), English when not set.</summary>
+        public string Language { get; set; }
+
         public string Run(params string[] lines)
         {
             var script = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
@@ -22,6 +25,11 @@ namespace Game.Tests
             start.ArgumentList.Add(typeof(Host.Program).Assembly.Location);
             start.ArgumentList.Add("--save");
             start.ArgumentList.Add(SaveFolder);
+            if (Language != null)
+            {
+                start.ArgumentList.Add("--language");
+                start.ArgumentList.Add(Language);
+            }
             start.ArgumentList.Add(script);
             using (var process = Process.Start(start))
             {
