@@ -11,7 +11,7 @@ namespace Host
     /// <summary>
     /// Plays Unity's part: sets the data and save folders, holds the scene table, creates the launcher scene, runs
     /// the player loop and feeds input lines (from a script file given as argument, or standard input):
-    /// show | tap PATH | touch X Y | drag X Y | release X Y | back | pause | resume | wait SECONDS | quit
+    /// show | tap PATH | type PATH TEXT | touch X Y | drag X Y | release X Y | back | pause | resume | wait SECONDS | quit
     /// </summary>
     public static class Program
     {
@@ -72,6 +72,9 @@ namespace Host
                     break;
                 case "tap":
                     Tap(argument);
+                    break;
+                case "type":
+                    Type(argument);
                     break;
                 case "touch":
                     Input.SimulatePointer(true, Point(argument));
@@ -141,6 +144,21 @@ namespace Host
                 return;
             }
             button.onClick.Invoke();
+        }
+
+        /// <summary>"type PATH TEXT": the player writes TEXT into the active input field at PATH and ends the editing.</summary>
+        private static void Type(string argument)
+        {
+            var parts = argument.Split(new[] { ' ' }, 2);
+            var field = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>()
+                .FirstOrDefault(f => f.isActiveAndEnabled && PathOf(f.transform) == parts[0]);
+            if (field == null)
+            {
+                Console.WriteLine("? no active input field at " + parts[0]);
+                return;
+            }
+            field.text = parts.Length > 1 ? parts[1] : string.Empty;
+            field.onEndEdit.Invoke(field.text);
         }
     }
 }

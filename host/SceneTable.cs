@@ -23,7 +23,39 @@ namespace Host
             { "Gameplay", "alsanor.spiritbubbles.gameplay.GameplayContextBootstrap" },
             { "WorldHub", "alsanor.spiritbubbles.worldhub.WorldHubContextBootstrap" },
             { "ListOfScreens", "alsanor.spiritbubbles.listofscreens.ListOfScreensContextBootstrap" },
+            { "CityBackground", "alsanor.spiritbubbles.city.CityBackgroundRoot" },
+            { "LevelBackground", "alsanor.spiritbubbles.gameplay.BackgroundSceneRoot" },
+            { "CityMiniature", "alsanor.spiritbubbles.worldhub.CityMiniatureRoot" },
         };
+
+        /// <summary>Fields whose scene object is a subclass of the declared type.</summary>
+        private static readonly Dictionary<Type, Type> Substitutes = new Dictionary<Type, Type>
+        {
+            { typeof(alsanor.spiritbubbles.application.FacebookLoggedOutPanel), typeof(alsanor.spiritbubbles.city.FacebookLoggedOutFriendListPanel) },
+            { typeof(alsanor.spiritbubbles.application.FacebookLoggingInPanel), typeof(alsanor.spiritbubbles.city.FacebookLoggingInFriendListPanel) },
+            { typeof(alsanor.spiritbubbles.application.FacebookLoggedInPanel), typeof(alsanor.spiritbubbles.city.FacebookLoggedInFriendListPanel) },
+        };
+
+        /// <summary>List fields ("Type.field") that the scene fills with this many blank components.</summary>
+        private static readonly Dictionary<string, int> ListSizes = new Dictionary<string, int>
+        {
+            { "FacebookLoggedInFriendListPanel.placeholderItems", 4 },
+            { "DebugOptionsRoot.beatLevelsButtons", 3 },
+            { "DebugOptionsRoot.resourceCheatsButtons", 3 },
+            { "DebugOptionsRoot.elementsToHideInStaging", 1 },
+            { "CharacterSpeechFullScreenRoot.characters", 2 },
+            { "CharacterSpeechFullScreenRoot.speechBubbles", 2 },
+            { "HighlightAreaRoot.speechLabels", 3 },
+        };
+
+        /// <summary>Components the game casts to RectTransform: their objects get one.</summary>
+        private static readonly HashSet<string> RectTypes = new HashSet<string> { "WorldHubMiniaturePage", "CityMiniatureContainer", "Button", "ResourceBarPanel", "DailyChallengePanel", "ResourceListPanel", "EpisodeRewardsPanel" };
+
+        /// <summary>Components whose fields are filled however deep they sit (the pagination dot's two images).</summary>
+        private static readonly HashSet<string> FullyFilledTypes = new HashSet<string> { "PaginationDot" };
+
+        /// <summary>Fields ("Type.field") whose component sits on the scene's root object itself.</summary>
+        private static readonly HashSet<string> OnRootObject = new HashSet<string> { "ApplicationContextBootstrap.applicationRoot" };
 
         private static Assembly GameAssembly => typeof(SbsEnvironment).Assembly;
 
@@ -50,8 +82,35 @@ namespace Host
             {
                 root.AddComponent(GameAssembly.GetType("alsanor.spiritbubbles.applicationlauncher.DontEverDestroy"));
                 root.AddComponent(GameAssembly.GetType("alsanor.spiritbubbles.applicationlauncher.ErrorAnalyticsNotifyStart"));
+                // The services that ApplicationContextBootstrap finds in the open scenes and that outlive a restart.
+                foreach (var service in new[] { "PaymentService", "VideoAdsService", "AlsanorNetworkXLinkService" })
+                {
+                    Fill(root.AddComponent(GameAssembly.GetType("alsanor.spiritbubbles.application." + service)), 0);
+                }
             }
-            Fill(root.AddComponent(rootType), 0);
+            var rootComponent = root.AddComponent(rootType);
+            Fill(rootComponent, 0);
+            if (rootComponent is alsanor.spiritbubbles.applicationlauncher.ApplicationLauncher launcher)
+            {
+                root.AddComponent<alsanor.spiritbubbles.AchievementsService>().socialIdentityService = launcher.facebookService.socialIdentityService;
+                root.AddComponent<alsanor.spiritbubbles.application.PaymentService>();
+                root.AddComponent<alsanor.spiritbubbles.application.VideoAdsService>();
+                root.AddComponent<alsanor.spiritbubbles.application.AlsanorNetworkXLinkService>().trackingService = launcher.trackingService;
+            }
+            if (rootComponent is alsanor.spiritbubbles.application.TabbedShopRoot shop)
+            {
+                // The tabs panel switches between the shop's three tabs; each has its own tab button.
+                foreach (var tab in new alsanor.spiritbubbles.application.ShopTab[] { shop.coinShopTab, shop.extrasShopTab, shop.boostShopTab })
+                {
+                    var tabOff = (UnityEngine.UI.Button)Blank(typeof(UnityEngine.UI.Button), tab.name + "Button", shop.tabs.transform, 1);
+                    var tabOn = new GameObject(tab.name + "On", typeof(RectTransform));
+                    tabOn.transform.SetParent(shop.tabs.transform, false);
+                    shop.tabs.tabs.Add(new alsanor.spiritbubbles.application.TabsPanel.TabsPanelEntry
+                    {
+                        panel = tab, tabOn = (RectTransform)tabOn.transform, tabOff = tabOff, isBuyCoinButtonRequired = !(tab is alsanor.spiritbubbles.application.CoinsShopTab)
+                    });
+                }
+            }
             root.SetActive(true);
             return true;
         }
@@ -64,7 +123,41 @@ namespace Host
                 {
                     continue;
                 }
-                var value = Blank(field.FieldType, field.Name, component.transform, depth);
+                if (OnRootObject.Contains(field.DeclaringType.Name + "." + field.Name))
+                {
+                    field.SetValue(component, component.gameObject.AddComponent(field.FieldType));
+                    continue;
+                }
+                if (ListSizes.TryGetValue(field.DeclaringType.Name + "." + field.Name, out int size))
+                {
+                    var elementType = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+                    var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elementType));
+                    for (int i = 0; i < size; i++)
+                    {
+                        list.Add(Blank(elementType, field.Name + i, component.transform, depth));
+                    }
+                    if (field.FieldType.IsArray)
+                    {
+                        var array = Array.CreateInstance(elementType, size);
+                        list.CopyTo(array, 0);
+                        field.SetValue(component, array);
+                        continue;
+                    }
+                    field.SetValue(component, list);
+                    continue;
+                }
+                if (field.GetValue(component) is System.Collections.IList assets && assets.Count == 0 && field.FieldType.IsGenericType
+                    && typeof(ScriptableObject).IsAssignableFrom(field.FieldType.GetGenericArguments()[0]))
+                {
+                    // A list of a ScriptableObject type holds its data file, where one exists.
+                    var data = Resources.Load("SceneAssets/" + field.FieldType.GetGenericArguments()[0].Name, field.FieldType.GetGenericArguments()[0]);
+                    if (data != null)
+                    {
+                        assets.Add(data);
+                    }
+                    continue;
+                }
+                var value = Blank(Substitutes.TryGetValue(field.FieldType, out var substitute) ? substitute : field.FieldType, field.Name, component.transform, depth);
                 if (value != null)
                 {
                     field.SetValue(component, value);
@@ -86,10 +179,21 @@ namespace Host
             }
             if (typeof(Component).IsAssignableFrom(type))
             {
-                var go = new GameObject(name);
+                var go = RectTypes.Contains(type.Name) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
                 go.transform.SetParent(parent, false);
                 var component = go.AddComponent(type);
-                Fill(component, depth + 1);
+                if (component is Animation animation)
+                {
+                    animation.clip = new AnimationClip { name = name };
+                }
+                foreach (var required in type.GetCustomAttributes<RequireComponent>(true).SelectMany(r => new[] { r.m_Type0, r.m_Type1 }))
+                {
+                    if (required != null && go.GetComponent(required) == null)
+                    {
+                        go.AddComponent(required);
+                    }
+                }
+                Fill(component, FullyFilledTypes.Contains(type.Name) ? 0 : depth + 1);
                 return component;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
@@ -99,6 +203,12 @@ namespace Host
             }
             var asset = (UnityEngine.Object)Activator.CreateInstance(type, true);
             asset.name = name;
+            if (asset is UnityEngine.Audio.AudioMixer)
+            {
+                // AudioEngine finds the mixer's groups by the names of its AudioGroup values.
+                typeof(UnityEngine.Audio.AudioMixer).GetField("m_Groups", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(asset,
+                    new[] { "Master", "Music", "SFX", "Voice" }.Select(g => new UnityEngine.Audio.AudioMixerGroup { name = g }).ToList());
+            }
             return asset;
         }
 

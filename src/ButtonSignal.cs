@@ -4,12 +4,14 @@ using UnityEngine.UI;
 namespace alsanor.spiritbubbles
 {
     /// <summary>
-    /// Signal raised by a button: BindToButton dispatches it on every click.
+    /// Signal raised by a button: BindToButton dispatches it on every click, once however often it
+    /// is bound to the same button.
     /// </summary>
     public class ButtonSignal : Signal
     {
         public void BindToButton(Button button)
         {
+            button.onClick.RemoveListener(Dispatch);
             button.onClick.AddListener(Dispatch);
         }
     }

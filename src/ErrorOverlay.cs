@@ -63,7 +63,7 @@ namespace alsanor.spiritbubbles
         private void Awake()
         {
             DontDestroyOnLoad(gameObject);
-            if (SbsEnvironment.CurrentEnvironment != SbsEnvironment.Environment.PRODUCTION)
+            if (SbsEnvironment.CurrentEnvironment == SbsEnvironment.Environment.PRODUCTION)
             {
                 exceptionPanel.gameObject.SetActive(false);
                 continueButton.gameObject.SetActive(false);
@@ -80,7 +80,7 @@ namespace alsanor.spiritbubbles
 
         void Update()
         {
-            if (SbsEnvironment.CurrentEnvironment == SbsEnvironment.Environment.PRODUCTION)
+            if (SbsEnvironment.CurrentEnvironment != SbsEnvironment.Environment.PRODUCTION)
             {
                 UpdateExceptionText();
             }

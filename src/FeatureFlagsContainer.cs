@@ -13,7 +13,15 @@ namespace alsanor.spiritbubbles
 
         public static FeatureFlags Instance
         {
-            get { return _current.featureFlags; }
+            get
+            {
+                // Looked up when asked for before this container's Awake, or after it was destroyed.
+                if (!_current)
+                {
+                    _current = FindObjectOfType<FeatureFlagsContainer>();
+                }
+                return _current.featureFlags;
+            }
         }
 
         void Awake()

@@ -7,8 +7,8 @@ namespace alsanor.spiritbubbles
 {
     /// <summary>
     /// Tutorial overlay that highlights a screen rect, optionally with a character's speech and a
-    /// pointing hand. With a hand it completes on a tap inside the highlight; without one, on a tap
-    /// anywhere.
+    /// pointing hand. With a hand the continue button covers only the highlight, so it completes on
+    /// a tap inside it and back does nothing; without one, on a tap anywhere or back.
     /// </summary>
     public class HighlightAreaRoot : NonModalTutorialSceneRoot
     {
@@ -75,6 +75,9 @@ namespace alsanor.spiritbubbles
                 Rect area = data.highlightRect;
                 hand.position = new Vector3(area.x + area.width * data.handPosition.x, area.y + area.height * data.handPosition.y, 0f);
                 hand.localRotation = Quaternion.Euler(0f, 0f, data.handAngle);
+                RectTransform continueArea = continueButton.transform as RectTransform;
+                continueArea.position = area.center;
+                continueArea.sizeDelta = area.size;
             }
 
             for (int i = 0; i < speechLabels.Length; i++)
@@ -88,11 +91,11 @@ namespace alsanor.spiritbubbles
             }
         }
 
-        protected override void HandleContinueButtonClicked()
+        public override void OnBackButton()
         {
-            if (!_data.hasHand || _data.highlightRect.Contains(Input.mousePosition))
+            if (!_data.hasHand)
             {
-                base.HandleContinueButtonClicked();
+                base.OnBackButton();
             }
         }
     }

@@ -167,7 +167,8 @@ public class Pagination : MonoBehaviour
 
 	public void ScrollToPageNoAnimation(int targetPage)
 	{
-		// Jumps at once and refreshes the dots in the same frame.
+		// Jumps at once and refreshes the dots in the same frame; prev/next then step from here.
+		_currentTargetPage = targetPage;
 		scrollRect.normalizedPosition = CalculateTargetPosition(targetPage);
 		UpdateDots();
 	}

@@ -21,7 +21,7 @@ namespace alsanor.spiritbubbles
                 if (_loginState == LoginState.LoggedIn || GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated())
                     return LoginState.LoggedIn;
                 else
-                    return LoginState.LoggedOut;
+                    return _loginState == LoginState.LoggingIn ? LoginState.LoggingIn : LoginState.LoggedOut;
             }
             private set
             {
@@ -85,6 +85,7 @@ namespace alsanor.spiritbubbles
 
 		public void Login()
 		{
+			LoginState = LoginState.LoggingIn;
 			ValidateIdentities (false);
 		}
 

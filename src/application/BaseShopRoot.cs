@@ -1,4 +1,5 @@
 using System.Collections;
+using Alsanor.Services.InAppPurchase;
 using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
@@ -50,7 +51,33 @@ namespace alsanor.spiritbubbles.application
 
         protected void BuyShopItem(string productId)
         {
-            throw new System.NotImplementedException("J33");
+            StartCoroutine(BuyShopItemRoutine(productId));
+        }
+
+        /// <summary>
+        /// Input stays locked until the store has answered. A paid purchase records the dollars
+        /// spent and plays the success animation; any failure but a cancel shows the
+        /// purchase-failed dialog.
+        /// </summary>
+        private IEnumerator BuyShopItemRoutine(string productId)
+        {
+            BlockInputToken lockInputToken = _blockInputEngine.LockInput("Purchase " + productId);
+            PaymentOperation operation = _paymentService.BuyProduct(productId, _flowTrackingData);
+            while (!operation.hasFinished)
+            {
+                yield return null;
+            }
+            _blockInputEngine.UnlockInput(lockInputToken);
+
+            if (operation.wasSuccessful)
+            {
+                _commandFactory.Get<RecordSpendDollarsCommand>().Execute(_paymentService.GetPriceAmount(productId));
+                yield return StartCoroutine(OnPurchaseWasSuccessfulAnimationRoutine(productId));
+            }
+            else if (operation.failureReason != PurchaseFailureReason.UserCancelled)
+            {
+                yield return _commandFactory.Get<ShowModalDialogCommand<PurchaseFailedRoot>>().ExecuteAsync();
+            }
         }
 
         public virtual void HandleDismissButtonPressed()

@@ -137,13 +137,13 @@ namespace alsanor.spiritbubbles.application
 			SetupCoinsButton();
 			BoostShopConfig config = _configService.GetConfig<BoostShopConfig>();
 			List<string> displayOrder = config.GetDisplayOrder(_boostType);
-			if (3 > displayOrder.Count)
+			if (ITEM_COUNT > displayOrder.Count)
 			{
-				SBDebug.LogError("Invalid boost shop config", "The display order of remove hinge boosts has not enough items: " + config.removeHingeBoostsDisplayOrder.Count);
+				SBDebug.LogError("Invalid boost shop config", "The display order of " + _boostType + " boosts has not enough items: " + displayOrder.Count);
 			}
-			// Creates exactly three items in config display order. Add must come before
+			// Creates up to three items in config display order. Add must come before
 			// SetupShopItem, which looks the item up by this index.
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < ITEM_COUNT && i < displayOrder.Count; i++)
 			{
 				string id = displayOrder[i];
 				BoostShopItem boostShopItem = UnityEngine.Object.Instantiate(shopItemPrefab);

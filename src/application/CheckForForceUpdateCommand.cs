@@ -8,9 +8,25 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class CheckForForceUpdateCommand : AsyncCommand
     {
+        [Inject]
+        public ConfigService _configService { private get; set; }
+
+        [Inject]
+        public CommandFactory _commandFactory { private get; set; }
+
         protected override IEnumerator Run()
         {
-            throw new System.NotImplementedException("J7");
+            var forceUpdateTo = Versioning.Version.GetVersionFromString(_configService.GetConfig<GeneralConfig>().forceUpdateTo);
+            if (Versioning.Version.Load().IsLowerThan(forceUpdateTo))
+            {
+                SBDebug.AddBreadcrumb("Force update to " + forceUpdateTo);
+                // The Application context has no dialog stack, so the prompt is loaded on its own. It
+                // never closes, and the wait blocks the launch.
+                var loadPrompt = _commandFactory.Get<LoadSceneAdditiveCommand<ForceUpdateRoot>>();
+                yield return loadPrompt.ExecuteAsync();
+                yield return loadPrompt.LoadedSceneRoot.Open();
+                yield return loadPrompt.LoadedSceneRoot.WaitForInput();
+            }
         }
     }
 }

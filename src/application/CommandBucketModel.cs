@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace alsanor.spiritbubbles.application
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class CommandBucketModel
     {
+        public List<SbsCommand> commands = new List<SbsCommand>();
     }
 }

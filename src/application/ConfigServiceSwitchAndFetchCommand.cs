@@ -8,9 +8,13 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class ConfigServiceSwitchAndFetchCommand : AsyncCommand
     {
+        [Inject]
+        public ConfigService _configService { private get; set; }
+
         protected override IEnumerator Run()
         {
-            throw new System.NotImplementedException("J7");
+            _configService.SwitchEnvironment(SbsEnvironment.CurrentId);
+            yield return _configService.Fetch();
         }
     }
 }

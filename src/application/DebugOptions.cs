@@ -80,7 +80,13 @@ namespace alsanor.spiritbubbles.application
 
         private static void Save()
         {
-            PlayerPrefs.SetString(PLAYER_PREFS_KEY, JsonMapper.ToJson(Instance));
+            // The fields one by one: the mapper would also follow the static Instance property.
+            var fields = new Dictionary<string, object>();
+            foreach (FieldInfo field in typeof(DebugOptions).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                fields[field.Name] = field.GetValue(Instance);
+            }
+            PlayerPrefs.SetString(PLAYER_PREFS_KEY, JsonMapper.ToJson(fields));
             PlayerPrefs.Save();
         }
     }

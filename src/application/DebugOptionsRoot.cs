@@ -290,8 +290,15 @@ namespace alsanor.spiritbubbles.application
 
 		private void HandleResetProgressButtonClicked()
 		{
+			_userDataModel.progress = new UserProgress();
+			_commandFactory.Get<SaveUserDataCommand>().Execute();
+			_applicationSignals.loadCitySignal.Dispatch(null);
 		}
 
+		/// <summary>
+		/// Beats the levels from..to of the branch in the current city, up to the tier of the button
+		/// (the first button beats tier 1), then reloads the city.
+		/// </summary>
 		private void HandleBeatLevelsButton(Button sender)
 		{
 			int cityIndex = _userDataModel.progress.worldProgress.currentCity;
@@ -300,6 +307,13 @@ namespace alsanor.spiritbubbles.application
 			int end = int.Parse(beatLevelsToField.text);
 
 			int multiply = beatLevelsButtons.IndexOf(sender) + 1;
+			for (int level = start; level <= end; level++)
+			{
+				_commandFactory.Get<alsanor.spiritbubbles.gameplay.SetLevelProgressCommand>().Execute(
+					new alsanor.spiritbubbles.city.NodePath(cityIndex, branch, level), new alsanor.spiritbubbles.city.LevelProgress(multiply, 0));
+			}
+			_commandFactory.Get<SaveUserDataCommand>().Execute();
+			_applicationSignals.loadCitySignal.Dispatch(null);
 		}
 
 		protected override bool HandleBackButton() {

@@ -64,6 +64,7 @@ namespace alsanor.spiritbubbles.application
 					if(friendsDict.TryGetValue("data", out friendsData))
 					{
 						System.Collections.Generic.IList<object> friendList = (System.Collections.Generic.IList<object>)friendsData;
+						_facebookModel.friendDataList.Clear();
 						for(int i = 0; i < friendList.Count; i++)
 						{
 							System.Collections.Generic.IDictionary<string, object> friend = (System.Collections.Generic.IDictionary<string, object>)friendList[i];

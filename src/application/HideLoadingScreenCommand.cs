@@ -1,4 +1,5 @@
 using System.Collections;
+using DG.Tweening;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.application
@@ -10,7 +11,12 @@ namespace alsanor.spiritbubbles.application
     {
         protected override IEnumerator Run()
         {
-            throw new System.NotImplementedException("J2");
+            LoadingScreenRoot loadingScreen = SceneRoot.GetInstance<LoadingScreenRoot>();
+            if (loadingScreen != null)
+            {
+                yield return loadingScreen.canvasGroup.DOFade(0f, LoadingScreenRoot.FADE_DURATION).SetUpdate(true).WaitForCompletion();
+                Destroy(loadingScreen.gameObject);
+            }
         }
     }
 }

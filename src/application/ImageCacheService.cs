@@ -36,7 +36,10 @@ namespace alsanor.spiritbubbles.application
 
         public void AddImageData(string id, byte[] data)
         {
-            throw new System.NotImplementedException("J35");
+            var texture = new Texture2D(2, 2);
+            texture.LoadImage(data);
+            _sprites[id] = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            _cacheUpdatedSignal.Dispatch();
         }
     }
 }

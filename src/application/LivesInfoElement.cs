@@ -118,14 +118,14 @@ namespace alsanor.spiritbubbles.application
         }
 
         /// <summary>
-        /// Refreshes both labels once per frame and ends when _isUpdating is cleared.
+        /// Refreshes both labels once per frame while _isUpdating is set.
         /// </summary>
         private IEnumerator UpdateLivesRoutine(IUserInventoryReadonly inventory, LivesConfig livesConfig)
         {
             _isUpdating = true;
-            while (_isUpdating)
+            while (true)
             {
-                UpdateLivesInternal(inventory, livesConfig);
+                if (_isUpdating) UpdateLivesInternal(inventory, livesConfig);
                 yield return null;
             }
         }
@@ -137,7 +137,7 @@ namespace alsanor.spiritbubbles.application
 
         private IEnumerator AnimateLivesOverTimeRoutine(int livesMax, float duration)
         {
-            // Clearing the flag ends UpdateLivesRoutine, so it no longer overwrites the labels
+            // Clearing the flag pauses UpdateLivesRoutine, so it does not overwrite the labels
             // during the count-up.
             _isUpdating = false;
             // Counts from 1 to livesMax over the duration, e.g. 5 lives over 1.5 s shows a new

@@ -1,5 +1,7 @@
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.listofscreens;
 using System.Collections;
+using UnityEngine.SceneManagement;
 
 namespace alsanor.spiritbubbles.application
 {
@@ -13,9 +15,18 @@ namespace alsanor.spiritbubbles.application
         [Inject]
         public CommandFactory _commandFactory { private get; set; }
 
+        [Inject]
+        public ApplicationSignals _applicationSignals { private get; set; }
+
         protected override IEnumerator Run()
         {
-            yield break;
+            SBDebug.AddBreadcrumb("Load ListOfScreens");
+            yield return SceneManager.LoadSceneAsync("ListOfScreens");
+
+            // The scene reports itself loaded so later switches are accepted; close returns to the
+            // city.
+            SceneRoot.GetInstance<ListOfScreensRoot>().closeButton.AddClickListener(() => _applicationSignals.loadCitySignal.Dispatch(null));
+            _applicationSignals.contextFinishedLoading.Dispatch("ListOfScreens");
         }
     }
 }

@@ -1,3 +1,7 @@
+using System.IO;
+using Alsanor.LitJSON;
+using UnityEngine;
+
 namespace alsanor.spiritbubbles.application
 {
     /// <summary>
@@ -19,14 +23,19 @@ namespace alsanor.spiritbubbles.application
             }
         }
 
+        private static string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "local_history.json"); }
+        }
+
         public static void Save()
         {
-            throw new System.NotImplementedException("J8");
+            File.WriteAllText(FilePath, JsonMapper.ToJson(Instance));
         }
 
         private static LocalHistorySerialized Load()
         {
-            throw new System.NotImplementedException("J8");
+            return File.Exists(FilePath) ? JsonMapper.ToObject<LocalHistorySerialized>(File.ReadAllText(FilePath)) : new LocalHistorySerialized();
         }
     }
 }

@@ -9,6 +9,7 @@ namespace alsanor.spiritbubbles.application
         public bool neverShowAgain;
         public bool didNotLikeCurrentVersion;
         public DateTime lastShowedAt = LocalHistorySerialized.Constants.INVALID_TIMESTAMP;
+        public string lastShowedVersion;
     }
 
     /// <summary>
@@ -50,14 +51,22 @@ namespace alsanor.spiritbubbles.application
             amountOfDollarsSpent += amount;
         }
 
+        /// <summary>
+        /// An update when the prompt was last shown in an earlier version of the game.
+        /// </summary>
         public bool ShouldRateMeBeConsideredUpdate()
         {
-            throw new NotImplementedException("J18");
+            return rateMe.lastShowedAt != Constants.INVALID_TIMESTAMP && rateMe.lastShowedVersion != Versioning.Version.Load().ToString();
         }
 
+        /// <summary>
+        /// A forced prompt shows once.
+        /// </summary>
         public void OnShowRateMe()
         {
-            throw new NotImplementedException("J18");
+            rateMe.forceTrigger = false;
+            rateMe.lastShowedAt = DateTime.UtcNow;
+            rateMe.lastShowedVersion = Versioning.Version.Load().ToString();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Alsanor.Signals;
 using UnityEngine;
 
@@ -6,11 +7,12 @@ namespace alsanor.spiritbubbles.application
 {
     /// <summary>
     /// Native local notifications. OnShouldScheduleLocalNotifications tells the listeners when to
-    /// schedule theirs.
+    /// schedule theirs: when the app goes to the background. Coming back clears them all.
     /// </summary>
     public class LocalNotificationServiceEngine : MonoBehaviour, ILocalNotificationServiceEngine
     {
         private readonly Signal _onShouldScheduleLocalNotifications = new Signal();
+        private readonly List<string> _scheduled = new List<string>();
 
         public Signal OnShouldScheduleLocalNotifications
         {
@@ -19,12 +21,26 @@ namespace alsanor.spiritbubbles.application
 
         public void ScheduleNotification(string message, string body, TimeSpan delay)
         {
-            throw new NotImplementedException("J37");
+            _scheduled.Add(message);
+            Debug.Log("Local notification scheduled in " + (long)delay.TotalSeconds + " s: " + message + " - " + body);
         }
 
         public void RequestPermissions()
         {
-            throw new NotImplementedException("J37");
+            Debug.Log("Local notifications: permission requested");
+        }
+
+        private void OnApplicationPause(bool paused)
+        {
+            if (paused)
+            {
+                _onShouldScheduleLocalNotifications.Dispatch();
+            }
+            else
+            {
+                Debug.Log("Local notifications cleared: " + _scheduled.Count);
+                _scheduled.Clear();
+            }
         }
     }
 }

@@ -57,14 +57,21 @@ namespace alsanor.spiritbubbles.application
         private Coroutine _updateWatchVideoButtonRoutine;
 
         /// <summary>
-        /// These values are read once in OnPostConstruct to build the tracking data, so calls made
-        /// after that do not change it.
+        /// Builds the screen's tracking data from these values and tracks Show. It is called once,
+        /// before the screen opens.
         /// </summary>
         public void ConfigureLocationForTracking(bool inGameplay, string flowForTracking, TierPath locationInCity)
         {
             _inGameplay = inGameplay;
             _flowForTracking = flowForTracking;
             _locationInCity = locationInCity;
+
+            // One tracking object for this screen, reused by the refill, coins, extended-lives and
+            // video paths.
+            _hardCurrencyFlowTrackingData =
+                new HardCurrencyFlowTrackingData("refill_lives", _flowForTracking, _inGameplay, _locationInCity);
+            _commandFactory.Get<TrackHardCurrencyFunnelCommand>().Execute(
+                _hardCurrencyFlowTrackingData, HardCurrencyFunnelStep.Show);
         }
         
         private int GetLivesMax()
@@ -104,13 +111,6 @@ namespace alsanor.spiritbubbles.application
             
             watchVideoButton.AddClickListener(HandleWatchVideoButtonPressed);
             SetupWatchVideoPanel();
-            
-            // One tracking object for this screen, reused by the refill, coins, extended-lives and
-            // video paths.
-            _hardCurrencyFlowTrackingData =
-                new HardCurrencyFlowTrackingData("refill_lives", _flowForTracking, _inGameplay, _locationInCity);
-            _commandFactory.Get<TrackHardCurrencyFunnelCommand>().Execute(
-                _hardCurrencyFlowTrackingData, HardCurrencyFunnelStep.Show);
         }
 
         protected override void OnNoConnection()

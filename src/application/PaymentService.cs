@@ -399,7 +399,7 @@ namespace alsanor.spiritbubbles.application
 			}
 
 			// BD-571 add parameters needed for the revenue event
-			trackingData["item"] = "coins";
+			trackingData["item"] = ConfigService != null && ConfigService.GetConfig<CoinsShopConfig>().IsExtraShopItem(transaction.productId) ? "extended_lives" : "coins";
 
 
 			return trackingData;

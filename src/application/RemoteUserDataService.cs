@@ -1,13 +1,61 @@
+using System.Collections;
+using Alsanor.LitJSON;
+using Alsanor.Services;
+using Alsanor.Services.Core.Data;
+using Promises;
+
 namespace alsanor.spiritbubbles.application
 {
     /// <summary>
-    /// Keeps the user data in the server's key-value buckets.
+    /// Keeps the user data in the server's key-value buckets. It remembers the server's copies as
+    /// last read or written; they are null until then, or when the server has none.
     /// </summary>
     public class RemoteUserDataService
     {
+        private JsonSerializedSBSData _progress;
+        private JsonSerializedSBSData _inventory;
+
         public void Init()
         {
-            throw new System.NotImplementedException("J8");
+            _progress = null;
+            _inventory = null;
+        }
+
+        public IEnumerator Fetch()
+        {
+            Promise<JsonSerializedSBSData> progress = SBS.KeyValueStore.ReadFromBucketAsync(SbsBucketNames.USER_PROGRESS);
+            Promise<JsonSerializedSBSData> inventory = SBS.KeyValueStore.ReadFromBucketAsync(SbsBucketNames.USER_INVENTORY);
+            while (progress.state == PromiseState.Pending || inventory.state == PromiseState.Pending)
+            {
+                yield return null;
+            }
+            progress.OnFulfilled += data => _progress = data;
+            inventory.OnFulfilled += data => _inventory = data;
+        }
+
+        public UserProgress GetProgress()
+        {
+            return _progress == null ? null : UserProgress.FromSbsData(_progress);
+        }
+
+        public UserInventory GetSharedInventory()
+        {
+            return _inventory == null ? null : JsonMapper.ToObject<UserInventory>(_inventory.Serialize());
+        }
+
+        /// <summary>
+        /// Nothing is written while the player is not authenticated.
+        /// </summary>
+        public void Save(UserDataModel userDataModel)
+        {
+            if (!SbsService.IsAuthenticated())
+            {
+                return;
+            }
+            var progress = userDataModel.progress.ToSbsData();
+            var inventory = new JsonSerializedSBSData(JsonMapper.ToJson(userDataModel.inventory));
+            SBS.KeyValueStore.WriteToBucketAsync(SbsBucketNames.USER_PROGRESS, progress).OnFulfilled += written => _progress = progress;
+            SBS.KeyValueStore.WriteToBucketAsync(SbsBucketNames.USER_INVENTORY, inventory).OnFulfilled += written => _inventory = inventory;
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 
@@ -14,45 +16,114 @@ namespace alsanor.spiritbubbles.application
         public ResourceBarPanel resourceBarPanel;
         public DailyChallengePanel dailyChallengePanel;
 
+        private const float COUNT_UP_DURATION = 1f;
+
+        [Inject]
+        public city.CityModel _cityModel { private get; set; }
+
+        [Inject]
+        public UserDataModel _userDataModel { private get; set; }
+
+        [Inject]
+        public AuxEnginesHolder _auxEnginesHolder { private get; set; }
+
+        public override void OnPostConstruct()
+        {
+            uiCamera.depth = city.UICameraDepthHelper.GetUICameraDepthViaSceneRoot(this);
+            resourceBarPanel.Setup(_cityModel.GetResources, _userDataModel.GetInventory().GetCoins);
+            _citySignals.dailyChallengeSignals.tickDailyChallenge.AddListener(dailyChallengePanel.UpdateTimer);
+            _citySignals.dailyChallengeSignals.timeUpDailyChallenge.AddListener(HandleDailyChallengeTimeUp);
+            RefreshDailyChallengePanel();
+        }
+
+        [Inject]
+        public ConfigService _configService { private get; set; }
+
+        [Inject]
+        public IDailyChallengeItemDescriptionsConfig _dailyChallengeItemDescriptions { private get; set; }
+
+        [Inject]
+        public city.CitySignals _citySignals { private get; set; }
+
+        public void OnDestroy()
+        {
+            _citySignals.dailyChallengeSignals.tickDailyChallenge.RemoveListener(dailyChallengePanel.UpdateTimer);
+            _citySignals.dailyChallengeSignals.timeUpDailyChallenge.RemoveListener(HandleDailyChallengeTimeUp);
+        }
+
+        /// <summary>
+        /// An expired challenge leaves the bar until the next one is set up.
+        /// </summary>
+        private void HandleDailyChallengeTimeUp(string uuid)
+        {
+            dailyChallengePanel.gameObject.SetActive(false);
+        }
+
         public void FreezeDisplayAmountLabels()
         {
-            throw new System.NotImplementedException("J10");
+            resourceBarPanel.SetFrozen(true);
         }
 
         public void UnfreezeDisplayAmountLabels()
         {
-            throw new System.NotImplementedException("J10");
+            resourceBarPanel.SetFrozen(false);
         }
 
         public void RefreshDailyChallengePanel()
         {
-            throw new System.NotImplementedException("J17");
+            dailyChallengePanel.Setup(_userDataModel.GetInventory().GetDailyChallengeModel(), _configService.GetConfig<DailyChallengeConfig>(),
+                _dailyChallengeItemDescriptions, uiCamera);
         }
 
         public Coroutine CountUpResources(ResourceCollection collection, Vector2 origin)
         {
-            throw new System.NotImplementedException("J10");
+            return StartCoroutine(resourceBarPanel.CountUp(0, collection, COUNT_UP_DURATION));
         }
 
         public Coroutine CountUpDailyChallengeItem(GameplayResultsParameters.DailyChallengeItem dailyChallengeItem, Vector2 origin)
         {
-            throw new System.NotImplementedException("J17");
+            return StartCoroutine(CountUpDailyChallengeItemRoutine(dailyChallengeItem, origin));
+        }
+
+        /// <summary>
+        /// The item flies from the origin to the panel's icon; the panel's count then shows the
+        /// cleared level.
+        /// </summary>
+        private IEnumerator CountUpDailyChallengeItemRoutine(GameplayResultsParameters.DailyChallengeItem dailyChallengeItem, Vector2 origin)
+        {
+            yield return _auxEnginesHolder.flyingIconOverlayEngine.AnimateDailyChallengeItem(dailyChallengeItem, origin, dailyChallengePanel.GetItemLocation());
+            RefreshDailyChallengePanel();
         }
 
         public Coroutine CountUpCoins(int amount, Vector2 origin)
         {
-            throw new System.NotImplementedException("J10");
+            return StartCoroutine(resourceBarPanel.CountUp(amount, new ResourceCollection(), COUNT_UP_DURATION));
         }
 
         public Coroutine CountUpBoosts(List<Boost> boosts, Vector2 origin)
         {
-            throw new System.NotImplementedException("J10");
+            return StartCoroutine(CountUpBoostsRoutine(boosts, origin));
+        }
+
+        private IEnumerator CountUpBoostsRoutine(List<Boost> boosts, Vector2 origin)
+        {
+            yield return _auxEnginesHolder.flyingIconOverlayEngine.AnimateBoostsSequence(boosts, origin).WaitForCompletion();
         }
 
         public Coroutine CountUpCoinsResourcesAndDailyChallengeItem(int coinAmount, ResourceCollection resourceCollection,
             GameplayResultsParameters.DailyChallengeItem dailyChallengeItem, Vector2 origin)
         {
-            throw new System.NotImplementedException("J10");
+            return StartCoroutine(CountUpCoinsResourcesAndDailyChallengeItemRoutine(coinAmount, resourceCollection, dailyChallengeItem, origin));
+        }
+
+        private IEnumerator CountUpCoinsResourcesAndDailyChallengeItemRoutine(int coinAmount, ResourceCollection resourceCollection,
+            GameplayResultsParameters.DailyChallengeItem dailyChallengeItem, Vector2 origin)
+        {
+            if (dailyChallengeItem.wasItemFound)
+            {
+                CountUpDailyChallengeItem(dailyChallengeItem, origin);
+            }
+            yield return resourceBarPanel.CountUp(coinAmount, resourceCollection ?? new ResourceCollection(), COUNT_UP_DURATION);
         }
 
         public Camera GetCamera()

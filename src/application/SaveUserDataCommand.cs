@@ -7,9 +7,19 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class SaveUserDataCommand : BaseCommand
     {
+        [Inject]
+        public UserDataModel _userDataModel { private get; set; }
+
+        [Inject]
+        public LocalUserDataService _localUserDataService { private get; set; }
+
+        [Inject]
+        public RemoteUserDataService _remoteUserDataService { private get; set; }
+
         public void Execute()
         {
-            throw new System.NotImplementedException("J8");
+            _localUserDataService.Save(_userDataModel);
+            _remoteUserDataService.Save(_userDataModel);
         }
     }
 }

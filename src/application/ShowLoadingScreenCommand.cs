@@ -1,4 +1,6 @@
 using System.Collections;
+using DG.Tweening;
+using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.application
@@ -8,9 +10,19 @@ namespace alsanor.spiritbubbles.application
     /// </summary>
     public class ShowLoadingScreenCommand : AsyncCommand
     {
+        [Inject]
+        public CommandFactory _commandFactory { private get; set; }
+
         protected override IEnumerator Run()
         {
-            throw new System.NotImplementedException("J2");
+            if (SceneRoot.GetInstance<LoadingScreenRoot>() == null)
+            {
+                LoadSceneAdditiveCommand<LoadingScreenRoot> loadCommand = _commandFactory.Get<LoadSceneAdditiveCommand<LoadingScreenRoot>>();
+                yield return loadCommand.ExecuteAsync();
+                CanvasGroup canvasGroup = loadCommand.LoadedSceneRoot.canvasGroup;
+                canvasGroup.alpha = 0f;
+                yield return canvasGroup.DOFade(1f, LoadingScreenRoot.FADE_DURATION).SetUpdate(true).WaitForCompletion();
+            }
         }
     }
 }

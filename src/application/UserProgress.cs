@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Alsanor.LitJSON;
 using Alsanor.Services.Core.Data;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
@@ -18,12 +19,12 @@ namespace alsanor.spiritbubbles.application
 
         public static UserProgress FromSbsData(JsonSerializedSBSData data)
         {
-            throw new System.NotImplementedException("J8");
+            return JsonMapper.ToObject<UserProgress>(data.Data);
         }
 
         public JsonSerializedSBSData ToSbsData()
         {
-            throw new System.NotImplementedException("J8");
+            return new JsonSerializedSBSData(JsonMapper.ToJson(this));
         }
 
         /// <summary>
@@ -50,9 +51,26 @@ namespace alsanor.spiritbubbles.application
             return cityProgress;
         }
 
+        /// <summary>
+        /// The highest beaten tier of the furthest main-branch level of the furthest city; the
+        /// empty path when nothing is beaten.
+        /// </summary>
         public TierPath GetMaxTierPath()
         {
-            throw new System.NotImplementedException("J8");
+            TierPath max = new TierPath();
+            foreach (CityProgress cityProgress in cityProgresses.Values)
+            {
+                foreach (KeyValuePair<string, LevelProgress> level in cityProgress.levelsProgress)
+                {
+                    string[] parts = level.Key.Split('-');
+                    NodePath path = new NodePath(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]));
+                    if (path.IsOnTheMainBranch() && level.Value.highestBeatenTier > 0 && path.ToCityAndLevel() > max.nodePath.ToCityAndLevel())
+                    {
+                        max = new TierPath(path, level.Value.highestBeatenTier);
+                    }
+                }
+            }
+            return max;
         }
 
         public bool IsTutorialCompleted(string tutorialId)

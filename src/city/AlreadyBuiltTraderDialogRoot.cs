@@ -1,4 +1,5 @@
-using System;
+using TMPro;
+using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.city
@@ -8,9 +9,22 @@ namespace alsanor.spiritbubbles.city
     /// </summary>
     public class AlreadyBuiltTraderDialogRoot : AnimatedModalSceneRoot
     {
+        public Button closeButton;
+        public TextMeshProUGUI nameLabel;
+        public TextMeshProUGUI descriptionLabel;
+
+        [Inject]
+        public CityModel _cityModel { private get; set; }
+
+        public override void OnPostConstruct()
+        {
+            closeButton.AddClickListener(Dismiss);
+        }
+
         public void Configure(NodePath nodePath)
         {
-            throw new NotImplementedException("J14");
+            nameLabel.text = LocalizationHelpers.GetBuildingName(_cityModel, nodePath);
+            descriptionLabel.text = LocalizationHelpers.GetAlreadyBuiltText(BuildingType.Trader);
         }
     }
 }

@@ -69,5 +69,11 @@ namespace alsanor.spiritbubbles.city
         {
             Dismiss(BuildResult.None());
         }
+
+        protected override bool HandleBackButton()
+        {
+            HandleCloseButtonClicked();
+            return true;
+        }
     }
 }

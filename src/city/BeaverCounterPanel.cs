@@ -1,4 +1,5 @@
-using System;
+using TMPro;
+using UnityEngine.UI;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city.config;
@@ -10,9 +11,13 @@ namespace alsanor.spiritbubbles.city
     /// </summary>
     public class BeaverCounterPanel : MonoBehaviour
     {
+        public TextMeshProUGUI countLabel;
+        public Image builderIcon;
+
         public void Configure(int collectedBuilders, int requiredBuilders, BuilderDescriptionConfigEntry builderDescription, IBuildersDependentConfig buildersDependentConfig)
         {
-            throw new NotImplementedException("J14");
+            countLabel.text = L.Format(LocaKeys.GENERAL_x_of_y_label, collectedBuilders, requiredBuilders);
+            builderIcon.sprite = builderDescription == null ? null : builderDescription.icon;
         }
     }
 }

@@ -1,51 +1,69 @@
-using System;
 using Alsanor.Signals;
 using DG.Tweening;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using alsanor.spiritbubbles.gameplay;
 
 namespace alsanor.spiritbubbles.city
 {
     /// <summary>
     /// One boost tile of BoostShopPanelWithOptions; a tap raises buttonPressedSignal with its boost.
+    /// A locked tile shows the level that unlocks it instead of the amount.
     /// </summary>
     public class BoostShopPanelItem : MonoBehaviour
     {
+        public Button button;
+        public TextMeshProUGUI nameLabel;
+        public TextMeshProUGUI amountLabel;
+        public TextMeshProUGUI unlockLevelLabel;
+        public Image lockIcon;
+        public GameObject recommendedMarker;
+
         public Signal<BoostType> buttonPressedSignal = new Signal<BoostType>();
+
+        private BoostType _boostType;
+
+        private void Awake()
+        {
+            button.AddClickListener(() => buttonPressedSignal.Dispatch(_boostType));
+        }
 
         public void SetLocked(bool isLocked)
         {
-            throw new NotImplementedException("J11");
+            lockIcon.enabled = isLocked;
+            amountLabel.enabled = !isLocked;
+            unlockLevelLabel.enabled = isLocked;
         }
 
         public void SetRecommended(bool isRecommended)
         {
-            throw new NotImplementedException("J11");
+            recommendedMarker.SetActive(isRecommended);
         }
 
         public void SetBoostType(BoostType boostType)
         {
-            throw new NotImplementedException("J11");
+            _boostType = boostType;
         }
 
         public void SetBoostName(string boostName)
         {
-            throw new NotImplementedException("J11");
+            nameLabel.text = boostName;
         }
 
         public void SetUnlockLevel(int unlockLevel)
         {
-            throw new NotImplementedException("J11");
+            unlockLevelLabel.text = L.Format(LocaKeys.CITY_start_level_unlock_first, unlockLevel);
         }
 
         public void SetAmount(int amount)
         {
-            throw new NotImplementedException("J11");
+            amountLabel.text = L.Format(LocaKeys.GENERAL_x_label, amount);
         }
 
         public Tween CreateAnimation()
         {
-            throw new NotImplementedException("J11");
+            return transform.DOScale(0f, 0.3f).From().SetEase(Ease.OutBack);
         }
     }
 }

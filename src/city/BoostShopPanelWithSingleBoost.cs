@@ -24,11 +24,10 @@ public class BoostShopPanelWithSingleBoost : BaseBoostShopPanel{
 
 	public override void Setup(IUserInventoryReadonly userInventory, BoostType recommendedBoostType, System.Collections.Generic.Dictionary<BoostType, bool> unlockedBoosts, System.Collections.Generic.Dictionary<BoostType, int> unlockLevels){
 		_userInventory = userInventory;
-		// This stores the value before the None fallback, so with no recommendation Update never
-		// refreshes the count that Setup showed for RemoveHinge.
-		_boostType = recommendedBoostType;
+		// With no recommendation the panel shows RemoveHinge, and Update keeps that count current.
 		if(recommendedBoostType == BoostType.None)
 			recommendedBoostType = BoostType.RemoveHinge;
+		_boostType = recommendedBoostType;
 		// Both dictionaries need an entry for the shown boost type, or the indexer throws.
 		var   unlocked = unlockedBoosts[recommendedBoostType];
 		amountText.text = L.Format(LocaKeys.GENERAL_x_label, userInventory.GetBoostAmount(recommendedBoostType));

@@ -1,15 +1,68 @@
-using System;
+using System.Collections;
+using TMPro;
+using UnityEngine.UI;
+using alsanor.spiritbubbles.application;
+using alsanor.spiritbubbles.city.config;
+using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.city
 {
     /// <summary>
-    /// Opened on a tap on an unbuilt factory site.
+    /// Opened on a tap on an unbuilt factory site. With its builders collected, build opens the
+    /// factory type picker and passes on what was built there; otherwise show-me points at the
+    /// missing builders.
     /// </summary>
     public class BuildFactoryDialogRoot : BaseBuildDialogRoot
     {
+        public Button closeButton;
+        public Button buildButton;
+        public Button showMeButton;
+        public TextMeshProUGUI nameLabel;
+        public BeaverCounterPanel beaverCounterPanel;
+
+        [Inject]
+        public CommandFactory _commandFactory { private get; set; }
+        [Inject]
+        public CityModel _cityModel { private get; set; }
+        [Inject]
+        public IBuilderDescriptionsConfig _builderDescriptionsConfig { private get; set; }
+
+        private NodePath _nodePath;
+        private IBuildersDependentConfig _buildersDependentConfig;
+
+        public override void OnPostConstruct()
+        {
+            closeButton.AddClickListener(HandleCloseButtonClicked);
+            buildButton.AddClickListener(HandleBuildButtonClicked);
+            showMeButton.AddClickListener(() => Dismiss(BuildResult.ShowMeMissingBuilders(_buildersDependentConfig)));
+        }
+
         public override void Configure(NodePath nodePath)
         {
-            throw new NotImplementedException("J12");
+            _nodePath = nodePath;
+            _buildersDependentConfig = _cityModel.GetBuildersDependentNodeAt(nodePath);
+            nameLabel.text = LocalizationHelpers.GetBuildingName(_cityModel, nodePath);
+            int collectedBuilders = _cityModel.GetAmountOfBuildersCollectedForBuilding(nodePath);
+            int requiredBuilders = _cityModel.GetAmountOfBuildersNeededForBuilding(nodePath);
+            beaverCounterPanel.Configure(collectedBuilders, requiredBuilders, _builderDescriptionsConfig.GetDescriptionForType(_buildersDependentConfig.GetBuilderType()), _buildersDependentConfig);
+            bool hasEnoughBuilders = collectedBuilders >= requiredBuilders;
+            buildButton.gameObject.SetActive(hasEnoughBuilders);
+            showMeButton.gameObject.SetActive(!hasEnoughBuilders);
+        }
+
+        private void HandleBuildButtonClicked()
+        {
+            StartCoroutine(SelectTypeRoutine());
+        }
+
+        private IEnumerator SelectTypeRoutine()
+        {
+            var dialogCommand = _commandFactory.Get<ShowModalDialogCommand<SelectFactoryTypeDialogRoot, BuildResult>>();
+            yield return dialogCommand.ExecuteAsync(root => root.Configure(_nodePath));
+            if (dialogCommand.UserAction != null && dialogCommand.UserAction.type == BuildResult.Type.Built)
+            {
+                Dismiss(dialogCommand.UserAction);
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.city
@@ -8,9 +7,29 @@ namespace alsanor.spiritbubbles.city
     /// </summary>
     public class CityMapController : BaseCommandController
     {
+        [Inject]
+        public ICityEngine _cityEngine { private get; set; }
+
         protected override void OnPostConstruct()
         {
-            throw new NotImplementedException("J11");
+            _cityEngine.LevelSelectedSignal.AddListener(HandleLevelSelected);
+            _cityEngine.BuildingSelectedSignal.AddListener(HandleBuildingSelected);
+        }
+
+        protected override void OnDeconstruct()
+        {
+            _cityEngine.LevelSelectedSignal.RemoveListener(HandleLevelSelected);
+            _cityEngine.BuildingSelectedSignal.RemoveListener(HandleBuildingSelected);
+        }
+
+        private void HandleLevelSelected(NodePath nodePath)
+        {
+            _commandFactory.Get<HandleLevelSelectedCommand>().ExecuteAsync(nodePath, default(StartLevelDialogHighlightData));
+        }
+
+        private void HandleBuildingSelected(NodePath nodePath, BuildingSelectionType selectionType)
+        {
+            _commandFactory.Get<HandleBuildingSelectedCommand>().ExecuteAsync(nodePath, selectionType);
         }
     }
 }

@@ -16,6 +16,8 @@ namespace alsanor.spiritbubbles.city
         public Dictionary<string, BuildingProgress> buildingsProgress = new Dictionary<string, BuildingProgress>();
         public ResourceCollection gatheredResources = new ResourceCollection();
 
+        private const int TIERS_PER_LEVEL = 3;
+
         private ResourceCollection _cachedResources;
 
         public LevelProgress GetLevelProgress(NodePath nodePath)
@@ -60,9 +62,21 @@ namespace alsanor.spiritbubbles.city
             _cachedResources = null;
         }
 
+        /// <summary>
+        /// Levels with every tier beaten. Progress holds no config, so a level counts once its
+        /// highest beaten tier reaches the tier count every level of the content has.
+        /// </summary>
         public int CountMasteredLevels()
         {
-            throw new NotImplementedException("J38");
+            int mastered = 0;
+            foreach (LevelProgress levelProgress in levelsProgress.Values)
+            {
+                if (levelProgress.highestBeatenTier >= TIERS_PER_LEVEL)
+                {
+                    mastered++;
+                }
+            }
+            return mastered;
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using System.Collections;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
@@ -6,13 +6,78 @@ using alsanor.spiritbubbles.foundation;
 namespace alsanor.spiritbubbles.city
 {
     /// <summary>
-    /// Opens the city, from the launch (no results) or from a level's results.
+    /// Opens the city, from the launch (no results) or from a level's results. Order: model, aux
+    /// scenes, background and map, loading screen hidden, the level's rewards counted in, the next
+    /// level revealed, the daily challenge, the node tutorials, and only without a tutorial the
+    /// next level's dialog.
     /// </summary>
     public class CityStartupCommand : BaseAsyncCommand
     {
+        [Inject] public CommandFactory _commandFactory { private get; set; }
+        [Inject] public CityModel _cityModel { private get; set; }
+        [Inject] public ICityEngine _cityEngine { private get; set; }
+        [Inject] public AuxEnginesHolder _auxEnginesHolder { private get; set; }
+        [Inject] public ApplicationSignals _applicationSignals { private get; set; }
+
         public Coroutine ExecuteAsync(GameplayResultsParameters gameplayResultsParameters)
         {
-            throw new NotImplementedException("J10");
+            return StartCoroutine(Run(gameplayResultsParameters));
+        }
+
+        private IEnumerator Run(GameplayResultsParameters results)
+        {
+            _commandFactory.Get<LoadCityConfigAndSetupMetagameCommand>().Execute();
+            _commandFactory.Get<RefreshDailyChallengeModelCommand>().Execute();
+
+            var loadResourceBarCommand = _commandFactory.Get<LoadSceneAdditiveCommand<ResourceBarRoot>>();
+            yield return loadResourceBarCommand.ExecuteAsync();
+            _auxEnginesHolder.resourceBarEngine = loadResourceBarCommand.LoadedSceneRoot;
+            var loadFlyingIconsCommand = _commandFactory.Get<LoadSceneAdditiveCommand<FlyingIconOverlayRoot>>();
+            yield return loadFlyingIconsCommand.ExecuteAsync();
+            _auxEnginesHolder.flyingIconOverlayEngine = loadFlyingIconsCommand.LoadedSceneRoot;
+
+            yield return _commandFactory.Get<LoadCityBackgroundCommand>().ExecuteAsync();
+            _cityEngine.LoadVisuals(_cityModel);
+            bool isUnlockHidden = _commandFactory.Get<HideRecentUnlockCommand>().Execute(results);
+
+            yield return _commandFactory.Get<HideLoadingScreenCommand>().ExecuteAsync();
+            _applicationSignals.contextFinishedLoading.Dispatch("City");
+
+            if (results != null)
+            {
+                yield return StartCoroutine(ApplyResultsRoutine(results, isUnlockHidden));
+            }
+
+            yield return _commandFactory.Get<DailyChallengeHandleIfCompleteCommand>().ExecuteAsync();
+
+            TryShowingCityTutorialsCommand tutorialsCommand = _commandFactory.Get<TryShowingCityTutorialsCommand>();
+            yield return tutorialsCommand.ExecuteAsync();
+            if (!tutorialsCommand.DidShowTutorial)
+            {
+                yield return _commandFactory.Get<AutoOpenNextLevelCommand>().ExecuteAsync(results);
+            }
+        }
+
+        /// <summary>
+        /// A won level's one-time coins, gathered resources and daily item are already saved; they
+        /// are counted into the resource bar, then a level the win unlocked is revealed.
+        /// </summary>
+        private IEnumerator ApplyResultsRoutine(GameplayResultsParameters results, bool isUnlockHidden)
+        {
+            if (results.isObjectiveComplete)
+            {
+                int coins = results.oneTimeRewards == null ? 0 : results.oneTimeRewards.coins;
+                Vector2 origin = new Vector2(Screen.width / 2f, Screen.height / 2f);
+                yield return _auxEnginesHolder.resourceBarEngine.CountUpCoinsResourcesAndDailyChallengeItem(coins, results.gatheredResources, results.dailyChallengeItemCollected, origin);
+            }
+
+            NodePath nextNodePath = _cityModel.GetNextLevelNode(results.startParameters.tierPath.nodePath);
+            if (isUnlockHidden && _cityModel.IsLevelUnlocked(nextNodePath))
+            {
+                _cityEngine.PrepNodeForReveal(nextNodePath);
+                yield return _cityEngine.PlayRevealNodeAnimation(nextNodePath);
+            }
+            _cityEngine.UpdateCity(_cityModel);
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using TMPro;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 
@@ -11,6 +11,9 @@ namespace alsanor.spiritbubbles.city
     public class FacebookScoreListItem : MonoBehaviour
     {
         public FacebookProfilePicture profilePicture;
+        public TextMeshProUGUI nameLabel;
+        public TextMeshProUGUI scoreLabel;
+        public TextMeshProUGUI placeLabel;
 
         public bool isPlayer;
 
@@ -18,12 +21,16 @@ namespace alsanor.spiritbubbles.city
 
         public void SetupFromUserData(FacebookUserData userData, int score, bool isPlayer)
         {
-            throw new NotImplementedException("J35");
+            this.isPlayer = isPlayer;
+            Score = score;
+            nameLabel.text = userData.Name;
+            scoreLabel.text = L.FormatNumber(score);
+            profilePicture.SetUserId(userData.UserId);
         }
 
         public void SetPlace(int place)
         {
-            throw new NotImplementedException("J35");
+            placeLabel.text = L.FormatNumber(place);
         }
     }
 }

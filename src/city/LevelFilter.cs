@@ -133,7 +133,7 @@ namespace alsanor.spiritbubbles.city
 			while (last > 1) {
 				last--;
 
-				var random = Random.Range (0, last);
+				var random = Random.Range (0, last + 1);
 				var node = _workingSet [random];
 				_workingSet [random] = _workingSet [last];
 				_workingSet [last] = node;

@@ -1,4 +1,3 @@
-using System;
 using alsanor.spiritbubbles.city.config;
 
 namespace alsanor.spiritbubbles.city
@@ -6,11 +5,12 @@ namespace alsanor.spiritbubbles.city
     public static class LevelNodeNameHelper
     {
         /// <summary>
-        /// The number a level node is shown with in the start-level dialog.
+        /// The number a level node is shown with in the start-level dialog: its place among the
+        /// city's level nodes, counted from 1 in config order.
         /// </summary>
         public static int GetNumber(NodePath nodePath, CityConfig cityConfig)
         {
-            throw new NotImplementedException("J11");
+            return cityConfig.levelNodes.FindIndex(levelNode => levelNode.path == nodePath) + 1;
         }
     }
 }

@@ -136,13 +136,12 @@ namespace alsanor.spiritbubbles.city
             command.Configure(_hardCurrencyFlowTrackingData);
             yield return command.ExecuteAsync(_nodePath);
 
+            // On failure the dialog stays open.
             if (command.WasSuccessful) {
                 _commandFactory.Get<application.PlaySoundCommand>().Execute(Sounds.City.TRADER_SUCCESFULL_TRADE, true);
                 _commandFactory.Get<application.PlaySoundCommand>().Execute(Sounds.UI.PURCHASE_SUCCESFULL,  true);
+                Dismiss(BuildResult.Built(command.netCoins, command.netResources, command.boosts));
             }
-
-            // Dismisses whether or not the deal succeeded. The sounds play only on success.
-            Dismiss(BuildResult.Built(command.netCoins, command.netResources, command.boosts));
         }
     }
 }

@@ -1,9 +1,30 @@
-using System;
 using System.Collections;
+using System.Collections.Generic;
 using alsanor.spiritbubbles.application;
+using alsanor.spiritbubbles.city.config;
 
 namespace alsanor.spiritbubbles.city
 {
+    /// <summary>
+    /// Moves a built factory to the given upgrade tier index.
+    /// </summary>
+    public class UpgradeFactoryTransaction : BaseCityTransaction
+    {
+        private readonly NodePath _nodePath;
+        private readonly int _tierIndex;
+
+        public UpgradeFactoryTransaction(NodePath nodePath, int tierIndex)
+        {
+            _nodePath = nodePath;
+            _tierIndex = tierIndex;
+        }
+
+        public override void Execute(CityConfig cityConfig, CityProgress cityProgress, Dictionary<string, object> trackingData)
+        {
+            cityProgress.GetBuildingProgress(_nodePath).factoryProgress.upgradeTierIndex = _tierIndex;
+        }
+    }
+
     /// <summary>
     /// Pays the coin price of a factory's next upgrade tier and moves the factory to it.
     /// </summary>
@@ -21,12 +42,23 @@ namespace alsanor.spiritbubbles.city
 
         protected override IEnumerator ExecuteTransactionAsync(NodePath nodePath)
         {
-            throw new NotImplementedException("J12");
+            FactoryUpgradeParameters parameters = _commandFactory.Get<CalculateFactoryUpgradeParametersCommand>().Execute(nodePath);
+            SpendCoinsCommand spendCoinsCommand = _commandFactory.Get<SpendCoinsCommand>();
+            yield return spendCoinsCommand.ExecuteAsync(parameters.upgradePrice, _hardCurrencyFlowTrackingData);
+
+            if (spendCoinsCommand.WasSuccessful)
+            {
+                _cityModel.ModifyCity(new UpgradeFactoryTransaction(nodePath, parameters.nextTierIndex), _trackingData);
+            }
+            else
+            {
+                WasSuccessful = false;
+            }
         }
 
         protected override string GetTransactionNameForTracking()
         {
-            throw new NotImplementedException("J12");
+            return "upgrade_factory";
         }
     }
 }

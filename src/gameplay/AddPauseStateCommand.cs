@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -7,9 +7,13 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class AddPauseStateCommand : BaseNoAllocCommand
     {
+        [Inject]
+        public PauseModel _pauseModel { private get; set; }
+
         public void Execute(PauseReason reason)
         {
-            throw new NotImplementedException("J21");
+            _pauseModel.reasons.Add(reason);
+            Time.timeScale = 0f;
         }
     }
 }

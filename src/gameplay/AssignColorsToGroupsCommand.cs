@@ -1,4 +1,5 @@
-using System;
+using System.Collections.Generic;
+using alsanor.spiritbubbles.gameplay.config;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
 
@@ -9,9 +10,22 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class AssignColorsToGroupsCommand : BaseCommand
     {
+        [Inject]
+        public BubbleColorModel _bubbleColorModel { private get; set; }
+
+        /// <summary>
+        /// Every group gets a different colour, drawn at random.
+        /// </summary>
         public void Execute(ResourceRewards resourceRewards)
         {
-            throw new NotImplementedException("J21");
+            List<BubbleColor> colors = EnumUtils.GetValues<BubbleColor>();
+            _bubbleColorModel.groupToColorMap.Clear();
+            foreach (ColorGroup group in EnumUtils.GetValues<ColorGroup>())
+            {
+                BubbleColor color = colors[UnityEngine.Random.Range(0, colors.Count)];
+                colors.Remove(color);
+                _bubbleColorModel.groupToColorMap[group] = color;
+            }
         }
     }
 }

@@ -22,9 +22,31 @@ namespace alsanor.spiritbubbles.gameplay
         /// The points of the trajectory from startPosition at angle degrees (0 is straight up):
         /// the start, each bounce and the end.
         /// </summary>
+        private const int MAX_BOUNCES = 2;
+
+        private readonly RaycastHit2D[] _castHits = new RaycastHit2D[20];
+
         public List<Vector3> GetTrajectory(Vector3 startPosition, float angle)
         {
-            throw new NotImplementedException("J22");
+            List<Vector3> trajectory = new List<Vector3> { startPosition };
+            CurrentPosition = startPosition;
+            CurrentDirection = Quaternion.Euler(0f, 0f, angle) * Vector3.up;
+            for (int bounce = 0; bounce <= MAX_BOUNCES; bounce++)
+            {
+                RaycastHit2D hit;
+                if (!ChooseFirstAppropriateHit(_castHits, PerformCast(_castHits), out hit))
+                {
+                    break;
+                }
+                CurrentPosition = CurrentPosition + CurrentDirection * hit.distance;
+                trajectory.Add(CurrentPosition);
+                if (!IsBouncingFromHit(hit))
+                {
+                    return trajectory;
+                }
+                CurrentDirection = Vector2.Reflect(CurrentDirection, hit.normal);
+            }
+            return trajectory;
         }
 
         protected abstract int PerformCast(RaycastHit2D[] castHits);
@@ -33,7 +55,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         protected virtual bool IsBouncingFromHit(RaycastHit2D hit)
         {
-            throw new NotImplementedException("J22");
+            return hit.collider.gameObject.CompareTag(Tags.WALL) || hit.collider.gameObject.CompareTag(Tags.BOUNCER);
         }
     }
 }

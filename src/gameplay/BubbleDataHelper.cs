@@ -7,9 +7,12 @@ namespace alsanor.spiritbubbles.gameplay
         /// <summary>
         /// Puts a bubble that left the grid into the falling state with its full falling time.
         /// </summary>
+        public const float FALLING_TIME = 3f;
+
         public static void MakeFalling(BubbleData bubble)
         {
-            throw new NotImplementedException("J23");
+            bubble.state = BubbleState.Falling;
+            bubble.fallingTimeLeft = FALLING_TIME;
         }
     }
 }

@@ -23,8 +23,34 @@ namespace alsanor.spiritbubbles.gameplay
         public Signal<BubbleData, LiftingBalloonData> BubbleLiftingBalloonCollisionSignal { get; private set; }
         public Signal<BubbleData, ShotBubbleObstacleType> BubbleObstacleCollidesSignal { get; private set; }
 
+        public Signal<BubbleData> BubbleReachedScreenTopSignal { get; private set; }
+
+        private const float SHOT_SPEED = 25f;
+        private const int MAX_BOUNCES_PER_STEP = 3;
+        private const float DROP_IMPULSE = 1f;
+
+        public BubbleBehaviour bubblePrefab;
+        public Transform bubblesContainer;
+
+        [Inject]
+        public HexGrid _hexGrid { private get; set; }
+
+        private BubbleBehaviour _shotBubble;
+        private Vector2 _shotDirection;
+        private readonly RaycastHit2D[] _castHits = new RaycastHit2D[20];
+        private int _shotCastMask;
+
+        private void Awake()
+        {
+            foreach (string layer in new[] { Layers.DEFAULT, Layers.GRID, Layers.SCREEN_TOP })
+            {
+                _shotCastMask |= 1 << LayerMask.NameToLayer(layer);
+            }
+        }
+
         public BubblesEngine()
         {
+            BubbleReachedScreenTopSignal = new Signal<BubbleData>();
             BubbleBubblePreCollidesSignal = new Signal<BubbleData, BubbleData>();
             BubbleBubbleCollidesSignal = new Signal<BubbleData, BubbleData>();
             BubbleLiftingBalloonCollisionSignal = new Signal<BubbleData, LiftingBalloonData>();
@@ -33,37 +59,79 @@ namespace alsanor.spiritbubbles.gameplay
 
         public void CreateBubble(GridBubbleVO gridBubble)
         {
-            throw new NotImplementedException("J21");
+            BubbleBehaviour behaviour = SpawnBubble(gridBubble.bubble, _hexGrid.ToWorldPosition(new IntVector2(gridBubble.gridX, gridBubble.gridY)));
+            GameElementPhysicsSetupHelper.ConfigureForGrid(behaviour);
         }
 
         public void UpdateBubblePhysicsConfiguration(BubbleData bubble)
         {
-            throw new NotImplementedException("J23");
+            BubbleBehaviour behaviour = GetBehaviourFromData<BubbleBehaviour>(bubble);
+            if (bubble.state == BubbleState.Grid)
+            {
+                if (_shotBubble == behaviour)
+                {
+                    _shotBubble = null;
+                }
+                GameElementPhysicsSetupHelper.ConfigureForGrid(behaviour);
+            }
+            else if (bubble.state == BubbleState.Falling)
+            {
+                GameElementPhysicsSetupHelper.ConfigureForFall(behaviour);
+            }
         }
 
         public void RemoveBubbles(List<BubbleData> bubbles)
         {
-            throw new NotImplementedException("J23");
+            foreach (BubbleData bubble in bubbles)
+            {
+                RemoveBubble(bubble);
+            }
         }
 
         public void RemoveBubble(BubbleData bubbleData)
         {
-            throw new NotImplementedException("J23");
+            BubbleBehaviour behaviour = DetachDataBehaviour<BubbleData, BubbleBehaviour>(bubbleData);
+            DetachDataBehaviour<GridNodeData, GridNodeBehaviour>(bubbleData.GridNodeData);
+            if (_shotBubble == behaviour)
+            {
+                _shotBubble = null;
+            }
+            Destroy(behaviour.gameObject);
         }
 
         public void DropBubbles(List<BubbleData> droppingBubbles)
         {
-            throw new NotImplementedException("J23");
+            foreach (BubbleData bubble in droppingBubbles)
+            {
+                DropBubble(bubble);
+            }
         }
 
+        /// <summary>
+        /// The bubble leaves the grid with a small random sideways push.
+        /// </summary>
         public void DropBubble(BubbleData droppingBubble)
         {
-            throw new NotImplementedException("J23");
+            BubbleBehaviour behaviour = GetBehaviourFromData<BubbleBehaviour>(droppingBubble);
+            if (_shotBubble == behaviour)
+            {
+                _shotBubble = null;
+            }
+            GameElementPhysicsSetupHelper.ConfigureForFall(behaviour);
+            behaviour.rigidbody2DHere.AddForce(new Vector2(UnityEngine.Random.Range(-DROP_IMPULSE, DROP_IMPULSE), 0f), ForceMode2D.Impulse);
         }
 
+        /// <summary>
+        /// The shot flies at a constant speed, bouncing off walls, until it touches a grid
+        /// bubble, comes near one of its own colour, or reaches the screen top.
+        /// </summary>
         public void ShootBubble(BubbleData bubble, float angle, Vector3 startPosition)
         {
-            throw new NotImplementedException("J22");
+            _shotBubble = SpawnBubble(bubble, startPosition);
+            _shotBubble.rigidbody2DHere.isKinematic = true;
+            _shotBubble.gameObject.layer = LayerMask.NameToLayer(Layers.DEFAULT);
+            _shotDirection = Quaternion.Euler(0f, 0f, angle) * Vector3.up;
+            _shotBubble.appearance.ShotAppearanceRoutine();
         }
 
         public Vector2 GetBubblePosition(BubbleData bubble)
@@ -78,7 +146,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         public void MakeBubbleCollisionDiscrete(BubbleData bubble)
         {
-            throw new NotImplementedException("J22");
+            GetBehaviourFromData<BubbleBehaviour>(bubble).rigidbody2DHere.velocity = Vector2.zero;
         }
 
         public bool CheckFreeSpace(BubbleData bubble, PowerUpSpawningDirection direction)
@@ -86,9 +154,98 @@ namespace alsanor.spiritbubbles.gameplay
             throw new NotImplementedException("J26");
         }
 
+        /// <summary>
+        /// The bubble no longer collides with anything and falls out of the level.
+        /// </summary>
         public void MakeBubbleFallThrough(BubbleData bubbleData)
         {
-            throw new NotImplementedException("J23");
+            BubbleBehaviour behaviour = GetBehaviourFromData<BubbleBehaviour>(bubbleData);
+            behaviour.circleCollider.isTrigger = true;
+            behaviour.preCollisionTrigger.enabled = false;
+        }
+
+        private BubbleBehaviour SpawnBubble(BubbleData bubble, Vector3 position)
+        {
+            BubbleBehaviour behaviour = Instantiate(bubblePrefab, bubblesContainer);
+            behaviour.transform.position = position;
+            AttachBehaviourToData(bubble, behaviour);
+            AttachBehaviourToData(bubble.GridNodeData, behaviour.GetComponent<GridNodeBehaviour>());
+            behaviour.appearance.Setup(bubble.color);
+            return behaviour;
+        }
+
+        private void FixedUpdate()
+        {
+            if (_shotBubble == null)
+            {
+                return;
+            }
+            float distanceLeft = SHOT_SPEED * Time.fixedDeltaTime;
+            BubbleData shot = _shotBubble.data;
+            for (int bounce = 0; bounce <= MAX_BOUNCES_PER_STEP && _shotBubble != null && distanceLeft > 0f; bounce++)
+            {
+                Vector2 position = _shotBubble.transform.position;
+                RaycastHit2D hit;
+                BubbleBehaviour sameColorBubble = FindSameColorBubble(position, distanceLeft, shot.color);
+                if (!FindShotObstacle(position, distanceLeft, out hit))
+                {
+                    _shotBubble.transform.position = position + _shotDirection * distanceLeft;
+                    if (sameColorBubble != null)
+                    {
+                        BubbleBubblePreCollidesSignal.Dispatch(shot, sameColorBubble.data);
+                    }
+                    return;
+                }
+                _shotBubble.transform.position = position + _shotDirection * hit.distance;
+                distanceLeft -= hit.distance;
+                GameObject hitObject = hit.collider.gameObject;
+                BubbleBehaviour hitBubble = hitObject.GetComponent<BubbleBehaviour>();
+                if (hitBubble != null)
+                {
+                    BubbleBubbleCollidesSignal.Dispatch(shot, hitBubble.data);
+                }
+                else if (hitObject.CompareTag(Tags.WALL))
+                {
+                    _shotDirection = Vector2.Reflect(_shotDirection, hit.normal);
+                }
+                else
+                {
+                    BubbleReachedScreenTopSignal.Dispatch(shot);
+                }
+            }
+        }
+
+        private bool FindShotObstacle(Vector2 position, float distance, out RaycastHit2D hit)
+        {
+            int count = Physics2D.CircleCastNonAlloc(position, _shotBubble.GetCollisionRadius(), _shotDirection, _castHits, distance, _shotCastMask);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject hitObject = _castHits[i].collider.gameObject;
+                bool isGridBubble = hitObject.CompareTag(Tags.BUBBLE) && hitObject.layer == LayerMask.NameToLayer(Layers.GRID);
+                bool isBoundary = hitObject.CompareTag(Tags.WALL) || hitObject.layer == LayerMask.NameToLayer(Layers.SCREEN_TOP);
+                bool isLeavingBoundary = isBoundary && Vector2.Dot(_castHits[i].normal, _shotDirection) >= 0f;
+                if ((isGridBubble || isBoundary) && !isLeavingBoundary && !_castHits[i].collider.isTrigger)
+                {
+                    hit = _castHits[i];
+                    return true;
+                }
+            }
+            hit = new RaycastHit2D();
+            return false;
+        }
+
+        private BubbleBehaviour FindSameColorBubble(Vector2 position, float distance, BubbleColor color)
+        {
+            int count = Physics2D.CircleCastNonAlloc(position, _shotBubble.GetPreCollisionRadius(), _shotDirection, _castHits, distance, 1 << LayerMask.NameToLayer(Layers.GRID));
+            for (int i = 0; i < count; i++)
+            {
+                BubbleBehaviour bubble = _castHits[i].collider.GetComponent<BubbleBehaviour>();
+                if (bubble != null && bubble != _shotBubble && bubble.data != null && bubble.data.color == color)
+                {
+                    return bubble;
+                }
+            }
+            return null;
         }
 
         public void AttachFireToBubble(BubbleData bubbleData)

@@ -10,7 +10,7 @@ namespace alsanor.spiritbubbles.gameplay
     {
         public void RemoveBurningEffectFromBubble(FireBombBurningEffectBehaviour burningEffect)
         {
-            throw new NotImplementedException("J23");
+            Destroy(burningEffect.gameObject);
         }
     }
 }

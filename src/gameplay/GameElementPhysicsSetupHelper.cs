@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -8,9 +9,27 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public static class GameElementPhysicsSetupHelper
     {
+        /// <summary>
+        /// A grid bubble is a dynamic body on the grid layer, held in place by its joints and
+        /// hinge.
+        /// </summary>
         public static void ConfigureForGrid(BubbleBehaviour bubble)
         {
-            throw new NotImplementedException("J23");
+            bubble.rigidbody2DHere.isKinematic = false;
+            bubble.rigidbody2DHere.velocity = Vector2.zero;
+            bubble.circleCollider.isTrigger = false;
+            bubble.preCollisionTrigger.enabled = true;
+            bubble.gameObject.layer = LayerMask.NameToLayer(Layers.GRID);
+        }
+
+        /// <summary>
+        /// A falling bubble leaves the grid layer, so casts and grid scans no longer find it.
+        /// </summary>
+        public static void ConfigureForFall(BubbleBehaviour bubble)
+        {
+            bubble.rigidbody2DHere.isKinematic = false;
+            bubble.preCollisionTrigger.enabled = false;
+            bubble.gameObject.layer = LayerMask.NameToLayer(Layers.DEFAULT);
         }
 
         public static void ConfigureForGrid(IronBubbleBehaviour ironBubble)

@@ -15,6 +15,8 @@ namespace alsanor.spiritbubbles.gameplay
       Signal<BubbleData, LiftingBalloonData> BubbleLiftingBalloonCollisionSignal { get; }
       
       Signal<BubbleData, ShotBubbleObstacleType> BubbleObstacleCollidesSignal { get; }
+
+      Signal<BubbleData> BubbleReachedScreenTopSignal { get; }
       #endregion
 
       void CreateBubble(BubblesEngine.GridBubbleVO gridBubble);

@@ -5,9 +5,17 @@ namespace alsanor.spiritbubbles.gameplay
 {
     public class IncrementScoreComboCommand : BaseNoAllocCommand
     {
+        [Inject] public ScoreModel _scoreModel { private get; set; }
+
+        /// <summary>
+        /// Only matches made by shots raise the combo.
+        /// </summary>
         public void Execute(List<GridNodeData> gridNodes, GridNodesExplosionReason explosionReason)
         {
-            throw new NotImplementedException("J23");
+            if (gridNodes.Count > 0 && explosionReason == GridNodesExplosionReason.ShotToGrid)
+            {
+                _scoreModel.combo += 1;
+            }
         }
     }
 }

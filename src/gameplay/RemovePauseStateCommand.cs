@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -7,9 +7,16 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class RemovePauseStateCommand : BaseNoAllocCommand
     {
+        [Inject]
+        public PauseModel _pauseModel { private get; set; }
+
         public void Execute(PauseReason reason)
         {
-            throw new NotImplementedException("J21");
+            _pauseModel.reasons.Remove(reason);
+            if (_pauseModel.reasons.Count == 0)
+            {
+                Time.timeScale = 1f;
+            }
         }
     }
 }

@@ -5,9 +5,12 @@ namespace alsanor.spiritbubbles.gameplay
 {
     public class SetupScoreCommand : BaseCommand
     {
+        [Inject] public ScoreModel _scoreModel { private get; set; }
+
         public void Execute()
         {
-            throw new NotImplementedException("J21");
+            _scoreModel.score = 0;
+            _scoreModel.combo = 0;
         }
     }
 }

@@ -7,9 +7,16 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class SwapCannonBubblesCommand : BaseNoAllocCommand
     {
+        [Inject] public CannonModel _cannonModel { private get; set; }
+        [Inject] public ICannonEngine _cannonEngine { private get; set; }
+
         public void Execute()
         {
-            throw new NotImplementedException("J22");
+            if (_cannonModel.NextBubble != null)
+            {
+                _cannonModel.SwapIfPossible();
+                _cannonEngine.Swap(_cannonModel.CurrentBubble, _cannonModel.NextBubble);
+            }
         }
     }
 }

@@ -22,9 +22,12 @@ namespace alsanor.spiritbubbles.gameplay
             return IsConnectableToGrid(tag);
         }
 
+        /// <summary>
+        /// Sensors and what the shot passes through don't stop the aiming line.
+        /// </summary>
         public static bool IsIgnoredByAimingLine(string tag)
         {
-            throw new NotImplementedException("J22");
+            return tag == Tags.SENSOR || tag == Tags.LEVEL_BOTTOM || tag == Tags.BUBBLE_SHARD || tag == Tags.CAULDRON;
         }
 
         public static bool IsIgnoredByFireballAimingLine(string tag)

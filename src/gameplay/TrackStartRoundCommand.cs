@@ -1,12 +1,19 @@
-using System;
+using alsanor.spiritbubbles.application;
 
 namespace alsanor.spiritbubbles.gameplay
 {
     public class TrackStartRoundCommand : BaseNoAllocCommand
     {
+        [Inject]
+        public ITrackingService _trackingService { private get; set; }
+
+        [Inject]
+        public LevelModel _levelModel { private get; set; }
+
         public void Execute()
         {
-            throw new NotImplementedException("J6");
+            GameplayStartParameters parameters = _levelModel.gameplayParameters;
+            _trackingService.TrackStartOfRound(parameters.tierPath, parameters.levelName);
         }
     }
 }

@@ -54,7 +54,9 @@ namespace alsanor.spiritbubbles.worldhub
 			WorldCityConfig cityConfig = city.GetWorldCityConfig();
 			string cityId = cityConfig.cityId;
 
-			int levelsMastered = _userDataModel.progress.GetCityProgress(cityConfig.cityIndex).CountMasteredLevels();
+			// A city the player has not entered yet has no progress, and nothing mastered.
+			var cityProgress = _userDataModel.progress.GetCityProgress(cityConfig.cityIndex);
+			int levelsMastered = cityProgress == null ? 0 : cityProgress.CountMasteredLevels();
 			int levelCount = cityConfig.levelNodeCount;
 
 			// A city is unlocked when its cityIndex is not above citiesUnlocked. For example,

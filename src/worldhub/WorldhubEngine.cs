@@ -72,7 +72,7 @@ namespace alsanor.spiritbubbles.worldhub
 			var worldCityConfig = new WorldCityConfig
 			{
 				cityId = "ZZ_COMING_SOON",
-				cityIndex = _pages.Count,
+				cityIndex = _pages.Count + 1,
 				cityLocaKey = string.Empty
 			};
 

@@ -1,5 +1,6 @@
 // Stands in for the Google Play Games plugin (GooglePlayGames.PlayGamesPlatform): signs in the local player from social.json only when the player asks, and stays signed in until sign-out.
 using System;
+using Alsanor.ThreadSafe;
 using Facebook.Unity;
 using UnityEngine;
 
@@ -18,15 +19,19 @@ namespace GooglePlayGames
 
         /// <summary>
         /// A silent sign-in succeeds only for a player who stayed signed in; one the player asked for always succeeds.
+        /// The answer comes in the next frame.
         /// </summary>
         public void Authenticate(Action<bool> callback, bool silent)
         {
-            if (!silent)
+            MainThread.Post(() =>
             {
-                LocalSocialSettings.WriteFlag(SESSION_FLAG, true);
-            }
-            Debug.Log("Google Play Games: " + (IsAuthenticated() ? "signed in as " + GetUserId() : "not signed in"));
-            callback(IsAuthenticated());
+                if (!silent)
+                {
+                    LocalSocialSettings.WriteFlag(SESSION_FLAG, true);
+                }
+                Debug.Log("Google Play Games: " + (IsAuthenticated() ? "signed in as " + GetUserId() : "not signed in"));
+                callback(IsAuthenticated());
+            });
         }
 
         public string GetUserId()

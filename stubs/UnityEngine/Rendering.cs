@@ -105,6 +105,11 @@ namespace UnityEngine
 
         public Rect textureRect => m_Rect;
 
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { m_Texture = texture, m_Rect = rect };
+        }
+
         public Texture2D texture
         {
             get
@@ -141,6 +146,18 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
+        }
+
+        /// <summary>Takes the size from a PNG's header; the pixels start transparent.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
+            {
+                return false;
+            }
+            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            return true;
         }
 
         private Color32[] Pixels

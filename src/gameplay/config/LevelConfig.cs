@@ -10,6 +10,9 @@ namespace alsanor.spiritbubbles.gameplay.config
     [Serializable]
     public class LevelConfig
     {
+        public const int LEVEL_CONFIG_VERSION = 1;
+
+        public int version;
         public ObjectiveType objectiveType;
         public int objectiveGoal;
         public int numberOfShots;
@@ -41,12 +44,27 @@ namespace alsanor.spiritbubbles.gameplay.config
         /// </summary>
         public float LevelHeight
         {
-            get { throw new NotImplementedException("J21"); }
+            get
+            {
+                int topRow = 0;
+                bubbles.ForEach(b => topRow = Math.Max(topRow, b.gridY));
+                ironBubbles.ForEach(b => topRow = Math.Max(topRow, b.gridY));
+                stickyBubbles.ForEach(b => topRow = Math.Max(topRow, b.gridY));
+                objectiveCollectibles.ForEach(c => topRow = Math.Max(topRow, c.gridY));
+                pigeonHouses.ForEach(h => topRow = Math.Max(topRow, h.gridY));
+                return HexGrid.RowToWorldY(topRow) + HexGrid.CELL_SIZE;
+            }
         }
 
+        /// <summary>
+        /// Refuses a level saved by a newer editor than this game reads.
+        /// </summary>
         public void ValidateVersion()
         {
-            throw new NotImplementedException("J21");
+            if (version > LEVEL_CONFIG_VERSION)
+            {
+                throw new UnityEngine.UnityException("Level config version " + version + " is newer than " + LEVEL_CONFIG_VERSION);
+            }
         }
     }
 }

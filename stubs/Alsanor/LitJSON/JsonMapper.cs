@@ -22,5 +22,10 @@ namespace Alsanor.LitJSON
         {
             return LitJson.JsonMapper.ToObject<T>(json);
         }
+
+        public static object ToObject(string json, System.Type type)
+        {
+            return LitJson.JsonMapper.ToObject(json, type);
+        }
     }
 }

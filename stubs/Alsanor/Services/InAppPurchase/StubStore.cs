@@ -1,4 +1,4 @@
-// Stands in for the platform store behind Alsanor in-app purchases: it offers the products asked for, answers every purchase unpaid, and pays only when a test asks it to.
+// Stands in for the platform store behind Alsanor in-app purchases: it offers the products asked for, priced from the store's catalogue (StreamingAssets/StoreCatalogue.json, or the stub-store configuration when the game gives one), answers every purchase unpaid, and pays only when a test asks it to.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -37,7 +37,7 @@ namespace Alsanor.Services.InAppPurchase
         internal void Initialize()
         {
             Products = new List<Product>();
-            List<Product> pricedProducts = _builder.IsStubStoreConfigured ? _builder.Configure<IStubStoreConfiguration>().Products : new List<Product>();
+            List<Product> pricedProducts = _builder.IsStubStoreConfigured ? _builder.Configure<IStubStoreConfiguration>().Products : Catalogue();
             foreach (string productId in _builder.ProductIds)
             {
                 Product priced = pricedProducts.Find(p => p.productId == productId);
@@ -135,6 +135,12 @@ namespace Alsanor.Services.InAppPurchase
                 return StoreId.AppleStore;
             }
             return StoreId.UnknownStore;
+        }
+
+        private static List<Product> Catalogue()
+        {
+            string path = System.IO.Path.Combine(Application.streamingAssetsPath, "StoreCatalogue.json");
+            return System.IO.File.Exists(path) ? LitJSON.JsonMapper.ToObject<List<Product>>(System.IO.File.ReadAllText(path)) : new List<Product>();
         }
 
         private static Receipt ReadReceipt(string receiptInBase64)

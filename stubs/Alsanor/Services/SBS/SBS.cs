@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Alsanor.Services
 {
-    public static class SBS
+    public static partial class SBS
     {
         public const string FACEBOOK_PROVIDER_ID = "facebook";
 
@@ -88,6 +88,35 @@ namespace Alsanor.Services
                 }
                 var promise = new Promise<List<Alsanor.Services.KeyValueStore.SbsKeyValueStoreFbData>>();
                 promise.Fulfill(result);
+                return promise;
+            }
+
+            /// <summary>The current user's entry in the bucket, null when there is none; fulfilled before this returns.</summary>
+            public static Promise<Core.Data.JsonSerializedSBSData> ReadFromBucketAsync(string bucket)
+            {
+                Dictionary<string, string> entries = SbsFiles.Read<Dictionary<string, string>>(BucketFileName(bucket));
+                string data;
+                var promise = new Promise<Core.Data.JsonSerializedSBSData>();
+                promise.Fulfill(entries.TryGetValue(Authentication.GetUserContext().user_id ?? string.Empty, out data)
+                    ? new Core.Data.JsonSerializedSBSData(data)
+                    : null);
+                return promise;
+            }
+
+            /// <summary>Replaces the current user's entry in the bucket; fails when no user is authenticated.</summary>
+            public static Promise<bool> WriteToBucketAsync(string bucket, Core.Data.JsonSerializedSBSData data)
+            {
+                var promise = new Promise<bool>();
+                string userId = Authentication.GetUserContext().user_id;
+                if (userId == null)
+                {
+                    promise.Fail(new InvalidOperationException("SBS: not authenticated"));
+                    return promise;
+                }
+                Dictionary<string, string> entries = SbsFiles.Read<Dictionary<string, string>>(BucketFileName(bucket));
+                entries[userId] = data.Serialize();
+                SbsFiles.Write(BucketFileName(bucket), entries);
+                promise.Fulfill(true);
                 return promise;
             }
 

@@ -23,6 +23,11 @@ namespace strange.extensions.context.impl
                 _injectionBinder = new CrossContextInjectionBinder(firstContext._injectionBinder.crossContextBinder);
             }
             _injectionBinder.Bind<IInjectionBinder>().ToValue(_injectionBinder);
+            ContextView contextView = view as ContextView;
+            if (contextView != null)
+            {
+                contextView.context = this;
+            }
         }
 
         public ICrossContextInjectionBinder injectionBinder

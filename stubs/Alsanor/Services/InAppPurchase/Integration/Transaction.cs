@@ -40,9 +40,12 @@ namespace Alsanor.Services.InAppPurchase.Integration
 
     public static class PlatformProductsFormatter
     {
+        /// <summary>
+        /// The store product id of a product name: the app's identifier, a dot, the name.
+        /// </summary>
         public static string Format(string productName)
         {
-            throw new System.NotImplementedException("J33");
+            return UnityEngine.Application.identifier + "." + productName;
         }
     }
 }
