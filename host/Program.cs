@@ -37,6 +37,7 @@ namespace Host
             Directory.CreateDirectory(save);
             Engine.Configure(AppContext.BaseDirectory, save);
             Engine.SceneBuilder = SceneTable.Build;
+            Engine.PrefabBuilder = SceneTable.BuildPrefab;
             SceneTable.Build("Launcher");
             Engine.RunUntilIdle();
 

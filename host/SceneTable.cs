@@ -26,6 +26,9 @@ namespace Host
             { "CityBackground", "alsanor.spiritbubbles.city.CityBackgroundRoot" },
             { "LevelBackground", "alsanor.spiritbubbles.gameplay.BackgroundSceneRoot" },
             { "CityMiniature", "alsanor.spiritbubbles.worldhub.CityMiniatureRoot" },
+            { "RemoveHingeBoostGameplayTutorialPopupAnimation", "alsanor.spiritbubbles.gameplay.GameplayTutorialPopupAnimationSceneRoot" },
+            { "FireballBoostGameplayTutorialPopupAnimation", "alsanor.spiritbubbles.gameplay.GameplayTutorialPopupAnimationSceneRoot" },
+            { "BombRushBoostGameplayTutorialPopupAnimation", "alsanor.spiritbubbles.gameplay.GameplayTutorialPopupAnimationSceneRoot" },
         };
 
         /// <summary>Fields whose scene object is a subclass of the declared type.</summary>
@@ -34,6 +37,15 @@ namespace Host
             { typeof(alsanor.spiritbubbles.application.FacebookLoggedOutPanel), typeof(alsanor.spiritbubbles.city.FacebookLoggedOutFriendListPanel) },
             { typeof(alsanor.spiritbubbles.application.FacebookLoggingInPanel), typeof(alsanor.spiritbubbles.city.FacebookLoggingInFriendListPanel) },
             { typeof(alsanor.spiritbubbles.application.FacebookLoggedInPanel), typeof(alsanor.spiritbubbles.city.FacebookLoggedInFriendListPanel) },
+            { typeof(UnityEngine.UI.HorizontalOrVerticalLayoutGroup), typeof(UnityEngine.UI.VerticalLayoutGroup) },
+            { typeof(alsanor.spiritbubbles.gameplay.TutorialSceneAnimator), typeof(alsanor.spiritbubbles.gameplay.TutorialBombRushBoostSceneAnimator) },
+        };
+
+        /// <summary>Fields ("Type.field") of an abstract type: the subclass their scene object is.</summary>
+        private static readonly Dictionary<string, Type> FieldSubstitutes = new Dictionary<string, Type>
+        {
+            { "CityStartLevelDialogRoot.boostShopPanelA", typeof(alsanor.spiritbubbles.city.BoostShopPanelWithOptions) },
+            { "CityStartLevelDialogRoot.boostShopPanelB", typeof(alsanor.spiritbubbles.city.BoostShopPanelWithSingleBoost) },
         };
 
         /// <summary>List fields ("Type.field") that the scene fills with this many blank components.</summary>
@@ -46,10 +58,20 @@ namespace Host
             { "CharacterSpeechFullScreenRoot.characters", 2 },
             { "CharacterSpeechFullScreenRoot.speechBubbles", 2 },
             { "HighlightAreaRoot.speechLabels", 3 },
+            { "CoinShopListElement.bestOfferElements", 1 },
+            { "TutorialBombRushBoostSceneAnimator.bombs", 1 },
+            { "SelectFactoryTypeDialogRoot.selectableFactoryItems", 3 },
+            { "UpgradeFactoryDialogRoot.tierPanels", 3 },
         };
 
         /// <summary>Components the game casts to RectTransform: their objects get one.</summary>
-        private static readonly HashSet<string> RectTypes = new HashSet<string> { "WorldHubMiniaturePage", "CityMiniatureContainer", "Button", "ResourceBarPanel", "DailyChallengePanel", "ResourceListPanel", "EpisodeRewardsPanel" };
+        private static readonly HashSet<string> RectTypes = new HashSet<string> { "WorldHubMiniaturePage", "CityMiniatureContainer", "Button", "ResourceBarPanel", "DailyChallengePanel", "ResourceListPanel", "EpisodeRewardsPanel", "RawImage" };
+
+        /// <summary>Button fields ("Type.field") whose button holds a Text label that the code writes.</summary>
+        private static readonly HashSet<string> LabelledButtons = new HashSet<string> { "GenericListRoot.itemButtonPrefab" };
+
+        /// <summary>GameObject fields (by name) that the game casts to RectTransform: they get one.</summary>
+        private static readonly HashSet<string> RectObjectFields = new HashSet<string> { "resourceRewardsPanel" };
 
         /// <summary>Components whose fields are filled however deep they sit (the pagination dot's two images).</summary>
         private static readonly HashSet<string> FullyFilledTypes = new HashSet<string> { "PaginationDot" };
@@ -87,9 +109,25 @@ namespace Host
                 {
                     Fill(root.AddComponent(GameAssembly.GetType("alsanor.spiritbubbles.application." + service)), 0);
                 }
+                // The event system that every scene holds keeps itself across loads: one is enough.
+                var eventSystem = new GameObject("SpiritBubblesEventSystem");
+                eventSystem.SetActive(false);
+                Fill(eventSystem.AddComponent<alsanor.spiritbubbles.application.SpiritBubblesEventSystem>(), 0);
+                eventSystem.SetActive(true);
             }
             var rootComponent = root.AddComponent(rootType);
             Fill(rootComponent, 0);
+            if (rootComponent is alsanor.spiritbubbles.foundation.IModalSceneRoot && ((alsanor.spiritbubbles.foundation.SceneRoot)rootComponent).canvas is Canvas canvas)
+            {
+                // A dialog's panel covers the screen, so a press lands on the dialog and not on what lies behind it.
+                var panel = new GameObject("panel", typeof(RectTransform));
+                panel.transform.SetParent(canvas.transform, false);
+                Vector3 min = canvas.worldCamera.ScreenToWorldPoint(Vector3.zero);
+                Vector3 max = canvas.worldCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
+                ((RectTransform)panel.transform).sizeDelta = max - min;
+                panel.transform.position = (min + max) / 2f;
+                panel.AddComponent<UnityEngine.UI.Image>().color = Color.clear;
+            }
             if (rootComponent is alsanor.spiritbubbles.applicationlauncher.ApplicationLauncher launcher)
             {
                 root.AddComponent<alsanor.spiritbubbles.AchievementsService>().socialIdentityService = launcher.facebookService.socialIdentityService;
@@ -111,8 +149,21 @@ namespace Host
                     });
                 }
             }
+            if (rootComponent is alsanor.spiritbubbles.gameplay.GameplayContextBootstrap gameplay)
+            {
+                GameplayScene.Setup(gameplay);
+            }
             root.SetActive(true);
             return true;
+        }
+
+        /// <summary>A prefab asset: its root component on an inactive object, filled like a scene's root.</summary>
+        public static GameObject BuildPrefab(Type componentType, string name)
+        {
+            var prefab = new GameObject(name);
+            prefab.SetActive(false);
+            Fill(prefab.AddComponent(componentType), 0);
+            return prefab;
         }
 
         private static void Fill(Component component, int depth)
@@ -157,10 +208,15 @@ namespace Host
                     }
                     continue;
                 }
-                var value = Blank(Substitutes.TryGetValue(field.FieldType, out var substitute) ? substitute : field.FieldType, field.Name, component.transform, depth);
+                var fieldType = FieldSubstitutes.TryGetValue(field.DeclaringType.Name + "." + field.Name, out var fieldSubstitute) ? fieldSubstitute : field.FieldType;
+                var value = Blank(Substitutes.TryGetValue(fieldType, out var substitute) ? substitute : fieldType, field.Name, component.transform, depth);
                 if (value != null)
                 {
                     field.SetValue(component, value);
+                }
+                if (value is UnityEngine.UI.Button button && LabelledButtons.Contains(field.DeclaringType.Name + "." + field.Name))
+                {
+                    Blank(typeof(UnityEngine.UI.Text), "label", button.transform, depth);
                 }
             }
         }
@@ -173,7 +229,7 @@ namespace Host
             }
             if (type == typeof(GameObject))
             {
-                var go = new GameObject(name);
+                var go = RectObjectFields.Contains(name) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
                 go.transform.SetParent(parent, false);
                 return go;
             }
@@ -182,6 +238,11 @@ namespace Host
                 var go = RectTypes.Contains(type.Name) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
                 go.transform.SetParent(parent, false);
                 var component = go.AddComponent(type);
+                if (component is alsanor.spiritbubbles.application.CoinsLabel)
+                {
+                    // The coins label writes the text on its own object.
+                    go.AddComponent<TMPro.TextMeshProUGUI>();
+                }
                 if (component is Animation animation)
                 {
                     animation.clip = new AnimationClip { name = name };
@@ -194,6 +255,11 @@ namespace Host
                     }
                 }
                 Fill(component, FullyFilledTypes.Contains(type.Name) ? 0 : depth + 1);
+                if (component is Canvas canvas)
+                {
+                    // A scene's canvas renders through its own camera (rects on it are measured with that camera).
+                    canvas.worldCamera = (Camera)Blank(typeof(Camera), "worldCamera", go.transform, depth + 1);
+                }
                 return component;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))

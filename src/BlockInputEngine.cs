@@ -54,12 +54,21 @@ namespace alsanor.spiritbubbles
             UpdateEventSystem();
         }
 
+        /// <summary>
+        /// A disabled event system is no longer current, so the one locked here is kept to be
+        /// enabled again.
+        /// </summary>
+        private static EventSystem _eventSystem;
+
         private static void UpdateEventSystem()
         {
-            EventSystem eventSystem = EventSystem.current;
-            if (eventSystem != null)
+            if (EventSystem.current != null)
             {
-                eventSystem.enabled = !IsAnyBlockInputEngineLocked();
+                _eventSystem = EventSystem.current;
+            }
+            if (_eventSystem != null)
+            {
+                _eventSystem.enabled = !IsAnyBlockInputEngineLocked();
             }
         }
     }

@@ -143,6 +143,9 @@ public class RemoveHingeBoostState : BaseBoostState
 		if (hingeData != null && num < 1f)
 		{
 			Activate();
+			// Set before the hinge goes, as the state change that follows hides its target and
+			// flags it as the removed one.
+			_removedHinge = hingeData;
 			_gameplayNoAllocCommands.DestroyHingesCommand.Execute(hingeData);
 			if (alsanor.spiritbubbles.gameplay.config.HingeTypeHelper.IsHingeTypeHelicopter(hingeData.hingeType))
 			{
@@ -154,8 +157,6 @@ public class RemoveHingeBoostState : BaseBoostState
 				_gameplayNoAllocCommands.PlaySoundCommand.Execute(Sounds.Gameplay.REMOVE_HINGE_BOOST_UNHINGE);
 				_overlayEffectsEngine.DropHinge(_hingesEngine.GetHingePosition(hingeData));
 			}
-			// Set before Complete so that HandleEnd can flag this hinge's target when hiding it.
-			_removedHinge = hingeData;
 			CountBoostAsUsed();
 			Complete();
 		}

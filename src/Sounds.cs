@@ -38,6 +38,7 @@ namespace alsanor.spiritbubbles
             public const string BOMB_RUSH_BOOST_SPAWNING_SEQUENCE = "gameplay_bomb_rush_boost_spawning_sequence";
             public const string BUBBLE_LIT_TORCH = "gameplay_bubble_lit_torch";
             public const string BUBBLE_SNAP = "gameplay_bubble_snap";
+            public const string BUBBLES_EXPLOSION = "gameplay_bubbles_explosion";
             public const string CANNON_SLIDE_IN = "gameplay_cannon_slide_in";
             public const string CUPCAKE_COLLECTED = "gameplay_cupcake_collected";
             public const string FIREBALL_BOOST_ACTIVATION = "gameplay_fireball_boost_activation";

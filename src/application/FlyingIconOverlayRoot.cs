@@ -19,10 +19,25 @@ namespace alsanor.spiritbubbles.application
             RotatingFly
         }
 
+        [Inject]
+        public IResourceDescriptionConfig _resourceDescriptions { private get; set; }
+
+        /// <summary>
+        /// Each resource with an amount flies its icons from the origin to its own target, all at once.
+        /// </summary>
         public Sequence AnimateResourcesSequence(ResourceCollection collection, Vector2 from,
             Dictionary<Resource.Type, Vector2> resourceToPosition, bool noBounce = false)
         {
-            throw new System.NotImplementedException("J28");
+            Sequence sequence = DOTween.Sequence().SetUpdate(true);
+            foreach (Resource resource in collection)
+            {
+                if (resource.amount > 0 && resourceToPosition.ContainsKey(resource.type))
+                {
+                    sequence.Insert(0f, AnimateCurveFlyingIconsSequence(resource.amount, from, resourceToPosition[resource.type],
+                        _resourceDescriptions.GetDescriptionForType(resource.type).icon, noBounce));
+                }
+            }
+            return sequence;
         }
 
         private const int MAX_CURVE_FLYING_ICONS = 10;
@@ -109,10 +124,27 @@ namespace alsanor.spiritbubbles.application
             return sequence;
         }
 
+        /// <summary>
+        /// One icon flies after the delay from one screen point to another: along an arc, or
+        /// straight while spinning from its start rotation.
+        /// </summary>
         public Coroutine AnimateFlyingIcon(SingleIconAnimationType singleFlyingIconType, Sprite sprite,
             Vector2 from, Vector2 to, Quaternion startRotation, float duration, float delay = 0f)
         {
-            throw new System.NotImplementedException("J24");
+            if (singleFlyingIconType == SingleIconAnimationType.CurveFly)
+            {
+                return StartCoroutine(WaitForSequence(DOTween.Sequence().SetUpdate(true)
+                    .Insert(delay, AnimateCurveFlyingIconsSequence(1, from, to, sprite, true))));
+            }
+            Image icon = Instantiate(curveFlyingIconPrefab, curveFlyingIconPrefab.transform.parent);
+            icon.sprite = sprite;
+            icon.transform.position = from;
+            icon.transform.rotation = startRotation;
+            icon.gameObject.SetActive(true);
+            return StartCoroutine(WaitForSequence(DOTween.Sequence().SetUpdate(true)
+                .Insert(delay, icon.transform.DOMove(to, duration))
+                .Insert(delay, icon.transform.DOLocalRotate(new Vector3(0f, 0f, 360f), duration, RotateMode.FastBeyond360).SetRelative())
+                .InsertCallback(delay + duration, () => Destroy(icon.gameObject))));
         }
 
         [Inject]

@@ -4,8 +4,8 @@ using alsanor.spiritbubbles.city.config;
 namespace alsanor.spiritbubbles.application
 {
     /// <summary>
-    /// Input for one level run. Rewards and overrides default to empty objects, and the other
-    /// references may be null.
+    /// Input for one level run. Rewards, overrides and the tier path default to empty objects, and
+    /// the other references may be null.
     /// </summary>
     public class GameplayStartParameters
     {
@@ -14,7 +14,7 @@ namespace alsanor.spiritbubbles.application
         /// <summary>
         /// LoadGameplayCommand checks IsValid before logging this, so it may hold an invalid path.
         /// </summary>
-        public TierPath tierPath;
+        public TierPath tierPath = new TierPath();
         public LevelTierRewards potentialOneTimeRewards;
         public ResourceRewards resourceRewards = new ResourceRewards();
         public LevelTierOverrides overrides = new LevelTierOverrides();

@@ -33,8 +33,12 @@ namespace alsanor.spiritbubbles.application
             resourceBarPanel.Setup(_cityModel.GetResources, _userDataModel.GetInventory().GetCoins);
             _citySignals.dailyChallengeSignals.tickDailyChallenge.AddListener(dailyChallengePanel.UpdateTimer);
             _citySignals.dailyChallengeSignals.timeUpDailyChallenge.AddListener(HandleDailyChallengeTimeUp);
+            dailyChallengePanel.detailsButtonPressedSignal.AddListener(HandleDailyChallengeDetailsPressed);
             RefreshDailyChallengePanel();
         }
+
+        [Inject]
+        public CommandFactory _commandFactory { private get; set; }
 
         [Inject]
         public ConfigService _configService { private get; set; }
@@ -57,6 +61,11 @@ namespace alsanor.spiritbubbles.application
         private void HandleDailyChallengeTimeUp(string uuid)
         {
             dailyChallengePanel.gameObject.SetActive(false);
+        }
+
+        private void HandleDailyChallengeDetailsPressed()
+        {
+            _commandFactory.Get<city.ShowDailyChallengeProgressCommand>().ExecuteAsync();
         }
 
         public void FreezeDisplayAmountLabels()

@@ -4,6 +4,7 @@ using Alsanor.Signals;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city.config;
@@ -15,10 +16,12 @@ namespace alsanor.spiritbubbles.city
     /// The city map in the City scene: its visuals, camera and node taps. Every level node and
     /// building is a tappable node on the map ("Level 001-001-001", "Building 001-001-005" with its
     /// "Upgrade" button), laid out by branch and level in screen pixels; focusing moves the map so
-    /// the node sits in the middle of the screen.
+    /// the node sits in the middle of the screen. Dragging anywhere on the map pans it, unless
+    /// the tutorials have turned that off.
     /// </summary>
-    public class CityEngine : MonoBehaviour, ICityEngine
+    public class CityEngine : MonoBehaviour, ICityEngine, IBeginDragHandler, IDragHandler
     {
+        private const float MAP_BACKGROUND_SIZE = 10000f;
         private const float NODE_SIZE = 100f;
         private const float LEVEL_SPACING = 160f;
         private const float BRANCH_SPACING = 300f;
@@ -39,6 +42,7 @@ namespace alsanor.spiritbubbles.city
         private RectTransform _map;
         private CityBackgroundRoot _backgroundRoot;
         private bool _isPinchZoomEnabled = true;
+        private Vector2 _lastDragPosition;
 
         public Signal<NodePath> LevelSelectedSignal
         {
@@ -54,6 +58,10 @@ namespace alsanor.spiritbubbles.city
         {
             _map = new GameObject("Map", typeof(RectTransform)).GetComponent<RectTransform>();
             _map.SetParent(transform, false);
+            GameObject background = new GameObject("Background", typeof(RectTransform));
+            background.GetComponent<RectTransform>().SetParent(_map, false);
+            background.GetComponent<RectTransform>().sizeDelta = Vector2.one * MAP_BACKGROUND_SIZE;
+            background.AddComponent<Image>().color = Color.clear;
             foreach (LevelNodeConfig levelNode in cityModel.cityConfig.levelNodes)
             {
                 NodePath path = levelNode.path;
@@ -118,6 +126,21 @@ namespace alsanor.spiritbubbles.city
         public void SetPinchZoomEnabled(bool isEnabled)
         {
             _isPinchZoomEnabled = isEnabled;
+        }
+
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            _lastDragPosition = eventData.pressPosition;
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (_isPinchZoomEnabled)
+            {
+                _map.DOKill();
+                _map.localPosition += (Vector3)(eventData.position - _lastDragPosition);
+            }
+            _lastDragPosition = eventData.position;
         }
 
         public Coroutine FocusOnLevelNode(NodePath nodePath, float duration)
@@ -224,6 +247,7 @@ namespace alsanor.spiritbubbles.city
                 visual.transform.SetParent(_backgroundRoot.transform, false);
                 setupBehaviour = visual.AddComponent<BuildingNodeSetupBehaviour>();
                 setupBehaviour.buildingRenderer = visual.AddComponent<SpriteRenderer>();
+                setupBehaviour.buildingRenderer.sprite = Sprite.Create(new Texture2D((int)NODE_SIZE, (int)NODE_SIZE), new Rect(0f, 0f, NODE_SIZE, NODE_SIZE), Vector2.one * 0.5f);
             }
             _buildingVisuals[path] = setupBehaviour;
             _buildingNodes[path].GetComponent<Image>().sprite = setupBehaviour.buildingRenderer.sprite;

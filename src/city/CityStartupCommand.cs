@@ -18,6 +18,8 @@ namespace alsanor.spiritbubbles.city
         [Inject] public ICityEngine _cityEngine { private get; set; }
         [Inject] public AuxEnginesHolder _auxEnginesHolder { private get; set; }
         [Inject] public ApplicationSignals _applicationSignals { private get; set; }
+        [Inject] public UserDataModel _userDataModel { private get; set; }
+        [Inject] public ConfigService _configService { private get; set; }
 
         public Coroutine ExecuteAsync(GameplayResultsParameters gameplayResultsParameters)
         {
@@ -42,6 +44,13 @@ namespace alsanor.spiritbubbles.city
 
             yield return _commandFactory.Get<HideLoadingScreenCommand>().ExecuteAsync();
             _applicationSignals.contextFinishedLoading.Dispatch("City");
+            _commandFactory.Get<UnlockCityAchievementsCommand>().Execute();
+            _commandFactory.Get<UnlockCityBuildingsAchievementsCommand>().Execute();
+            _commandFactory.Get<UnlockResourceAchievementsCommand>().Execute();
+            if (_userDataModel.progress.GetMaxTierPath().Level >= _configService.GetConfig<GeneralConfig>().socialLoginOnlyAfterLevel)
+            {
+                _commandFactory.Get<TryIdentityFirstLoginOrSilentResignInCommand>().Execute();
+            }
 
             if (results != null)
             {
@@ -54,7 +63,32 @@ namespace alsanor.spiritbubbles.city
             yield return tutorialsCommand.ExecuteAsync();
             if (!tutorialsCommand.DidShowTutorial)
             {
+                yield return StartCoroutine(PromptsRoutine());
                 yield return _commandFactory.Get<AutoOpenNextLevelCommand>().ExecuteAsync(results);
+            }
+        }
+
+        /// <summary>
+        /// After a restart from the error overlay, the update prompt; then the rating prompt when
+        /// its conditions hold.
+        /// </summary>
+        private IEnumerator PromptsRoutine()
+        {
+            if (LocalHistory.Instance.isInSafeModeAfterError)
+            {
+                LocalHistory.Instance.isInSafeModeAfterError = false;
+                LocalHistory.Save();
+                yield return _commandFactory.Get<CheckSoftUpdateCommand>().ExecuteAsync();
+            }
+
+            var rateMeConditions = new RateMeConditionsCalculator(_configService.GetConfig<GeneralConfig>().rateMe, LocalHistory.Instance, _userDataModel.progress);
+            if (rateMeConditions.AreConditionsSatisfied)
+            {
+                yield return _commandFactory.Get<ShowRateMeDialogCommand>().ExecuteAsync();
+            }
+            else
+            {
+                SBDebug.AddBreadcrumb("No rate me: " + rateMeConditions.FailureString);
             }
         }
 

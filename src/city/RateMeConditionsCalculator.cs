@@ -111,7 +111,7 @@ namespace alsanor.spiritbubbles.city
             {
                 CityProgress cityProgress = _progress.GetCityProgress(_rateMeConfig.minCity);
                 NodePath nodePath = new NodePath(_rateMeConfig.minCity, 1, _rateMeConfig.minLevelOnMainInCity);
-                LevelProgress levelProgress = cityProgress.GetLevelProgress(nodePath);
+                LevelProgress levelProgress = cityProgress == null ? null : cityProgress.GetLevelProgress(nodePath);
                 if (levelProgress != null && levelProgress.highestBeatenTier >= _rateMeConfig.minTierOnLevel)
                 {
                     minLevelReached = true;

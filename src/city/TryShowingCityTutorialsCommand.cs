@@ -39,6 +39,7 @@ namespace alsanor.spiritbubbles.city
                 yield break;
             }
 
+            CI_SkipTutorials(Tutorials.GetCityNodeTutorials().ConvertAll<BaseCityTutorial>(tutorial => tutorial));
             var tryShowingNext = true;
             while (tryShowingNext == true)
             {

@@ -28,6 +28,7 @@ namespace alsanor.spiritbubbles.city
                 yield break;
             }
 
+            CI_SkipTutorials(Tutorials.GetCityOnDemandTutorials().ConvertAll<BaseCityTutorial>(tutorial => tutorial));
             var validTutorial = GetValidTutorial(tutorialContext);
             if (validTutorial != null)
             {

@@ -1,4 +1,3 @@
-using System;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +7,26 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class BlockInputSwitchBlock
     {
+        [Inject] public IBlockInputEngine _blockInputEngine { private get; set; }
+
+        private BlockInputToken _token;
+
         public void Setup(BlockInputSwitchConfig config, LogicLineDeserializer logicLineDeserializer)
         {
-            throw new NotImplementedException("J25");
+            logicLineDeserializer.ListenToInputs(config.id, HandleInput);
+        }
+
+        private void HandleInput(bool isOn)
+        {
+            if (isOn && _token == null)
+            {
+                _token = _blockInputEngine.LockInput("BlockInputSwitchBlock");
+            }
+            else if (!isOn && _token != null)
+            {
+                _blockInputEngine.UnlockInput(_token);
+                _token = null;
+            }
         }
     }
 }

@@ -95,7 +95,7 @@ namespace alsanor.spiritbubbles.gameplay
                 {
                     bombsSpawnedCount++;
                     var data = new PlaySoundCommand.Data().ConfigureAsSFX(
-                        Sounds.Gameplay.BOMB_RUSH_BOOST_POWERUP_SPAWNING, Random.Range(0.8f, 1.2f));
+                        Sounds.Gameplay.BOMB_RUSH_BOOST_POWERUP_SPAWNING, pitch: Random.Range(0.8f, 1.2f));
                     _gameplayNoAllocCommands.PlaySoundCommand.Execute(data);
                 }
                 // The delay applies even when a spawn fails, so a count of 5 takes 0.5 + 5 × 0.2 =

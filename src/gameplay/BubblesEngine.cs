@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Alsanor.Signals;
@@ -28,9 +29,13 @@ namespace alsanor.spiritbubbles.gameplay
         private const float SHOT_SPEED = 25f;
         private const int MAX_BOUNCES_PER_STEP = 3;
         private const float DROP_IMPULSE = 1f;
+        private const float SHARD_IMPULSE = 3f;
+        private const float EFFECT_LIFETIME = 1f;
 
         public BubbleBehaviour bubblePrefab;
         public Transform bubblesContainer;
+        public ParticleSystem explosionPrefab;
+        public Rigidbody2D shardPrefab;
 
         [Inject]
         public HexGrid _hexGrid { private get; set; }
@@ -61,6 +66,7 @@ namespace alsanor.spiritbubbles.gameplay
         {
             BubbleBehaviour behaviour = SpawnBubble(gridBubble.bubble, _hexGrid.ToWorldPosition(new IntVector2(gridBubble.gridX, gridBubble.gridY)));
             GameElementPhysicsSetupHelper.ConfigureForGrid(behaviour);
+            gridBubble.bubble.GridNodeData.physicsCullingInfo.initialYPos = behaviour.transform.position.y;
         }
 
         public void UpdateBubblePhysicsConfiguration(BubbleData bubble)
@@ -149,9 +155,16 @@ namespace alsanor.spiritbubbles.gameplay
             GetBehaviourFromData<BubbleBehaviour>(bubble).rigidbody2DHere.velocity = Vector2.zero;
         }
 
+        /// <summary>
+        /// Whether the cell one bubble away in that direction holds nothing of the grid.
+        /// </summary>
         public bool CheckFreeSpace(BubbleData bubble, PowerUpSpawningDirection direction)
         {
-            throw new NotImplementedException("J26");
+            Vector2 offset = direction == PowerUpSpawningDirection.Up ? Vector2.up
+                : direction == PowerUpSpawningDirection.Down ? Vector2.down
+                : direction == PowerUpSpawningDirection.Left ? Vector2.left : Vector2.right;
+            Vector2 cell = GetBubblePosition(bubble) + offset * HexGrid.CELL_SIZE;
+            return Physics2D.OverlapCircleAll(cell, HexGrid.CELL_SIZE * 0.4f, 1 << LayerMask.NameToLayer(Layers.GRID)).Length == 0;
         }
 
         /// <summary>
@@ -246,6 +259,26 @@ namespace alsanor.spiritbubbles.gameplay
                 }
             }
             return null;
+        }
+
+        public void PlayExplosion(Vector2 position, BubbleColor color, float delay, int shardsCount)
+        {
+            StartCoroutine(ExplosionRoutine(position, color, delay, shardsCount));
+        }
+
+        private IEnumerator ExplosionRoutine(Vector2 position, BubbleColor color, float delay, int shardsCount)
+        {
+            yield return new WaitForSeconds(delay);
+            ParticleSystem explosion = Instantiate(explosionPrefab, position, Quaternion.identity, bubblesContainer);
+            explosion.startColor = color.ToColor();
+            explosion.Play();
+            Destroy(explosion.gameObject, EFFECT_LIFETIME);
+            for (int i = 0; i < shardsCount; i++)
+            {
+                Rigidbody2D shard = Instantiate(shardPrefab, position, Quaternion.identity, bubblesContainer);
+                shard.AddForce(UnityEngine.Random.insideUnitCircle * SHARD_IMPULSE, ForceMode2D.Impulse);
+                Destroy(shard.gameObject, EFFECT_LIFETIME);
+            }
         }
 
         public void AttachFireToBubble(BubbleData bubbleData)

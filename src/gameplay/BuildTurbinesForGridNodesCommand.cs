@@ -1,4 +1,3 @@
-using System;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,9 +8,24 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class BuildTurbinesForGridNodesCommand : BaseCommand
     {
+        [Inject] public ITurbineEngine _turbineEngine { private get; set; }
+
         public void Execute(LevelConfig levelConfig, LevelElementsReferenceMapping referenceMap)
         {
-            throw new NotImplementedException("J25");
+            foreach (TurbineConfig config in levelConfig.turbines)
+            {
+                TurbineData turbine = new TurbineData
+                {
+                    turbineType = config.turbineType,
+                    duration = config.duration,
+                    force = config.force,
+                    connectedGridNode = referenceMap.createdGridNodes[config.gridNodeRef],
+                    cloggingGridNode = referenceMap.createdGridNodes[config.cloggingGridNodeRef]
+                };
+                turbine.connectedGridNode.turbines.Add(turbine);
+                turbine.cloggingGridNode.cloggedTurbines.Add(turbine);
+                _turbineEngine.Create(turbine);
+            }
         }
     }
 }

@@ -304,16 +304,16 @@ namespace alsanor.spiritbubbles.gameplay
 					companionCharacter.IsDucking = result.angle > (cannonCharacter.IsDucking ? 60 : 70) || result.angle < (cannonCharacter.IsDucking ? -35 : -45);
 					_flickRejector.Record(result.angle, Time.time);
 					break;
-				case CannonInputResultType.AimAndShoot:
+				case CannonInputResultType.Shoot:
 				{
 					_flickRejector.Record(result.angle, Time.time);
-					// A tap that follows recent aiming samples can shoot at the settled angle
+					// A release that follows recent aiming samples can shoot at the settled angle
 					// rather than the last sampled one.
 					float angle = _flickRejector.GetNoFlickAngle();
 					Shoot(angle, true, false);
 				}
 					break;
-				case CannonInputResultType.Shoot:
+				case CannonInputResultType.AimAndShoot:
 					Shoot(result.angle, true, false);
 					break;
 				case CannonInputResultType.StopAiming:

@@ -1,4 +1,3 @@
-using System;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +7,24 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class CannonRuleOverwriteSwitchBlock
     {
+        [Inject] public CannonModel _cannonModel { private get; set; }
+        [Inject] public BubbleColorModel _bubbleColorModel { private get; set; }
+
+        private CannonRule _cannonRule;
+
         public void Setup(CannonRuleOverwriteSwitchConfig config, LogicLineDeserializer logicLineDeserializer)
         {
-            throw new NotImplementedException("J25");
+            _cannonRule = new CannonRule(config.cannonSpawningRule, _bubbleColorModel.groupToColorMap);
+            logicLineDeserializer.ListenToInputs(config.id, HandleInput);
+        }
+
+        private void HandleInput(bool isOn)
+        {
+            _cannonModel.RemoveCannonRule(_cannonRule);
+            if (isOn)
+            {
+                _cannonModel.StackCannonRule(_cannonRule);
+            }
         }
     }
 }

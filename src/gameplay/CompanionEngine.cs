@@ -14,6 +14,22 @@ namespace alsanor.spiritbubbles.gameplay
 
         public SpineCharacterWrapper characterWrapper;
 
+        /// <summary>
+        /// Without a character the companion stays hidden; a loaded one takes the wrapper's place and spawns.
+        /// </summary>
+        public void Setup(SpineCharacterWrapper character)
+        {
+            gameObject.SetActive(character != null);
+            if (character == null)
+            {
+                return;
+            }
+            characterWrapper.gameObject.SetActive(false);
+            character.transform.SetParent(transform, false);
+            characterWrapper = character;
+            PlayCharacterAnimation(CompanionCharacterAnimation.Spawn);
+        }
+
         public void PlayCharacterAnimation(CompanionCharacterAnimation animation)
         {
             switch (animation)

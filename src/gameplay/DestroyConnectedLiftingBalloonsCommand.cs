@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +7,17 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class DestroyConnectedLiftingBalloonsCommand : BaseNoAllocCommand
     {
+        [Inject] public GameplayNoAllocCommands _gameplayNoAllocCommands { private get; set; }
+
         public void Execute(List<GridNodeData> gridNodes)
         {
-            throw new NotImplementedException("J25");
+            foreach (GridNodeData gridNode in gridNodes)
+            {
+                while (gridNode.attachedBalloons.Count > 0)
+                {
+                    _gameplayNoAllocCommands.DestroyLiftingBalloonCommand.Execute(gridNode.attachedBalloons[0]);
+                }
+            }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
@@ -7,9 +5,12 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class DestroyLiftingBalloonCommand : BaseNoAllocCommand
     {
+        [Inject] public ILiftingBalloonEngine _liftingBalloonEngine { private get; set; }
+
         public void Execute(LiftingBalloonData liftingBalloon)
         {
-            throw new NotImplementedException("J25");
+            liftingBalloon.connectedGridNode.attachedBalloons.Remove(liftingBalloon);
+            _liftingBalloonEngine.DestroyBalloon(liftingBalloon);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
@@ -7,9 +5,22 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class DestroyRopeCommand : BaseNoAllocCommand
     {
+        [Inject] public IRopesEngine _ropesEngine { private get; set; }
+        [Inject] public LevelModel _levelModel { private get; set; }
+        [Inject] public PhysicsCullingModel _physicsCullingModel { private get; set; }
+
         public void Execute(RopeData rope)
         {
-            throw new NotImplementedException("J25");
+            GridNodeData first = rope.connectedGridNodes[0];
+            GridNodeData second = rope.connectedGridNodes[1];
+            first.attachedRopes.Remove(rope);
+            second.attachedRopes.Remove(rope);
+            first.ropeConnectedNodes.Remove(second);
+            second.ropeConnectedNodes.Remove(first);
+            _levelModel.ropeList.Remove(rope);
+            _physicsCullingModel.RemoveRope(rope);
+
+            _ropesEngine.DestroyRope(rope);
         }
     }
 }

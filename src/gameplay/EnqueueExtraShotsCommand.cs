@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +7,19 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class EnqueueExtraShotsCommand : BaseNoAllocCommand
     {
+        [Inject] public CannonModel _cannonModel { private get; set; }
+        [Inject] public ICannonEngine _cannonEngine { private get; set; }
+
+        /// <summary>
+        /// The bought bubbles come after any still queued, in package order.
+        /// </summary>
         public void Execute(List<CannonBubbleData> bubbles)
         {
-            throw new NotImplementedException("J27");
+            _cannonModel.queue.AddRange(bubbles);
+            _cannonModel.shotsLeft += bubbles.Count;
+            _cannonModel.extraShotsBought += bubbles.Count;
+            _cannonEngine.Load(_cannonModel.CurrentBubble, _cannonModel.NextBubble);
+            _cannonEngine.SetShotsLeftDisplay(_cannonModel.shotsLeft);
         }
     }
 }

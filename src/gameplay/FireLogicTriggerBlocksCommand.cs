@@ -1,4 +1,3 @@
-using System;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +7,14 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class FireLogicTriggerBlocksCommand : BaseNoAllocCommand
     {
+        [Inject] public LogicModel _logicModel { private get; set; }
+
         public void Execute(LogicTriggerType triggerType)
         {
-            throw new NotImplementedException("J25");
+            foreach (LogicTriggerBlock trigger in _logicModel.triggers)
+            {
+                trigger.Fire(triggerType);
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -34,22 +33,37 @@ namespace alsanor.spiritbubbles.gameplay
 
         public static void ConfigureForGrid(IronBubbleBehaviour ironBubble)
         {
-            throw new NotImplementedException("J25");
+            ironBubble.rigidBody2D.isKinematic = false;
+            ironBubble.rigidBody2D.velocity = Vector2.zero;
+            ironBubble.circleCollider.isTrigger = false;
+            ironBubble.gameObject.layer = LayerMask.NameToLayer(Layers.GRID);
         }
 
         public static void ConfigureForGrid(StickyBubbleBehaviour stickyBubble)
         {
-            throw new NotImplementedException("J25");
+            stickyBubble.rigidBody2D.isKinematic = false;
+            stickyBubble.circleCollider.isTrigger = false;
+            stickyBubble.SetLayer(Layers.GRID);
         }
 
+        /// <summary>
+        /// A dropped sticky bubble stays solid, so it can still stick to what it falls onto.
+        /// </summary>
         public static void ConfigureForDrop(StickyBubbleBehaviour stickyBubble)
         {
-            throw new NotImplementedException("J25");
+            stickyBubble.rigidBody2D.isKinematic = false;
+            stickyBubble.SetLayer(Layers.DEFAULT);
         }
 
+        /// <summary>
+        /// Past the level bottom it only falls: its collider no longer touches anything.
+        /// </summary>
         public static void ConfigureForFallDown(StickyBubbleBehaviour stickyBubble)
         {
-            throw new NotImplementedException("J25");
+            stickyBubble.rigidBody2D.isKinematic = false;
+            stickyBubble.circleCollider.isTrigger = true;
+            stickyBubble.SetLayer(Layers.DEFAULT);
         }
+
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,9 +9,18 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class GameplayObjectiveDialogRoot : AnimatedModalSceneRoot
     {
+        public Text objectiveLabel;
+        public Button okButton;
+
+        public override void OnPostConstruct()
+        {
+            okButton.AddClickListener(Dismiss);
+        }
+
         public void ShowLevelObjective(LevelConfig levelConfig)
         {
-            throw new NotImplementedException("J21");
+            objectiveLabel.text = (LocalizationHelpers.GetObjectiveVerb(levelConfig.objectiveType) + " "
+                + LocalizationHelpers.GetObjectiveGoal(levelConfig.objectiveType, levelConfig.objectiveGoal)).Trim();
         }
     }
 }

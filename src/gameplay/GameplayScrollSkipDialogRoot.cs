@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,14 +8,21 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class GameplayScrollSkipDialogRoot : SceneRoot
     {
+        public GameObject skipHint;
+
+        private void Awake()
+        {
+            Hide();
+        }
+
         public void Show()
         {
-            throw new NotImplementedException("J21");
+            skipHint.SetActive(true);
         }
 
         public void Hide()
         {
-            throw new NotImplementedException("J21");
+            skipHint.SetActive(false);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,9 +8,12 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class GameplayStoryElementSwitchBlock
     {
+        [Inject] public IGameplayStoryElementEngine _gameplayStoryElementEngine { private get; set; }
+
         public void Setup(GameplayStoryElementSwitchConfig config, LogicLineDeserializer logicLineDeserializer, Dictionary<int, GameplayStoryElementData> storyElements)
         {
-            throw new NotImplementedException("J25");
+            GameplayStoryElementData storyElement = storyElements[config.storyElementId];
+            logicLineDeserializer.ListenToInputs(config.id, isOn => _gameplayStoryElementEngine.SetStoryElementActive(storyElement, isOn));
         }
     }
 }

@@ -1,5 +1,6 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -10,10 +11,45 @@ namespace alsanor.spiritbubbles.gameplay
     public class GameplayUIRoot : SceneRoot
     {
         public Camera uiCamera;
+        public Button removeHingeBoostButton;
+        public Button fireballBoostButton;
+        public Button bombRushBoostButton;
+
+        [Inject] public GameplayUISignals _gameplayUISignals { private get; set; }
+        [Inject] public UserDataModel _userDataModel { private get; set; }
+
+        /// <summary>
+        /// A boost's button shows once its feature is unlocked, and a press goes to the play state.
+        /// </summary>
+        public override void OnPostConstruct()
+        {
+            base.OnPostConstruct();
+            foreach (BoostType boostType in new[] { BoostType.RemoveHinge, BoostType.Fireball, BoostType.BombRush })
+            {
+                BoostType type = boostType;
+                Button button = GetBoostButton(type);
+                button.gameObject.SetActive(_userDataModel.progress.IsFeatureUnlocked(UnlockableFeatures.GetFeatureForBoost(type)));
+                button.onClick.AddListener(() => _gameplayUISignals.fromUI.boostButtonPressed.Dispatch(type));
+            }
+            _gameplayUISignals.toUI.unlockBoostButton.AddListener(type => GetBoostButton(type).gameObject.SetActive(true));
+        }
 
         public RectTransform GetBoostButtonRectTransform(BoostType boostType)
         {
-            throw new NotImplementedException("J29");
+            return (RectTransform)GetBoostButton(boostType).transform;
+        }
+
+        private Button GetBoostButton(BoostType boostType)
+        {
+            switch (boostType)
+            {
+                case BoostType.Fireball:
+                    return fireballBoostButton;
+                case BoostType.BombRush:
+                    return bombRushBoostButton;
+                default:
+                    return removeHingeBoostButton;
+            }
         }
     }
 }

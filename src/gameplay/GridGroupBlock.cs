@@ -1,4 +1,4 @@
-using System;
+using Alsanor.Signals;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,14 +9,33 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class GridGroupBlock
     {
+        private Signal<bool> _output;
+
+        /// <summary>
+        /// The group's nodes still in the grid.
+        /// </summary>
+        public List<GridNodeData> GridNodes { get; private set; }
+
         public void Setup(GridGroupConfig config, LogicLineDeserializer logicLineDeserializer, Dictionary<int, BubbleData> createdBubbles, Dictionary<int, ObjectiveCollectibleData> createdCollectibles)
         {
-            throw new NotImplementedException("J25");
+            _output = logicLineDeserializer.GetOutput(config.id);
+            GridNodes = config.bubbleRefs.ConvertAll(id => createdBubbles[id].GridNodeData);
+            GridNodes.AddRange(config.collectibleRefs.ConvertAll(id => createdCollectibles[id].GridNodeData));
+            foreach (GridNodeData gridNode in GridNodes)
+            {
+                gridNode.groupsThisIsIn.Add(this);
+            }
         }
 
+        /// <summary>
+        /// The group is on once its last node has left the grid.
+        /// </summary>
         public void GridNodeWasDisconnected(GridNodeData gridNode)
         {
-            throw new NotImplementedException("J25");
+            if (GridNodes.Remove(gridNode) && GridNodes.Count == 0)
+            {
+                _output.Dispatch(true);
+            }
         }
     }
 }

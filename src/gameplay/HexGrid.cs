@@ -16,7 +16,7 @@ namespace alsanor.spiritbubbles.gameplay
         public Vector3 ToWorldPosition(IntVector2 cell)
         {
             float x = (cell.x + (cell.y % 2 != 0 ? 0.5f : 0f)) * CELL_SIZE;
-            return ORIGIN + new Vector3(x, RowToWorldY(cell.y), 0f);
+            return new Vector3(ORIGIN.x + x, RowToWorldY(cell.y), ORIGIN.z);
         }
 
         public static float RowToWorldY(int row)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,14 +8,26 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class HingeAttractorSwitchBlock
     {
+        private List<GridGroupBlock> _gridGroups;
+        private bool _isOn;
+
         public void Setup(HingeAttractorSwitchConfig config, LogicLineDeserializer logicLineDeserializer, Dictionary<int, GridGroupBlock> gridGroups)
         {
-            throw new NotImplementedException("J25");
+            _gridGroups = config.gridGroupIds.ConvertAll(id => gridGroups[id]);
+            logicLineDeserializer.ListenToInputs(config.id, isOn => _isOn = isOn);
         }
 
+        /// <summary>
+        /// While on, the nodes still in its groups; none while off.
+        /// </summary>
         public IEnumerable<GridNodeData> GetAttractingGridNodes()
         {
-            throw new NotImplementedException("J25");
+            List<GridNodeData> gridNodes = new List<GridNodeData>();
+            if (_isOn)
+            {
+                _gridGroups.ForEach(group => gridNodes.AddRange(group.GridNodes));
+            }
+            return gridNodes;
         }
     }
 }

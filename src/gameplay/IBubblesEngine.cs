@@ -32,5 +32,6 @@ namespace alsanor.spiritbubbles.gameplay
       bool CheckFreeSpace(BubbleData bubble, PowerUpSpawningDirection direction);
       void MakeBubbleFallThrough(BubbleData bubbleData);
       void AttachFireToBubble(BubbleData bubbleData);
+      void PlayExplosion(Vector2 position, BubbleColor color, float delay, int shardsCount);
    }
 }

@@ -4,6 +4,7 @@ namespace alsanor.spiritbubbles.gameplay
 {
     public interface ICompanionEngine : IBaseEngine
     {
+        void Setup(SpineCharacterWrapper character);
         void PlayCharacterAnimation(CompanionCharacterAnimation animation);
     }
 }

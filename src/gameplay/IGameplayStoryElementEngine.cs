@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay
     public interface IGameplayStoryElementEngine : IBaseEngine
     {
         void CreateStoryElement(GameplayStoryElementData data, GameplayStoryElementConfig config);
+        void SetStoryElementActive(GameplayStoryElementData data, bool isActive);
     }
 }

@@ -8,5 +8,6 @@ namespace alsanor.spiritbubbles.gameplay
         void DestroyIronBubble(IronBubbleData data);
         void DropIronBubble(IronBubbleData data);
         void MakeIronBubbleFallThrough(IronBubbleData data);
+        void PlayIronBubbleExplosion(IronBubbleData data);
     }
 }

@@ -3,8 +3,9 @@ using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.gameplay
 {
-    public interface IIronMagnetEngine : IBaseEngine
+    public interface IIronMagnetEngine : IBaseEngine, IActiveMagnetsProvider
     {
         void CreateMagnet(IronMagnetData data, Vector2 position);
+        void UpdateMagnetState(IronMagnetData data);
     }
 }

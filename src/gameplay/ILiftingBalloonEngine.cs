@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay
     {
         void SetLevelHeight(float levelHeight);
         void CreateBalloon(LiftingBalloonEngine.CreateBalloonVO balloon);
+        void DestroyBalloon(LiftingBalloonData balloon);
     }
 }

@@ -7,5 +7,6 @@ namespace alsanor.spiritbubbles.gameplay
     {
         void CreateRope(RopeConfig config, RopeData rope);
         void UncullRope(RopeData rope);
+        void DestroyRope(RopeData rope);
     }
 }

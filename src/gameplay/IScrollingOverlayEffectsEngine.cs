@@ -13,5 +13,6 @@ namespace alsanor.spiritbubbles.gameplay
         Vector2 WorldToScreenPoint(Vector2 worldPosition);
         Vector2 GetObjectiveTargetScreenPosition();
         void ReleaseHelicopter(Vector2 position);
+        Coroutine PlayObjectiveCompleteAnimation();
     }
 }

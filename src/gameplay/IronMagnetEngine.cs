@@ -1,7 +1,7 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -17,9 +17,29 @@ namespace alsanor.spiritbubbles.gameplay
             ActiveMagnets = new List<IronMagnetBehaviour>();
         }
 
+        public IronMagnetBehaviour prefab;
+
         public void CreateMagnet(IronMagnetData data, Vector2 position)
         {
-            throw new NotImplementedException("J25");
+            IronMagnetBehaviour magnet = Instantiate(prefab, transform);
+            magnet.gameObject.SetActive(true);
+            magnet.transform.position = position;
+            AttachBehaviourToData(data, magnet);
+            UpdateMagnetState(data);
+        }
+
+        /// <summary>
+        /// Only active magnets pull the iron bubbles.
+        /// </summary>
+        public void UpdateMagnetState(IronMagnetData data)
+        {
+            IronMagnetBehaviour magnet = GetBehaviourFromData(data);
+            ActiveMagnets.Remove(magnet);
+            if (data.state == IronMagnetState.Active)
+            {
+                ActiveMagnets.Add(magnet);
+            }
+            Debug.Log("Iron magnet at " + magnet.transform.position + " " + data.state);
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using Alsanor.Signals;
 using System.Collections.Generic;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,14 +9,23 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class LitFireLogicBlock
     {
+        private List<FireObjectiveFlammableData> _flammables;
+        private Signal<bool> _output;
+        private bool _isTriggered;
+
         public void Setup(LitFireLogicConfig config, LogicLineDeserializer logicLineDeserializer, Dictionary<int, FireObjectiveFlammableData> flammables)
         {
-            throw new NotImplementedException("J25");
+            _flammables = config.flammableRefs.ConvertAll(id => flammables[id]);
+            _output = logicLineDeserializer.GetOutput(config.id);
         }
 
         public void CheckForTrigger()
         {
-            throw new NotImplementedException("J25");
+            if (!_isTriggered && _flammables.TrueForAll(flammable => flammable.isLit))
+            {
+                _isTriggered = true;
+                _output.Dispatch(true);
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using Alsanor.Signals;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +8,21 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class LogicTriggerBlock
     {
+        private LogicTriggerType _triggerType;
+        private Signal<bool> _output;
+
         public void Setup(LogicTriggerConfig config, LogicLineDeserializer logicLineDeserializer)
         {
-            throw new NotImplementedException("J25");
+            _triggerType = config.triggerType;
+            _output = logicLineDeserializer.GetOutput(config.id);
+        }
+
+        public void Fire(LogicTriggerType triggerType)
+        {
+            if (triggerType == _triggerType)
+            {
+                _output.Dispatch(true);
+            }
         }
     }
 }

@@ -55,7 +55,7 @@ namespace alsanor.spiritbubbles.gameplay
 					// anchor is in the house body's local space, hence InverseTransformPoint.
 					joint.anchor = houseRigidbody.transform.InverseTransformPoint (houseAnchors[i]);
 					joint.connectedAnchor = bubbleAnchors [j];
-					joint.distance = (houseAnchors[i] - bubble.transform.position + bubbleAnchors[j]).magnitude;
+					joint.distance = (houseAnchors[i] - bubble.transform.position - bubbleAnchors[j]).magnitude;
 
 				}
 			}

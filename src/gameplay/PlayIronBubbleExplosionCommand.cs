@@ -1,12 +1,15 @@
-using System;
+using UnityEngine;
 
 namespace alsanor.spiritbubbles.gameplay
 {
     public class PlayIronBubbleExplosionCommand : BaseNoAllocCommand
     {
+        [Inject] public IIronBubbleEngine _ironBubbleEngine { private get; set; }
+
         public void Execute(IronBubbleData ironBubble)
         {
-            throw new NotImplementedException("J25");
+            _ironBubbleEngine.PlayIronBubbleExplosion(ironBubble);
+            Debug.Log("Iron bubble exploded");
         }
     }
 }

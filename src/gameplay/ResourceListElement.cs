@@ -1,5 +1,6 @@
-using System;
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -8,9 +9,18 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class ResourceListElement : MonoBehaviour
     {
+        public Image iconImage;
+        public Text amountLabel;
+
         public void UpdateWithCoins(int amount, Sprite icon, bool isAnimated)
         {
-            throw new NotImplementedException("J27");
+            iconImage.sprite = icon;
+            amountLabel.text = amount.ToString();
+            if (isAnimated)
+            {
+                amountLabel.transform.DOScale(0f, 0.3f).From().SetEase(Ease.OutBack).SetUpdate(true);
+
+            }
         }
     }
 }

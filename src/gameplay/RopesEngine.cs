@@ -1,4 +1,5 @@
-using System;
+using System.Collections.Generic;
+using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -9,14 +10,37 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class RopesEngine : BaseEngine, IRopesEngine
     {
+        private readonly Dictionary<RopeData, DistanceJoint2D> _ropes = new Dictionary<RopeData, DistanceJoint2D>();
+
+        /// <summary>
+        /// The rope is slack up to the nodes' distance when built, and holds them no farther apart.
+        /// </summary>
         public void CreateRope(RopeConfig config, RopeData rope)
         {
-            throw new NotImplementedException("J25");
+            GridNodeBehaviour first = GetBehaviourFromData(rope.connectedGridNodes[0]);
+            GridNodeBehaviour second = GetBehaviourFromData(rope.connectedGridNodes[1]);
+            DistanceJoint2D joint = first.gameObject.AddComponent<DistanceJoint2D>();
+            joint.connectedBody = second.rigidbody2DHere;
+            joint.distance = Vector2.Distance(first.transform.position, second.transform.position);
+            joint.maxDistanceOnly = true;
+            joint.enableCollision = true;
+            _ropes[rope] = joint;
+            rope.physicsCullingInfo.initialYPos = Mathf.Max(first.transform.position.y, second.transform.position.y);
         }
 
         public void UncullRope(RopeData rope)
         {
-            throw new NotImplementedException("J25");
+            _ropes[rope].enabled = true;
+        }
+
+        public void DestroyRope(RopeData rope)
+        {
+            DistanceJoint2D joint;
+            if (_ropes.TryGetValue(rope, out joint))
+            {
+                _ropes.Remove(rope);
+                Destroy(joint);
+            }
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections;
+using DG.Tweening;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 
@@ -8,6 +10,9 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class ScrollingOverlayEffectsEngine : BaseEngine, IScrollingOverlayEffectsEngine
     {
+        private const float OBJECTIVE_COMPLETE_SCALE = 1.5f;
+        private const float OBJECTIVE_COMPLETE_DURATION = 1.5f;
+
         public Sprite objectiveCollectibleSprite;
         public Sprite goldenHingeSprite;
         public Transform objectiveTarget;
@@ -34,6 +39,22 @@ namespace alsanor.spiritbubbles.gameplay
         public Vector2 GetObjectiveTargetScreenPosition()
         {
             return WorldToScreenPoint(objectiveTarget.position);
+        }
+
+        /// <summary>
+        /// The objective target swells and settles again, in real time.
+        /// </summary>
+        public Coroutine PlayObjectiveCompleteAnimation()
+        {
+            return StartCoroutine(ObjectiveCompleteRoutine());
+        }
+
+        private IEnumerator ObjectiveCompleteRoutine()
+        {
+            yield return DOTween.Sequence().SetUpdate(true)
+                .Insert(0f, objectiveTarget.DOScale(OBJECTIVE_COMPLETE_SCALE, OBJECTIVE_COMPLETE_DURATION / 2f))
+                .Insert(OBJECTIVE_COMPLETE_DURATION / 2f, objectiveTarget.DOScale(1f, OBJECTIVE_COMPLETE_DURATION / 2f))
+                .WaitForCompletion();
         }
 
         public void ReleaseHelicopter(Vector2 position)

@@ -1,6 +1,6 @@
-using System;
 using System.Collections;
 using UnityEngine;
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -11,14 +11,27 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class SetupCompanionCommand : BaseAsyncCommand
     {
+        [Inject] public ContentService _contentService { private get; set; }
+        [Inject] public ICompanionEngine _companionEngine { private get; set; }
+
         public Coroutine ExecuteAsync(LevelConfig levelConfig, string companionId)
         {
             return StartCoroutine(Run(levelConfig, companionId));
         }
 
+        /// <summary>
+        /// Only a level with a designated companion shows the city's companion; elsewhere it stays hidden.
+        /// </summary>
         private IEnumerator Run(LevelConfig levelConfig, string companionId)
         {
-            throw new NotImplementedException("J21");
+            SpineCharacterWrapper character = null;
+            if (levelConfig.designatedCompanion != Companion.None && !string.IsNullOrEmpty(companionId))
+            {
+                var loadOperation = _contentService.GetGeneralContentLoader().LoadSpineCharacter(companionId);
+                yield return loadOperation.Await();
+                character = loadOperation.GetResult();
+            }
+            _companionEngine.Setup(character);
         }
     }
 }

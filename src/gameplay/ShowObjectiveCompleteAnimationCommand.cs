@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using alsanor.spiritbubbles.foundation;
 
@@ -6,9 +5,11 @@ namespace alsanor.spiritbubbles.gameplay
 {
     public class ShowObjectiveCompleteAnimationCommand : AsyncCommand
     {
+        [Inject] public IScrollingOverlayEffectsEngine _scrollingOverlayEffectsEngine { private get; set; }
+
         protected override IEnumerator Run()
         {
-            throw new NotImplementedException("J28");
+            yield return _scrollingOverlayEffectsEngine.PlayObjectiveCompleteAnimation();
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
@@ -21,9 +21,16 @@ namespace alsanor.spiritbubbles.gameplay
             }
         }
 
+        public SpikesBehaviour prefab;
+
         public void CreateSpikes(CreateSpikesVO spikes)
         {
-            throw new NotImplementedException("J25");
+            SpikesBehaviour behaviour = Instantiate(prefab, transform);
+            behaviour.gameObject.SetActive(true);
+            behaviour.gameObject.tag = Tags.SPIKE;
+            spikes.config.transform.ApplyTo(behaviour.transform);
+            AttachBehaviourToData(spikes.data, behaviour);
+            Debug.Log("Spikes placed at " + behaviour.transform.position);
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -7,9 +7,16 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class ToggleIronMagnetsCommand : BaseNoAllocCommand
     {
+        [Inject] public IronMagnetModel _ironMagnetModel { private get; set; }
+        [Inject] public IIronMagnetEngine _ironMagnetEngine { private get; set; }
+
         public void Execute()
         {
-            throw new NotImplementedException("J25");
+            foreach (IronMagnetData magnet in _ironMagnetModel.ironMagnets)
+            {
+                magnet.state = magnet.state == IronMagnetState.Active ? IronMagnetState.Inactive : IronMagnetState.Active;
+                _ironMagnetEngine.UpdateMagnetState(magnet);
+            }
         }
     }
 }

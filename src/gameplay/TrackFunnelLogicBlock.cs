@@ -1,4 +1,5 @@
-using System;
+using alsanor.spiritbubbles.application;
+using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +9,24 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class TrackFunnelLogicBlock
     {
+        [Inject] public CommandFactory _commandFactory { private get; set; }
+
+        private FunnelStep _funnelStep;
+        private bool _isTracked;
+
         public void Setup(TrackFunnelLogicConfig config, LogicLineDeserializer logicLineDeserializer)
         {
-            throw new NotImplementedException("J25");
+            _funnelStep = config.funnelStep;
+            logicLineDeserializer.ListenToInputs(config.id, HandleInput);
+        }
+
+        private void HandleInput(bool isOn)
+        {
+            if (isOn && !_isTracked)
+            {
+                _isTracked = true;
+                _commandFactory.Get<TrackFunnelCommand>().Execute(_funnelStep);
+            }
         }
     }
 }

@@ -66,8 +66,8 @@ namespace alsanor.spiritbubbles.gameplay
             if (isWeakConnecting)
             {
                 // The two distance joints keep a weakly connected turbine from swinging while it
-                // is clogged. The anchors are rotated with the muzzle, and UnclogTurbine removes
-                // the joints.
+                // is clogged. The anchors are local, so they turn with the turbine, and
+                // UnclogTurbine removes the joints.
                 var points = new[]
                 {
                     new Vector2(0.4f, 0.2f),
@@ -78,7 +78,7 @@ namespace alsanor.spiritbubbles.gameplay
                     var distanceJoint = gameObject.AddComponent<DistanceJoint2D>();
                     _distanceJointsToCloggingGridNode.Add(distanceJoint);
                     distanceJoint.connectedBody = cloggingBubble.rigidbody2DHere;
-                    distanceJoint.anchor = transform.rotation * points[i];
+                    distanceJoint.anchor = points[i];
                 }
             }
         }

@@ -8,6 +8,9 @@ namespace alsanor.spiritbubbles.gameplay
     {
         Signal<GridNodeData> GridNodePassedTurbineSignal { get; }
         void OnTurbineFall(List<TurbineData> turbines);
+        void Create(TurbineData turbine);
+        void Destroy(TurbineData turbine);
+        void Unclog(TurbineData turbine);
     }
 
     /// <summary>

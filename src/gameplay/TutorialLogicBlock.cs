@@ -1,4 +1,4 @@
-using System;
+using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +8,24 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class TutorialLogicBlock
     {
+        [Inject] public CommandFactory _commandFactory { private get; set; }
+
+        private TutorialName _tutorialName;
+        private bool _isShown;
+
         public void Setup(TutorialLogicConfig config, LogicLineDeserializer logicLineDeserializer)
         {
-            throw new NotImplementedException("J29");
+            _tutorialName = config.tutorialName;
+            logicLineDeserializer.ListenToInputs(config.id, HandleInput);
+        }
+
+        private void HandleInput(bool isOn)
+        {
+            if (isOn && !_isShown)
+            {
+                _isShown = true;
+                _commandFactory.Get<ShowTutorialCommand>().Execute(_tutorialName);
+            }
         }
     }
 }

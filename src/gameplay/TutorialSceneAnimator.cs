@@ -1,4 +1,4 @@
-using System;
+using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 
@@ -10,6 +10,9 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public abstract class TutorialSceneAnimator : MonoBehaviour
     {
+        private Sequence _sequence;
+        private Coroutine _loop;
+
         public abstract Sequence CreateAnimationSequence();
 
         /// <summary>
@@ -17,12 +20,35 @@ namespace alsanor.spiritbubbles.gameplay
         /// </summary>
         public float StartAnimationAndGetDuration()
         {
-            throw new NotImplementedException("J29");
+            StopAnimation();
+            // On unscaled time, as the popups show while the game is paused.
+            _sequence = CreateAnimationSequence().SetAutoKill(false).SetUpdate(true);
+            _loop = StartCoroutine(LoopRoutine());
+            return _sequence.Duration(false);
         }
 
         public void StopAnimation()
         {
-            throw new NotImplementedException("J29");
+            if (_loop != null)
+            {
+                StopCoroutine(_loop);
+                _loop = null;
+            }
+            if (_sequence != null)
+            {
+                _sequence.Pause();
+                _sequence = null;
+            }
+        }
+
+        private IEnumerator LoopRoutine()
+        {
+            while (true)
+            {
+                yield return _sequence.WaitForCompletion();
+                yield return null;
+                _sequence.Restart();
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace alsanor.spiritbubbles.gameplay
@@ -8,9 +7,23 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class UnclogTurbineCommand : BaseNoAllocCommand
     {
+        [Inject] public ITurbineEngine _turbineEngine { private get; set; }
+
+        /// <summary>
+        /// A turbine destroyed in the same removal has left its node and stays as it is.
+        /// </summary>
         public void Execute(List<TurbineData> turbines)
         {
-            throw new NotImplementedException("J25");
+            foreach (TurbineData turbine in turbines)
+            {
+                turbine.cloggingGridNode.cloggedTurbines.Remove(turbine);
+                turbine.cloggingGridNode = null;
+                if (turbine.connectedGridNode.turbines.Contains(turbine))
+
+                {
+                    _turbineEngine.Unclog(turbine);
+                }
+            }
         }
     }
 }

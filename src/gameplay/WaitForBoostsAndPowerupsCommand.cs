@@ -1,17 +1,22 @@
-using System;
 using System.Collections;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
-    /// Ends once no boost and no power-up is still at work.
+    /// Ends once no boost and no power-up is still at work. The end state replaces a running
+    /// boost state, so only the power-ups it set off can still be active here.
     /// </summary>
     public class WaitForBoostsAndPowerupsCommand : AsyncCommand
     {
+        [Inject] public GameplayStateModel _gameplayStateModel { private get; set; }
+
         protected override IEnumerator Run()
         {
-            throw new NotImplementedException("J28");
+            while (_gameplayStateModel.activePowerUps.Count > 0)
+            {
+                yield return null;
+            }
         }
     }
 }

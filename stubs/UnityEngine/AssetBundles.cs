@@ -51,8 +51,12 @@ namespace UnityEngine
             }
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type))
             {
-                // Prefab assets (the Spine character bundles) are built for the character speech of the tutorials.
-                throw new NotImplementedException("J16");
+                // A prefab asset (the Spine character bundles) names its root component: {"component": "Full.Type.Name"}.
+                string componentName = (string)LitJson.JsonMapper.ToObject(File.ReadAllText(file))["component"];
+                Type componentType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(componentName)).First(t => t != null);
+                GameObject prefab = Engine.PrefabBuilder(componentType, Path.GetFileNameWithoutExtension(file));
+                _loadedAssets.Add(prefab);
+                return type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
             }
             var asset = Resources.ReadAsset(File.ReadAllText(file), Path.GetFileNameWithoutExtension(file), type);
             _loadedAssets.Add(asset);

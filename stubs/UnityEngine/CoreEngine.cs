@@ -32,6 +32,9 @@ namespace UnityEngine
         /// <summary>Builds the content of a scene by name into the scene being loaded; false when the name is unknown.</summary>
         public static Func<string, bool> SceneBuilder;
 
+        /// <summary>Builds an inactive prefab asset of the given name around its root component type.</summary>
+        public static Func<Type, string, GameObject> PrefabBuilder;
+
         public static bool QuitRequested { get; internal set; }
 
         internal static Scene SceneForNewObjects => SceneManager.SceneForNewObjects;
@@ -445,7 +448,7 @@ namespace UnityEngine
                 case Coroutine other:
                     return phase == "update" && other._done;
                 case AsyncOperation op:
-                    return phase == "update" && op.isDone;
+                    return (phase == "update" || phase == "load") && op.isDone;
                 case CustomYieldInstruction custom:
                     return phase == "update" && !custom.keepWaiting;
                 default:
@@ -667,6 +670,8 @@ namespace UnityEngine
         {
             Time.Advance(FrameTime);
             SceneManager.ProcessPendingLoads();
+            // As in Unity, a coroutine waiting on a scene load goes on before the scene's Start and Update.
+            ResumeCoroutines("load");
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-6f)
             {
                 Time.fixedTime += Time.fixedDeltaTime;

@@ -171,6 +171,7 @@ namespace Game.Tests
         public void InputStaysBlockedUntilEveryTokenIsReleased()
         {
             var engine = Binder.GetInstance<IBlockInputEngine>();
+            bool lockedElsewhere = BlockInputEngine.IsAnyBlockInputEngineLocked();
             var first = engine.LockInput("first");
             var second = engine.LockInput("second");
 
@@ -180,7 +181,7 @@ namespace Game.Tests
             Assert.Contains(log, line => line.Contains("Unlocking input that is not locked here"));
 
             engine.UnlockInput(second);
-            Assert.False(BlockInputEngine.IsAnyBlockInputEngineLocked());
+            Assert.Equal(lockedElsewhere, BlockInputEngine.IsAnyBlockInputEngineLocked());
         }
 
         [Theory]

@@ -34,10 +34,14 @@ namespace Game.Tests
             using (var process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEndAsync();
-                var output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
+                var output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(180000))
+                {
+                    process.Kill(true);
+                    Xunit.Assert.Fail("the game did not end within 3 minutes");
+                }
                 File.Delete(script);
-                return output + error.Result;
+                return output.Result + error.Result;
             }
         }
 

@@ -16,6 +16,63 @@ namespace Game.Tests
             Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), "hub-" + Guid.NewGuid().ToString("N")));
         }
 
+        [Fact]
+        public void TheHubShowsTheCitiesWithTheirMasteryLoadsTheNextOneAndTheBackKeyReturns()
+        {
+            var output = new HostRun().Run(
+                "tap City/cityRoot/debugOptionsButton",
+                "type DebugOptionsRoot/citiesUnlockedField 2",
+                "tap DebugOptionsRoot/closeButton",
+                "tap City/cityRoot/worldButton",
+                "show",
+                "tap CharacterSpeechFullScreenRoot/continueButton",
+                "tap CharacterSpeechFullScreenRoot/continueButton",
+                "tap HighlightAreaRoot/continueButton",
+                "show",
+                "tap City/cityRoot/worldButton",
+                "tap WorldHub/worldHubEngine/pagination/scrollRect/m_Content/pagePrefab(Clone)/button",
+                "show",
+                "tap City/cityRoot/worldButton",
+                "back",
+                "quit");
+
+            HostRun.InOrder(output,
+                "Scene loaded: WorldHub", "Starting tutorial: CHOOSE_NEXT_CITY",
+                "nameLabel = Harbour Town", "masteryLabel = 0 of 8", "nameLabel = Meadow Village",
+                "SelectAndLoadCity: meadow", "Scene loaded: City", "button: City/cityEngine/Map/Level 002-001-001",
+                "Scene loaded: WorldHub", "SelectAndLoadCity: harbour", "button: City/cityEngine/Map/Level 001-001-001",
+                "Scene loaded: WorldHub", "> back", "SelectAndLoadCity: harbour", "Scene loaded: City");
+            Assert.DoesNotContain("NotImplementedException", output);
+        }
+
+        [Fact]
+        public void TheDebugMenuCheatsChangeWhatTheyNameAndThePickerStartsTheLevel()
+        {
+            var output = new HostRun().Run(
+                "tap City/cityRoot/debugOptionsButton",
+                "type DebugOptionsRoot/coinsField 500",
+                "tap DebugOptionsRoot/resourceCheatsButtons1",
+                "show",
+                "tap DebugOptionsRoot/showListOfLevelsButton",
+                "show",
+                "tap GenericListRoot/content/itemButtonPrefab(Clone)",
+                "quit");
+
+            HostRun.InOrder(output,
+                "Scene loaded: DebugOptionsRoot",
+                "Rare = 1,000", "Coins = 500",
+                "label = harbour_001", "label = harbour_002",
+                "Loading level: harbour_001", "Scene loaded: Gameplay");
+        }
+
+        private static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Engine.Frame();
+            }
+        }
+
         private static T Build<T>() where T : Component
         {
             var before = UnityEngine.Object.FindObjectsOfType<T>();
@@ -55,7 +112,7 @@ namespace Game.Tests
                 Engine.Frame();
             }
             Input.SimulatePointer(false, new Vector2(500, 900));
-            Engine.RunFor(1f);
+            Frames(60);
 
             Assert.Equal(expectedPage / 3f, pagination.scrollRect.normalizedPosition.x, 3);
         }
@@ -67,7 +124,7 @@ namespace Game.Tests
             pagination.ScrollToPageNoAnimation(2);
 
             pagination.dots.nextButton.onClick.Invoke();
-            Engine.RunFor(1f);
+            Frames(60);
 
             Assert.Equal(1f, pagination.scrollRect.normalizedPosition.x, 3);
         }

@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class CannonRuleOverwriteSwitchConfig
     {
         public int id;
+        public CannonSpawningRuleConfig cannonSpawningRule;
     }
 }

@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class GameplayStoryElementSwitchConfig
     {
         public int id;
+        public int storyElementId;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace alsanor.spiritbubbles.gameplay.config
@@ -6,5 +7,7 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class GridGroupConfig
     {
         public int id;
+        public List<int> bubbleRefs = new List<int>();
+        public List<int> collectibleRefs = new List<int>();
     }
 }

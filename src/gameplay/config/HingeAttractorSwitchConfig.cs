@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace alsanor.spiritbubbles.gameplay.config
@@ -6,5 +7,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class HingeAttractorSwitchConfig
     {
         public int id;
+        public List<int> gridGroupIds = new List<int>();
     }
 }

@@ -31,6 +31,7 @@ namespace alsanor.spiritbubbles.gameplay.config
         public List<LiftingBalloonConfig> liftingBalloons = new List<LiftingBalloonConfig>();
         public List<RopeConfig> ropes = new List<RopeConfig>();
         public List<GameplayStoryElementConfig> storyElements = new List<GameplayStoryElementConfig>();
+        public List<TurbineConfig> turbines = new List<TurbineConfig>();
         public List<TorchConfig> torches = new List<TorchConfig>();
         public List<TorchRoomDelimiterConfig> torchRoomDelimiters = new List<TorchRoomDelimiterConfig>();
         public List<MineCartWaypointConfig> mineCartWaypoints = new List<MineCartWaypointConfig>();

@@ -9,6 +9,7 @@ namespace alsanor.spiritbubbles.gameplay.config
     [Serializable]
     public class LevelLogicConfig
     {
+        public List<LogicLine> logicLines = new List<LogicLine>();
         public List<GridGroupConfig> gridGroups = new List<GridGroupConfig>();
         public List<LogicNodeConfig> logicNodes = new List<LogicNodeConfig>();
         public List<CannonRuleOverwriteSwitchConfig> cannonRuleOverwriteSwitches = new List<CannonRuleOverwriteSwitchConfig>();

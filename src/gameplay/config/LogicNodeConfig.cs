@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class LogicNodeConfig
     {
         public int id;
+        public bool requiresAllInputs;
     }
 }

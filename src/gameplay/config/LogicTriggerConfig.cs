@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class LogicTriggerConfig
     {
         public int id;
+        public LogicTriggerType triggerType;
     }
 }

@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class ObjectiveBalloonTriggerConfig
     {
         public int id;
+        public float height;
     }
 }

@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class TrackFunnelLogicConfig
     {
         public int id;
+        public FunnelStep funnelStep;
     }
 }

@@ -6,5 +6,6 @@ namespace alsanor.spiritbubbles.gameplay.config
     public class TutorialLogicConfig
     {
         public int id;
+        public TutorialName tutorialName;
     }
 }
