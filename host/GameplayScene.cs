@@ -74,6 +74,15 @@ namespace Host
             root.hingesEngine.goldenHingePrefab = Hinge<HingeBehaviour>(holder.transform, "goldenHinge");
             root.hingesEngine.helicopterHingePrefab = HelicopterHinge(holder.transform, "helicopterHinge");
             root.hingesEngine.goldenHelicopterHingePrefab = HelicopterHinge(holder.transform, "goldenHelicopterHinge");
+            ElementPrefabs.Setup(root, holder.transform);
+
+            Collectible(root.objectiveCollectibleEngine.collectiblePrefab);
+            var torch = root.fireObjectiveEngine.flammablePrefab.gameObject;
+            torch.tag = Tags.FLAMMABLE;
+            var torchTrigger = torch.AddComponent<CircleCollider2D>();
+            torchTrigger.radius = 0.5f;
+            torchTrigger.isTrigger = true;
+            root.pigeonHouseEngine.housePrefab.houseRigidbody.isKinematic = true;
 
             foreach (var cannon in new Component[] { root.cannonEngine, root.fireballCannonEngine })
             {
@@ -126,6 +135,18 @@ namespace Host
             bubble.preCollisionTrigger.isTrigger = true;
             bubble.appearance = Appearance(go.transform, config);
             return bubble;
+        }
+
+        /// <summary>A collectible is a grid node like a bubble: body, collider and grid node on its own object.</summary>
+        private static void Collectible(ObjectiveCollectibleBehaviour collectible)
+        {
+            var go = collectible.gameObject;
+            go.tag = Tags.OBJECTIVE_COLLECTIBLE;
+            go.layer = LayerMask.NameToLayer(Layers.GRID);
+            UnityEngine.Object.DestroyImmediate(collectible.circleCollider.gameObject);
+            collectible.circleCollider = go.AddComponent<CircleCollider2D>();
+            collectible.circleCollider.radius = BubbleRadius;
+            go.AddComponent<GridNodeBehaviour>().rigidbody2DHere = go.AddComponent<Rigidbody2D>();
         }
 
         private static BubbleAppearanceBehaviour Appearance(Transform parent, alsanor.spiritbubbles.gameplay.config.BubbleAppearanceConfig config)

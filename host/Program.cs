@@ -121,9 +121,12 @@ namespace Host
         private static void Show()
         {
             Console.WriteLine("scenes: " + string.Join(", ", SceneManager.OpenSceneNames));
-            foreach (var button in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().Where(b => b.isActiveAndEnabled && b.interactable))
+            var seen = new Dictionary<string, int>();
+            foreach (var button in ActiveButtons())
             {
-                Console.WriteLine("button: " + PathOf(button.transform));
+                string path = PathOf(button.transform);
+                seen[path] = seen.TryGetValue(path, out int count) ? count + 1 : 0;
+                Console.WriteLine("button: " + path + (seen[path] > 0 ? "#" + seen[path] : string.Empty));
             }
             foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
             {
@@ -135,10 +138,21 @@ namespace Host
             }
         }
 
+        private static UnityEngine.UI.Button[] ActiveButtons()
+        {
+            return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().Where(b => b.isActiveAndEnabled && b.interactable).ToArray();
+        }
+
+        /// <summary>"PATH#n" taps the n-th of several active buttons at the same path, as `show` numbers them.</summary>
         private static void Tap(string path)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>()
-                .FirstOrDefault(b => b.isActiveAndEnabled && b.interactable && PathOf(b.transform) == path);
+            int index = 0;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out index))
+            {
+                path = path.Substring(0, hash);
+            }
+            var button = ActiveButtons().Where(b => PathOf(b.transform) == path).Skip(index).FirstOrDefault();
             if (button == null)
             {
                 Console.WriteLine("? no active button at " + path);

@@ -62,6 +62,8 @@ namespace Host
             { "TutorialBombRushBoostSceneAnimator.bombs", 1 },
             { "SelectFactoryTypeDialogRoot.selectableFactoryItems", 3 },
             { "UpgradeFactoryDialogRoot.tierPanels", 3 },
+            { "ExtraShotsPanel.packageButtons", 4 },
+            { "ExtraShotsPackageButton.bubbleSprites", 4 },
         };
 
         /// <summary>Components the game casts to RectTransform: their objects get one.</summary>
@@ -87,6 +89,11 @@ namespace Host
             if (RootTypes.TryGetValue(sceneName, out var typeName))
             {
                 return GameAssembly.GetType(typeName);
+            }
+            if (sceneName.EndsWith("GameplayTutorialPopupAnimation"))
+            {
+                // Every in-game tutorial popup loads its demo scene by the popup type's name.
+                return typeof(alsanor.spiritbubbles.gameplay.GameplayTutorialPopupAnimationSceneRoot);
             }
             return GameAssembly.GetTypes().FirstOrDefault(t => t.Name == sceneName && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
         }

@@ -36,6 +36,7 @@ namespace alsanor.spiritbubbles.gameplay
         public Transform bubblesContainer;
         public ParticleSystem explosionPrefab;
         public Rigidbody2D shardPrefab;
+        public ParticleSystem bubbleFirePrefab;
 
         [Inject]
         public HexGrid _hexGrid { private get; set; }
@@ -283,7 +284,8 @@ namespace alsanor.spiritbubbles.gameplay
 
         public void AttachFireToBubble(BubbleData bubbleData)
         {
-            throw new NotImplementedException("J24");
+            ParticleSystem fire = Instantiate(bubbleFirePrefab, GetBehaviourFromData<BubbleBehaviour>(bubbleData).transform);
+            fire.Play();
         }
     }
 }

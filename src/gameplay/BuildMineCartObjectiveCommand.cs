@@ -41,7 +41,7 @@ namespace alsanor.spiritbubbles.gameplay
                 _mineCartObjectiveModel.waypoints.Add(waypointData);
             }
 
-            // Only sort list and set waypoint 0 as passed and 1 as next if there is at least one waypoint
+            // Only sort list and set waypoint 0 as passed and 1 (if there is one) as next if there is at least one waypoint
             if (_mineCartObjectiveModel.waypoints.Count > 0)
             {
                 // Sort waypoints by editor index
@@ -49,7 +49,8 @@ namespace alsanor.spiritbubbles.gameplay
 
                 // First waypoint (index 0) should be passed
                 _mineCartObjectiveModel.waypoints[0].state = MineCartWaypointState.Passed;
-                _mineCartObjectiveModel.waypoints[1].state = MineCartWaypointState.Next;
+                if (_mineCartObjectiveModel.waypoints.Count > 1)
+                    _mineCartObjectiveModel.waypoints[1].state = MineCartWaypointState.Next;
                 // Index 1 is the first waypoint the cart must reach, because the lowest one is its
                 // start.
                 _mineCartObjectiveModel.nextWaypointIndex = 1;

@@ -26,6 +26,7 @@ namespace alsanor.spiritbubbles.gameplay
             controllers.Add(new TurbineController());
             controllers.Add(new ObjectiveBalloonController());
             controllers.Add(new PigeonHouseController());
+            controllers.Add(new ObjectiveProgressController());
 
             return controllers;
         }

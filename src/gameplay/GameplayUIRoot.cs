@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.gameplay.config;
 
 namespace alsanor.spiritbubbles.gameplay
 {
@@ -14,6 +15,7 @@ namespace alsanor.spiritbubbles.gameplay
         public Button removeHingeBoostButton;
         public Button fireballBoostButton;
         public Button bombRushBoostButton;
+        public Text objectiveProgressLabel;
 
         [Inject] public GameplayUISignals _gameplayUISignals { private get; set; }
         [Inject] public UserDataModel _userDataModel { private get; set; }
@@ -32,6 +34,12 @@ namespace alsanor.spiritbubbles.gameplay
                 button.onClick.AddListener(() => _gameplayUISignals.fromUI.boostButtonPressed.Dispatch(type));
             }
             _gameplayUISignals.toUI.unlockBoostButton.AddListener(type => GetBoostButton(type).gameObject.SetActive(true));
+            _gameplayUISignals.toUI.updateObjectiveProgress.AddListener(HandleUpdateObjectiveProgress);
+        }
+
+        private void HandleUpdateObjectiveProgress(ObjectiveType objectiveType, int progress, int goal)
+        {
+            objectiveProgressLabel.text = progress + "/" + goal;
         }
 
         public RectTransform GetBoostButtonRectTransform(BoostType boostType)

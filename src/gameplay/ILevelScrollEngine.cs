@@ -12,5 +12,10 @@ namespace alsanor.spiritbubbles.gameplay
 
         void Setup(float levelHeight, ObjectiveType objectiveType);
         float GetCurrentScreenTopY();
+
+        /// <summary>
+        /// The screen top may not scroll above this y.
+        /// </summary>
+        void SetScrollBlockingY(float y);
     }
 }

@@ -11,6 +11,7 @@ namespace alsanor.spiritbubbles.gameplay
         /// </summary>
         Signal<Vector2> ThrowHingeSignal { get; }
 
+        void SetupCharacter(SpineCharacterWrapper character);
         void CreateHouse(PigeonHouseData house, int gridX, int gridY);
         Vector2 GetHousePosition(PigeonHouseData house);
         Coroutine DestroyHouse(PigeonHouseData house);

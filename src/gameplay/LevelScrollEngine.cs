@@ -30,10 +30,16 @@ namespace alsanor.spiritbubbles.gameplay
 
         private float _levelHeight;
         private bool _isSetup;
+        private float _scrollBlockingY = float.MaxValue;
 
         public float DistanceAllowedToMove
         {
-            get { return Mathf.Max(0f, _levelHeight - GetCurrentScreenTopY()); }
+            get { return Mathf.Max(0f, Mathf.Min(_levelHeight, _scrollBlockingY) - GetCurrentScreenTopY()); }
+        }
+
+        public void SetScrollBlockingY(float y)
+        {
+            _scrollBlockingY = y;
         }
 
         public void Setup(float levelHeight, ObjectiveType objectiveType)

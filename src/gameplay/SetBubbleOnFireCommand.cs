@@ -1,5 +1,3 @@
-using System;
-
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
@@ -7,9 +5,16 @@ namespace alsanor.spiritbubbles.gameplay
     /// </summary>
     public class SetBubbleOnFireCommand : BaseNoAllocCommand
     {
+        [Inject]
+        public FireObjectiveModel _fireObjectiveModel { private get; set; }
+
+        [Inject]
+        public IBubblesEngine _bubblesEngine { private get; set; }
+
         public void Execute(BubbleData bubble)
         {
-            throw new NotImplementedException("J24");
+            _fireObjectiveModel.bubbleOnFire = bubble;
+            _bubblesEngine.AttachFireToBubble(bubble);
         }
     }
 }

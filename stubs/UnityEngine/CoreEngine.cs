@@ -407,6 +407,12 @@ namespace UnityEngine
                     if (c._stack.Count == 0)
                     {
                         Finish(c);
+                        // As in Unity, a coroutine waiting on this one goes on at once, in the same frame.
+                        foreach (var waiting in _coroutines.Where(w => !w._done && w._wait == c).ToArray())
+                        {
+                            waiting._wait = null;
+                            Step(waiting);
+                        }
                         return;
                     }
                     continue;

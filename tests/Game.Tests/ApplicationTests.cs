@@ -22,12 +22,7 @@ namespace Game.Tests
 
         private static ICrossContextInjectionBinder Start()
         {
-            Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), "app-" + Guid.NewGuid().ToString("N")));
-            Engine.SceneBuilder = SceneTable.Build;
-            strange.extensions.context.impl.Context.firstContext = null;
-            SceneTable.Build("Launcher");
-            Engine.RunUntilIdle();
-            return UnityEngine.Object.FindObjectOfType<ApplicationContextBootstrap>().context.injectionBinder;
+            return HostRun.LaunchInProcess("app");
         }
 
         private static List<string> CaptureLog(Action action)
@@ -46,7 +41,7 @@ namespace Game.Tests
             return lines;
         }
 
-        [Fact(Skip = "waits for J10: the city's startup reports it loaded and its world button raises loadWorldHubSignal")]
+        [Fact]
         public void J2_TheWorldButtonReplacesTheCityWithTheWorldHub()
         {
             var output = new HostRun().Run("tap City/cityRoot/worldButton", "show", "quit");

@@ -22,11 +22,7 @@ namespace Game.Tests
 
         private static IInjectionBinder Start()
         {
-            Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), "elements-" + Guid.NewGuid().ToString("N")));
-            Engine.SceneBuilder = SceneTable.Build;
-            strange.extensions.context.impl.Context.firstContext = null;
-            SceneTable.Build("Launcher");
-            Engine.RunUntilIdle();
+            HostRun.LaunchInProcess("elements");
             SceneTable.Build("Gameplay");
             return UnityEngine.Object.FindObjectOfType<GameplayContextBootstrap>().context.injectionBinder;
         }

@@ -45,6 +45,24 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Starts the game in this process as the host does, on an engine cleared of what an earlier in-process
+        /// start left, and returns the first context's binder.
+        /// </summary>
+        public static strange.extensions.injector.api.ICrossContextInjectionBinder LaunchInProcess(string name)
+        {
+            foreach (var go in UnityEngine.Engine.AllGameObjects())
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+            }
+            strange.extensions.context.impl.Context.firstContext = null;
+            UnityEngine.Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")));
+            UnityEngine.Engine.SceneBuilder = Host.SceneTable.Build;
+            Host.SceneTable.Build("Launcher");
+            UnityEngine.Engine.RunUntilIdle();
+            return strange.extensions.context.impl.Context.firstContext.injectionBinder;
+        }
+
         /// <summary>Asserts that the texts appear in the output in this order, and returns the output.</summary>
         public static void InOrder(string output, params string[] texts)
         {

@@ -20,12 +20,7 @@ namespace Game.Tests
 
         public ShopGame()
         {
-            Clear();
-            Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), "shops-" + Guid.NewGuid().ToString("N")));
-            Engine.SceneBuilder = SceneTable.Build;
-            SceneTable.Build("Launcher");
-            Engine.RunUntilIdle();
-            Binder = strange.extensions.context.impl.Context.firstContext.injectionBinder;
+            Binder = HostRun.LaunchInProcess("shops");
         }
 
         public void Dispose()

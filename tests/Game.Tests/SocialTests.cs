@@ -33,6 +33,59 @@ namespace Game.Tests
                 "Local notifications cleared: 3");
         }
 
+        private const string StartLevelDialog = "CityStartLevelDialogNoTiersRoot/";
+
+        [Fact]
+        public void J35_FacebookLoginInTheStartLevelDialogShowsTheFriendsAndLogoutHidesThem()
+        {
+            var run = new HostRun();
+            Directory.CreateDirectory(Path.Combine(run.SaveFolder, "sbs"));
+            File.WriteAllText(Path.Combine(run.SaveFolder, "social.json"),
+                "{\"facebook\":{\"id\":\"1\",\"first_name\":\"Player\",\"friends\":[{\"id\":\"2\",\"first_name\":\"Anna\"}]}}");
+            File.WriteAllText(Path.Combine(run.SaveFolder, "sbs", "identity_links.json"), "{\"facebook/2\":\"u2\"}");
+            File.WriteAllText(Path.Combine(run.SaveFolder, "sbs", "bucket_user_progress.json"),
+                "{\"u2\":\"{\\\"cityProgresses\\\":{\\\"1\\\":{\\\"levelsProgress\\\":{\\\"001-001-001\\\":{\\\"highscore\\\":1200}}}}}\"}");
+
+            var output = run.Run("tap City/cityEngine/Map/Level 001-001-001", "tap " + StartLevelDialog + "facebookPanel/loggedOutPanel/button",
+                "show", "tap " + StartLevelDialog + "facebookPanel/loggedInPanel/button", "show", "quit");
+
+            HostRun.InOrder(output, "Facebook: logged in as 1", "button: " + StartLevelDialog + "facebookPanel/loggedInPanel/button",
+                "friendItemPrefab(Clone)/nameLabel = Anna", "friendItemPrefab(Clone)/scoreLabel = 1,200", "Facebook: logged out",
+                "button: " + StartLevelDialog + "facebookPanel/loggedOutPanel/button");
+            Assert.DoesNotContain("loggedInPanel", output.Substring(output.LastIndexOf("> show")));
+            Assert.DoesNotContain("ErrorOverlay", output);
+        }
+
+        [Fact]
+        public void J36_TheGooglePlayButtonOfTheStartLevelDialogSignsIn()
+        {
+            var output = new HostRun().Run("tap City/cityEngine/Map/Level 001-001-001",
+                "tap " + StartLevelDialog + "googlePlayLoginButton/googlePlayLoginButton", "show", "quit");
+
+            HostRun.InOrder(output, "Scene loaded: CityStartLevelDialogNoTiersRoot", "> tap " + StartLevelDialog + "googlePlayLoginButton",
+                "Google Play Games: signed in as g1", "STATE = LoggedIn", "> show");
+            Assert.DoesNotContain("googlePlayLoginButton", output.Substring(output.LastIndexOf("> show")));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void J19_ALevelAchievementIsReportedOnlyWhileSignedIn(bool signedIn)
+        {
+            var lines = new List<string> { "tap City/cityRoot/debugOptionsButton", "type DebugOptionsRoot/beatLevelsBranchField 1",
+                "type DebugOptionsRoot/beatLevelsFromField 1", "type DebugOptionsRoot/beatLevelsToField 1",
+                "tap DebugOptionsRoot/beatLevelsButtons0", "quit" };
+            if (signedIn)
+            {
+                lines.Insert(0, "tap CharacterSpeechFullScreenRoot/googlePlayLoginButton/googlePlayLoginButton");
+            }
+
+            var output = new HostRun().Run(lines.ToArray());
+
+            HostRun.InOrder(output, "> tap DebugOptionsRoot/beatLevelsButtons0", "Scene loaded: City");
+            Assert.Equal(signedIn, output.Contains("Social: achievement CgkIp9ydgucOEAIQBg at 100"));
+        }
+
         /// <summary>A player on a fresh save folder, authenticated with the server stand-in.</summary>
         private static void StartPlayer(string socialJson = null)
         {
