@@ -138,9 +138,7 @@ namespace Host
             if (rootComponent is alsanor.spiritbubbles.applicationlauncher.ApplicationLauncher launcher)
             {
                 root.AddComponent<alsanor.spiritbubbles.AchievementsService>().socialIdentityService = launcher.facebookService.socialIdentityService;
-                root.AddComponent<alsanor.spiritbubbles.application.PaymentService>();
-                root.AddComponent<alsanor.spiritbubbles.application.VideoAdsService>();
-                root.AddComponent<alsanor.spiritbubbles.application.AlsanorNetworkXLinkService>().trackingService = launcher.trackingService;
+                root.GetComponent<alsanor.spiritbubbles.application.AlsanorNetworkXLinkService>().trackingService = launcher.trackingService;
             }
             if (rootComponent is alsanor.spiritbubbles.application.TabbedShopRoot shop)
             {

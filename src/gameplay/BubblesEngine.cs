@@ -48,7 +48,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         private void Awake()
         {
-            foreach (string layer in new[] { Layers.DEFAULT, Layers.GRID, Layers.SCREEN_TOP })
+            foreach (string layer in new[] { Layers.DEFAULT, Layers.GRID, Layers.BOUNCERS, Layers.SCREEN_TOP })
             {
                 _shotCastMask |= 1 << LayerMask.NameToLayer(layer);
             }
@@ -129,7 +129,7 @@ namespace alsanor.spiritbubbles.gameplay
         }
 
         /// <summary>
-        /// The shot flies at a constant speed, bouncing off walls, until it touches a grid
+        /// The shot flies at a constant speed, bouncing off walls and bouncers, until it touches a grid
         /// bubble, comes near one of its own colour, or reaches the screen top.
         /// </summary>
         public void ShootBubble(BubbleData bubble, float angle, Vector3 startPosition)
@@ -218,7 +218,7 @@ namespace alsanor.spiritbubbles.gameplay
                 {
                     BubbleBubbleCollidesSignal.Dispatch(shot, hitBubble.data);
                 }
-                else if (hitObject.CompareTag(Tags.WALL))
+                else if (hitObject.CompareTag(Tags.WALL) || hitObject.CompareTag(Tags.BOUNCER))
                 {
                     _shotDirection = Vector2.Reflect(_shotDirection, hit.normal);
                 }
@@ -236,7 +236,7 @@ namespace alsanor.spiritbubbles.gameplay
             {
                 GameObject hitObject = _castHits[i].collider.gameObject;
                 bool isGridBubble = hitObject.CompareTag(Tags.BUBBLE) && hitObject.layer == LayerMask.NameToLayer(Layers.GRID);
-                bool isBoundary = hitObject.CompareTag(Tags.WALL) || hitObject.layer == LayerMask.NameToLayer(Layers.SCREEN_TOP);
+                bool isBoundary = hitObject.CompareTag(Tags.WALL) || hitObject.CompareTag(Tags.BOUNCER) || hitObject.layer == LayerMask.NameToLayer(Layers.SCREEN_TOP);
                 bool isLeavingBoundary = isBoundary && Vector2.Dot(_castHits[i].normal, _shotDirection) >= 0f;
                 if ((isGridBubble || isBoundary) && !isLeavingBoundary && !_castHits[i].collider.isTrigger)
                 {

@@ -24,6 +24,7 @@ namespace Game.Tests
             var model = new UserDataModel { progress = new UserProgress(), inventory = new UserInventory { coins = coins } };
             model.progress.tutorialsProgress.tutorialsCompleted.Add(Tutorials.LAUNCH_LEVEL_FROM_MAP);
             model.progress.tutorialsProgress.tutorialsCompleted.Add(Tutorials.MONUMENT_NOT_ENOUGH_RESOURCES);
+            model.progress.tutorialsProgress.tutorialsCompleted.Add(Tutorials.FORCE_TAP_SECOND_MONUMENT);
             model.progress.tutorialsProgress.featuresUnlocked.Add(UnlockableFeatures.RESOURCES);
             CityProgress city = model.progress.GetCurrentCityProgress();
             foreach (string level in beatenLevels)
@@ -97,11 +98,12 @@ namespace Game.Tests
         [Fact]
         public void J13_MonumentsAreBuiltWithResourcesAndTheLastOneUnlocksTheNextCity()
         {
-            var run = Player(0, Levels(6), new Resource(Resource.Type.Common, 203), new Resource(Resource.Type.Rare, 100), new Resource(Resource.Type.Epic, 50));
+            var run = Player(0, Levels(6, "001-001-020"), new Resource(Resource.Type.Common, 206), new Resource(Resource.Type.Rare, 100), new Resource(Resource.Type.Epic, 50));
             var output = run.Run("tap " + MAP + "Building 001-001-004", "tap BuildMonumentDialogRoot/buildButton",
-                "tap " + MAP + "Building 001-001-006", "tap BuildMonumentDialogRoot/buildButton", "show", "quit");
+                "tap " + MAP + "Building 001-001-006", "tap BuildMonumentDialogRoot/buildButton",
+                "tap " + MAP + "Building 001-001-020", "tap BuildMonumentDialogRoot/buildButton", "show", "quit");
 
-            HostRun.InOrder(output, "ta=build_monument", "nr1=-3", "ta=build_monument", "nr1=-200, nr2=-100, nr3=-50",
+            HostRun.InOrder(output, "ta=build_monument", "nr1=-3", "ta=build_monument", "nr1=-200, nr2=-100, nr3=-50", "ta=build_monument", "nr1=-3",
                 "text: ResourceBarRoot/resourceBarPanel/Common = 0");
             Assert.Contains("\\\"citiesUnlocked\\\":2", Saved(run));
         }

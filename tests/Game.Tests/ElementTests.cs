@@ -52,6 +52,60 @@ namespace Game.Tests
             return level;
         }
 
+        /// <summary>The host's lines that start a level from the debug level picker, after the given lines in the debug options.</summary>
+        private static string Play(string level, string[] options, params string[] lines)
+        {
+            var listing = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "ContentListing.json"));
+            var levels = System.Text.RegularExpressions.Regex.Matches(listing, "\"(harbour_\\d+)\"").Select(m => m.Groups[1].Value).ToList();
+            int index = levels.IndexOf(level);
+            var start = new[] { "tap CharacterSpeechFullScreenRoot/continueButton", "tap City/cityRoot/debugOptionsButton" }.Concat(options)
+                .Concat(new[] { "tap DebugOptionsRoot/showListOfLevelsButton", "tap GenericListRoot/content/itemButtonPrefab(Clone)" + (index > 0 ? "#" + index : ""),
+                    "tap GameplayObjectiveDialogRoot/okButton", "wait 3" });
+            return new HostRun().Run(start.Concat(lines).Concat(new[] { "quit" }).ToArray());
+        }
+
+        private static readonly string[] Shoot = { "touch 540 1400", "release 300 1000", "wait 4" };
+
+        [Fact]
+        public void J25_AStoryElementIsBuiltAndALogicSwitchTurnsItOnAfterTheFirstShot()
+        {
+            string output = Play("harbour_204", new string[0], Shoot);
+            HostRun.InOrder(output, "Story element Boat placed at (3.0, 5.0, 0.0)", "> release 300 1000", "Story element Boat on");
+            Assert.DoesNotContain("[Exception]", output);
+        }
+
+        [Fact]
+        public void J26_WithNoBombRushLeftTheShopSellsOneThatIsThenFiredAndDeducted()
+        {
+            var use = new[] { "tap GameplayUIRoot/bombRushBoostButton", "tap Gameplay/bombRushButtonEngine/inputButton" };
+            string output = Play("harbour_209", new[] { "type DebugOptionsRoot/coinsField 1000" }, new[]
+            {
+                "tap GameplayTutorialPopupRoot/closeButton", "tap HighlightAreaRoot/continueButton", "tap Gameplay/bombRushButtonEngine/inputButton",
+            }.Concat(use).Concat(use).Concat(new[] { "tap GameplayUIRoot/bombRushBoostButton", "tap BoostShopDialogRoot/shopItemPrefab(Clone)/button",
+                "tap Gameplay/bombRushButtonEngine/inputButton" }).ToArray());
+            HostRun.InOrder(output, "boost_type=BombRush, boosts_left=0", "Scene loaded: BoostShopDialogRoot", "> tap BoostShopDialogRoot",
+                "Bomb spawned on a", "boost_type=BombRush, boosts_left=0");
+        }
+
+        [Fact]
+        public void J27_OutOfShotsOffersThePackagesAndBuyingOneContinuesTheLevel()
+        {
+            string output = Play("harbour_206", new[] { "type DebugOptionsRoot/coinsField 1000" }, Shoot.Concat(new[]
+            {
+                "show", "tap GameplayExtraShotsDialogRoot/extraShotsPanel/packageButtons0/button", "wait 2", "show",
+            }).Concat(Shoot).Concat(new[] { "show" }).ToArray());
+            HostRun.InOrder(output, "Scene loaded: GameplayOutOfShotsRoot", "packageButtons3/coinsElement/amountLabel = 125", "buyCoinsButton/coinsLabel = 1,000",
+                "step=Bought", "shotsLeftText = 4", "> release 300 1000", "shotsLeftText = 3");
+        }
+
+        [Fact]
+        public void J29_TheHingePopupShowsAtTheStartOfItsLevel()
+        {
+            string output = Play("harbour_202", new string[0], "show");
+            HostRun.InOrder(output, "[Breadcrumb] Tutorial: PopupHinge", "Scene loaded: HingeGameplayTutorialPopupAnimation",
+                "button: GameplayTutorialPopupRoot/closeButton", "GameplayTutorialPopupRoot/label = ");
+        }
+
         [Theory]
         [InlineData(true, new[] { LogicTriggerType.LevelStart }, false)]
         [InlineData(true, new[] { LogicTriggerType.LevelStart, LogicTriggerType.ShotFinished }, true)]
@@ -126,6 +180,106 @@ namespace Game.Tests
 
             Assert.Equal(new[] { expected }, Enumerable.Range(1, 2).Where(i => bubbles[i].powerUp != null));
             Assert.Equal(PowerUpType.Bomb, bubbles[expected].powerUp.type);
+        }
+
+        /// <summary>Grid bubbles at the given cells, linked to their neighbours and listed in the level model.</summary>
+        private static BubbleData[] GridBubbles(params int[] cellsX)
+        {
+            var bubbles = cellsX.Select(_ => new BubbleData { color = BubbleColor.Red, state = BubbleState.Grid }).ToArray();
+            var nodes = Binder.GetInstance<LevelModel>().gridNodeList;
+            nodes.Clear();
+            for (int i = 0; i < bubbles.Length; i++)
+            {
+                Binder.GetInstance<IBubblesEngine>().CreateBubble(new BubblesEngine.GridBubbleVO { bubble = bubbles[i], gridX = cellsX[i], gridY = 0 });
+                nodes.Add(bubbles[i].GridNodeData);
+            }
+            Binder.GetInstance<GameplayNoAllocCommands>().CreateConnectionsCommand.Execute(nodes.ToList());
+            return bubbles;
+        }
+
+        private static void Remove(BubbleData[] bubbles)
+        {
+            Binder.GetInstance<LevelModel>().gridNodeList.Clear();
+            Binder.GetInstance<LevelModel>().hingeDataList.Clear();
+            foreach (var bubble in bubbles.Where(b => b.Behaviour != null))
+            {
+                UnityEngine.Object.DestroyImmediate(bubble.Behaviour.gameObject);
+            }
+        }
+
+        [Fact]
+        public void ARemovedHingeDropsTheBubblesItAloneHeldUp()
+        {
+            var bubbles = GridBubbles(0, 1, 5, 6);
+            try
+            {
+                Get<BuildHingeForBubbleCommand>().Execute(HingeType.Normal, bubbles[0]);
+                Get<BuildHingeForBubbleCommand>().Execute(HingeType.Normal, bubbles[2]);
+
+                Binder.GetInstance<GameplayNoAllocCommands>().DestroyHingesCommand.Execute(bubbles[0].hinge);
+
+                Assert.Equal(new[] { true, true, false, false }, bubbles.Select(b => b.GridNodeData.isDropped));
+                Assert.Equal(BubbleState.Falling, bubbles[1].state);
+            }
+            finally
+            {
+                Remove(bubbles);
+            }
+        }
+
+        /// <summary>The lowest house throws a hinge on its third miss, and only at a free bubble of the grid.</summary>
+        [Theory]
+        [InlineData(2, true, 2)]
+        [InlineData(3, true, 0)]
+        [InlineData(3, false, 3)]
+        public void APigeonThrowsAHingeOnTheThirdMissWhenABubbleCanTakeIt(int misses, bool freeBubble, int penaltyLeft)
+        {
+            var bubbles = GridBubbles(2, 3);
+            var house = new PigeonHouseData();
+            var houses = Binder.GetInstance<PigeonHouseModel>().pigeonHouses;
+            try
+            {
+                foreach (var bubble in bubbles.Where(_ => !freeBubble))
+                {
+                    bubble.powerUp = new PowerUpData { type = PowerUpType.Bomb };
+                }
+                var state = Binder.GetInstance<GameplayStateModel>();
+                state.onScreenBubbles.Clear();
+                state.onScreenBubbles.AddRange(bubbles);
+                Binder.GetInstance<IPigeonHouseEngine>().CreateHouse(house, 2, 3);
+                houses.Clear();
+                houses.Add(house);
+
+                for (int i = 0; i < misses; i++)
+                {
+                    Get<UpdatePigeonHousePenaltyCommand>().Execute();
+                }
+
+                Assert.Equal(penaltyLeft, house.penaltyCounter);
+            }
+            finally
+            {
+                houses.Clear();
+                Remove(bubbles);
+            }
+        }
+
+        [Fact]
+        public void BoughtShotsJoinTheCannonQueueAfterThoseLeftAndAddToTheShotsLeft()
+        {
+            var cannon = Binder.GetInstance<CannonModel>();
+            var left = new CannonBubbleData { color = BubbleColor.Red };
+            var bought = new List<CannonBubbleData> { new CannonBubbleData { color = BubbleColor.Green }, new CannonBubbleData { color = BubbleColor.Blue } };
+            cannon.queue.Clear();
+            cannon.queue.Add(left);
+            cannon.shotsLeft = 1;
+            cannon.extraShotsBought = 0;
+
+            Get<EnqueueExtraShotsCommand>().Execute(bought);
+
+            Assert.Equal(new[] { left }.Concat(bought), cannon.queue);
+            Assert.Equal(3, cannon.shotsLeft);
+            Assert.Equal(2, cannon.extraShotsBought);
         }
 
         [Fact]

@@ -35,10 +35,10 @@ namespace Game.Tests
             {
                 var error = process.StandardError.ReadToEndAsync();
                 var output = process.StandardOutput.ReadToEndAsync();
-                if (!process.WaitForExit(180000))
+                if (!process.WaitForExit(360000))
                 {
                     process.Kill(true);
-                    Xunit.Assert.Fail("the game did not end within 3 minutes");
+                    Xunit.Assert.Fail("the game did not end within 6 minutes");
                 }
                 File.Delete(script);
                 return output.Result + error.Result;

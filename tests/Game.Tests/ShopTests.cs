@@ -78,12 +78,6 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectOfType<CityContextBootstrap>().context.injectionBinder.GetInstance<CommandFactory>().Get<T>();
         }
 
-        private static void ShowLivesShop()
-        {
-            City<ShowLivesShopCommand>().ExecuteAsync(false, "city", null);
-            Engine.RunUntilIdle();
-        }
-
         private static HostRun Player(int coins, int lives)
         {
             var run = new HostRun();
@@ -103,18 +97,23 @@ namespace Game.Tests
             return File.ReadAllText(Path.Combine(run.SaveFolder, "user_data", "user_inventory.json"));
         }
 
-        [Fact]
-        public void J30_OutOfLivesTheRefillWithCoinsFillsTheLives()
-        {
-            Lives(0, false);
-            Inventory.coins = 500;
-            ShowLivesShop();
-            Tap("OutOfLivesRoot/refillLivesButton");
-            Engine.RunFor(3);
+        private static readonly string[] OutOfLivesAtTheFirstLevel = { "tap City/cityEngine/Map/Level 001-001-001", "tap CityStartLevelDialogNoTiersRoot/playButton", "show" };
 
-            Assert.Equal(3, Inventory.livesModel.lives);
-            Assert.Equal(410, Inventory.coins);
-            Assert.False(SceneRoot.GetInstance<OutOfLivesRoot>());
+        private static string[] Then(params string[] lines)
+        {
+            return OutOfLivesAtTheFirstLevel.Concat(lines).ToArray();
+        }
+
+        [Fact]
+        public void J30_OutOfLivesAtTheLevelStartTheRefillWithCoinsFillsTheLivesAndTheLevelStarts()
+        {
+            var run = Player(500, 0);
+            var output = run.Run(Then("tap OutOfLivesRoot/refillLivesButton", "wait 3", "tap CityStartLevelDialogNoTiersRoot/playButton", "quit"));
+
+            HostRun.InOrder(output, "Scene loaded: OutOfLivesRoot", "button: OutOfLivesRoot/refillLivesButton", "refillPriceLabel = 90",
+                "step=Bought", "Scene loaded: LivesRefilledRoot", "Scene loaded: CityStartLevelDialogNoTiersRoot",
+                "> tap CityStartLevelDialogNoTiersRoot/playButton", "Gameplay start");
+            Assert.Contains("\\\"coins\\\":410,\\\"livesModel\\\":{\\\"lives\\\":2,", SavedInventory(run));
         }
 
         [Fact]
@@ -172,15 +171,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J34_AWatchedVideoAdGivesALife()
+        public void J34_OutOfLivesAtTheLevelStartAWatchedVideoAdGivesALifeAndTheLevelStarts()
         {
-            Lives(0, false);
-            ShowLivesShop();
-            Tap("OutOfLivesRoot/watchVideoButton");
-            Engine.RunFor(3);
+            var output = Player(0, 0).Run(Then("tap OutOfLivesRoot/watchVideoButton", "wait 3", "tap CityStartLevelDialogNoTiersRoot/playButton", "quit"));
 
-            Assert.Equal(1, Inventory.livesModel.lives);
-            Assert.False(SceneRoot.GetInstance<OutOfLivesRoot>());
+            HostRun.InOrder(output, "Scene loaded: OutOfLivesRoot", "button: OutOfLivesRoot/watchVideoButton", "Fyber: video finished",
+                "user_action=completed, nlive=1", "Scene loaded: VideoAdSuccessfulRoot", "Scene loaded: CityStartLevelDialogNoTiersRoot",
+                "> tap CityStartLevelDialogNoTiersRoot/playButton", "Gameplay start");
         }
 
         [Fact]

@@ -35,17 +35,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J16_ANewPlayerIsWelcomedThenTapsTheHighlightedFirstLevel()
+        public void J16_ANewPlayerIsWelcomedThenTapsTheHighlightedFirstLevelAndPlay()
         {
-            var output = new HostRun().Run("show", "tap CharacterSpeechFullScreenRoot/continueButton", "show",
-                "back", "tap HighlightAreaRoot/continueButton", "quit");
+            var run = new HostRun();
+            var output = run.Run("show", "tap CharacterSpeechFullScreenRoot/continueButton", "show",
+                "back", "tap HighlightAreaRoot/continueButton", "show", "tap HighlightAreaRoot/continueButton", "quit");
 
             HostRun.InOrder(output, "Starting tutorial: LAUNCH_LEVEL_FROM_MAP", "00_spine_character_raccoon",
                 "CharacterSpeechFullScreenRoot/speechBubbles0/label = Hi, welcome to town!",
                 "> tap CharacterSpeechFullScreenRoot/continueButton", "pockets_greetings_continue",
                 "HighlightAreaRoot/speechLabels2 = Tap the first level to begin.", "> back", "> tap HighlightAreaRoot/continueButton",
-                "HandleLevelSelected 001-001-001", "Scene loaded: CityStartLevelDialogNoTiersRoot");
+                "HandleLevelSelected 001-001-001", "Scene loaded: CityStartLevelDialogNoTiersRoot", "Scene loaded: HighlightAreaRoot",
+                "button: CityStartLevelDialogNoTiersRoot/playButton", "button: HighlightAreaRoot/continueButton",
+                "> tap HighlightAreaRoot/continueButton", "level1_tapped_play", "Loading level: harbour_001",
+                "Completed tutorial: LAUNCH_LEVEL_FROM_MAP", "Gameplay start");
             Assert.DoesNotContain("HandleLevelSelected", output.Substring(0, output.IndexOf("> tap HighlightAreaRoot", StringComparison.Ordinal)));
+            var again = run.Run("quit");
+            HostRun.InOrder(again, "Scene loaded: CityBackground", "No rate me");
+            Assert.DoesNotContain("Starting tutorial", again);
         }
 
         [Theory]
@@ -60,6 +67,27 @@ namespace Game.Tests
             var output = run.Run("quit");
 
             HostRun.InOrder(output, "Scene loaded: CityBackground", expected);
+        }
+
+        [Fact]
+        public void EveryNodeTutorialHasItsNodeAndTheLevelsLeadingToItInTheCityData()
+        {
+            Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), "tutorial-data-" + Guid.NewGuid().ToString("N")));
+            var cities = new WorldCitiesContentHelper(Resources.Load<ContentListingWrapper>("ContentListing").contentListing);
+            foreach (CityNodeTutorial tutorial in Tutorials.GetCityNodeTutorials())
+            {
+                string cityId = cities.GetCityContentForIndex(tutorial.path.city).GetWorldCityConfig().cityId;
+                string json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", cityId + "__config", "config.json"));
+                var city = new CityModel();
+                city.Setup(((CityConfigWrapper)LitJson.JsonMapper.ToObject(json, typeof(CityConfigWrapper))).config, new CityProgress(), new TutorialsProgress(),
+                    new BalancingGeneralConfig(), new UserInventory(), new ContentOverridesConfig());
+
+                for (int level = 1; level <= tutorial.path.level; level++)
+                {
+                    Assert.True(city.cityConfig.GetLevelNodeConfig(new NodePath(tutorial.path.city, tutorial.path.branch, level)) != null, tutorial.tutorialId + " level " + level);
+                }
+                Assert.True(tutorial.trigger == CityNodeTutorial.Trigger.LevelUnlocked || city.GetBuildingsPaths().Contains(tutorial.path), tutorial.tutorialId);
+            }
         }
 
         [Fact]
@@ -96,6 +124,21 @@ namespace Game.Tests
                 "> tap DailyChallengeRewardDialogRoot/collectButton");
             Assert.DoesNotContain("dailyChallengePanel/countLabel", rewarded.Substring(rewarded.LastIndexOf("> show", StringComparison.Ordinal)));
             Assert.Contains("\\\"collected\\\":true", File.ReadAllText(Path.Combine(cleared.SaveFolder, "user_data", "user_inventory.json")));
+
+            var won = Player(9, model =>
+            {
+                model.progress.tutorialsProgress.tutorialsCompleted.AddRange(new[] { Tutorials.CONSTRUCTION_SITES_AND_TIERS, Tutorials.BUILD_RESTAURANT });
+                model.progress.tutorialsProgress.featuresUnlocked.Add(UnlockableFeatures.DAILY_CHALLENGE);
+                model.inventory.dailyChallengeModel = new DailyChallengeModel
+                {
+                    uuid = "running", city = 1, valid = true, reward = new Reward(BoostType.Fireball, 2), refreshTime = DateTime.Now.AddHours(1),
+                    remainingNodes = new List<NodePath> { new NodePath(1, 1, 4), new NodePath(1, 1, 10), new NodePath(1, 1, 5) }
+                };
+            }).Run("show", "tap City/cityEngine/Map/Level 001-001-010", "tap CityStartLevelDialogNoTiersRoot/playButton", "tap GameplayObjectiveDialogRoot/okButton",
+                "touch 540 960", "release 540 960", "tap GameplayResultsRoot/continueButton", "show", "quit");
+
+            HostRun.InOrder(won, "dailyChallengePanel/countLabel = 0 of 3", "Loading level: harbour_101, nodePath: 001-001-010", "> release 540 960",
+                "in_dc=1", "> tap GameplayResultsRoot/continueButton", "Scene loaded: City", "dailyChallengePanel/countLabel = 1 of 3");
         }
 
         [Theory]
