@@ -76,6 +76,40 @@ namespace Host
             flame.offset = new Vector2(2f, 0f);
             flame.isTrigger = true;
             root.turbineEngine.pool.prefab = turbine;
+
+            root.objectiveBalloonEngine.balloonPrefab = ObjectiveBalloon(holder).gameObject;
+        }
+
+        /// <summary>
+        /// The balloon's body weighs what its equilibrium force holds up, so it hovers while grid bubbles fill the
+        /// sensor above it and climbs once they are gone; bubbles it gets past enter the sensor below it.
+        /// </summary>
+        private static ObjectiveBalloonBehaviour ObjectiveBalloon(Transform holder)
+        {
+            var balloon = Element<ObjectiveBalloonBehaviour>(holder, "objectiveBalloon", Tags.OBJECTIVE_BALLOON, Layers.DEFAULT);
+            balloon.topBalloonRigidBody = balloon.gameObject.AddComponent<Rigidbody2D>();
+            balloon.topBalloonRigidBody.mass = balloon.equilibriumForce / 9.81f;
+            balloon.topBalloonRigidBody.drag = 2f;
+            balloon.circleCollider = balloon.gameObject.AddComponent<CircleCollider2D>();
+            balloon.circleCollider.radius = 0.9f;
+            balloon.forceApplicationPoint = balloon.transform;
+            var obstacles = Child<CircleCollider2D>(balloon.transform, "obstaclesSensor");
+            obstacles.isTrigger = true;
+            obstacles.radius = 0.8f;
+            obstacles.offset = new Vector2(0f, 1f);
+            balloon.obstaclesSensorReporter = obstacles.gameObject.AddComponent<ColliderEventsReporter>();
+            balloon.obstaclesSensorStayReporter = obstacles.gameObject.AddComponent<ColliderStayEventsReporter>();
+            var passed = Child<CircleCollider2D>(balloon.transform, "passedBubblesSensor");
+            passed.isTrigger = true;
+            passed.radius = 0.3f;
+            passed.offset = new Vector2(0f, -1f);
+            balloon.passedBubblesSensor = passed.gameObject.AddComponent<PassedBubblesSensorBehaviour>();
+            balloon.passedBubblesSensor.objectiveBalloon = balloon;
+            balloon.topFlameParticleSystem = Child<ParticleSystem>(balloon.transform, "topFlame");
+            balloon.leftFlameAnchor = Child<Transform>(balloon.transform, "leftFlameAnchor");
+            balloon.rightFlameAnchor = Child<Transform>(balloon.transform, "rightFlameAnchor");
+            balloon.sideFlameParticlesPrefab = Child<ParticleSystem>(holder, "sideFlameParticles").transform;
+            return balloon;
         }
 
         private static T Bouncer<T>(Transform holder, string name, Vector2 box) where T : BouncerBehaviour

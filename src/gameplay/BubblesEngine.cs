@@ -103,6 +103,8 @@ namespace alsanor.spiritbubbles.gameplay
             {
                 _shotBubble = null;
             }
+            // Off at once, so no physics message reaches the detached bubble before it is gone.
+            behaviour.gameObject.SetActive(false);
             Destroy(behaviour.gameObject);
         }
 
@@ -201,6 +203,7 @@ namespace alsanor.spiritbubbles.gameplay
                 Vector2 position = _shotBubble.transform.position;
                 RaycastHit2D hit;
                 BubbleBehaviour sameColorBubble = FindSameColorBubble(position, distanceLeft, shot.color);
+                PopLiftingBalloons(position, distanceLeft, shot);
                 if (!FindShotObstacle(position, distanceLeft, out hit))
                 {
                     _shotBubble.transform.position = position + _shotDirection * distanceLeft;
@@ -246,6 +249,22 @@ namespace alsanor.spiritbubbles.gameplay
             }
             hit = new RaycastHit2D();
             return false;
+        }
+
+        /// <summary>
+        /// The shot flies on through the lifting balloons in its way, reporting each one still tied to its node.
+        /// </summary>
+        private void PopLiftingBalloons(Vector2 position, float distance, BubbleData shot)
+        {
+            int count = Physics2D.CircleCastNonAlloc(position, _shotBubble.GetCollisionRadius(), _shotDirection, _castHits, distance, _shotCastMask);
+            for (int i = 0; i < count; i++)
+            {
+                LiftingBalloonColliderBehaviour balloon = _castHits[i].collider.GetComponent<LiftingBalloonColliderBehaviour>();
+                if (balloon != null && balloon.liftingBalloon.data != null)
+                {
+                    BubbleLiftingBalloonCollisionSignal.Dispatch(shot, balloon.liftingBalloon.data);
+                }
+            }
         }
 
         private BubbleBehaviour FindSameColorBubble(Vector2 position, float distance, BubbleColor color)

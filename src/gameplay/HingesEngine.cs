@@ -48,6 +48,8 @@ namespace alsanor.spiritbubbles.gameplay
             BaseHingeBehaviour behaviour = DetachDataBehaviour<HingeData, BaseHingeBehaviour>(hinge);
             behaviour.Disconnect();
             _helicopterHinges.Remove(behaviour as HelicopterHingeBehaviour);
+            // Off at once, so a disconnected hinge runs no physics step before it is gone.
+            behaviour.gameObject.SetActive(false);
             Destroy(behaviour.gameObject);
         }
 

@@ -55,6 +55,7 @@ namespace alsanor.spiritbubbles.gameplay
         public void DestroyBalloon(LiftingBalloonData balloon)
         {
             _forces.Remove(balloon);
+            Debug.Log("Lifting balloon popped");
             DetachDataBehaviour<LiftingBalloonData, LiftingBalloonBehaviour>(balloon).DestroyGameObject();
         }
 

@@ -29,7 +29,11 @@ namespace alsanor.spiritbubbles.gameplay
 
         private void Awake()
         {
-            pigeonCharacter.pigeonThrowsHingeSignal.AddListener(() => ThrowHingeSignal.Dispatch(pigeonCharacter.transform.position));
+            pigeonCharacter.pigeonThrowsHingeSignal.AddListener(() =>
+            {
+                Debug.Log("Pigeon throws a hinge from " + pigeonCharacter.transform.position);
+                ThrowHingeSignal.Dispatch(pigeonCharacter.transform.position);
+            });
         }
 
         public void SetupCharacter(SpineCharacterWrapper character)

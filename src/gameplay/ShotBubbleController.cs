@@ -4,19 +4,22 @@ namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
     /// Ends the flight of the shot bubble: it snaps to the grid bubble it touches or comes near
-    /// in its own colour, or drops when it reaches the screen top.
+    /// in its own colour, pops the lifting balloons it passes, or drops when it reaches the screen top or, sent down by a bouncer, the level bottom.
     /// </summary>
     public class ShotBubbleController : BaseCommandController
     {
         [Inject] public IBubblesEngine _bubblesEngine { private get; set; }
         [Inject] public GameplayNoAllocCommands _gameplayNoAllocCommands { private get; set; }
         [Inject] public GameplayStateModel _gameplayStateModel { private get; set; }
+        [Inject] public ILevelBottomSensorEngine _levelBottomSensorEngine { private get; set; }
 
         protected override void OnPostConstruct()
         {
             _bubblesEngine.BubbleBubbleCollidesSignal.AddListener(HandleCollision);
             _bubblesEngine.BubbleBubblePreCollidesSignal.AddListener(HandleCollision);
             _bubblesEngine.BubbleReachedScreenTopSignal.AddListener(HandleReachedScreenTop);
+            _levelBottomSensorEngine.GridNodeTriggerSignal.AddListener(HandleReachedLevelBottom);
+            _bubblesEngine.BubbleLiftingBalloonCollisionSignal.AddListener(HandleLiftingBalloonHit);
         }
 
         protected override void OnDeconstruct()
@@ -24,6 +27,8 @@ namespace alsanor.spiritbubbles.gameplay
             _bubblesEngine.BubbleBubbleCollidesSignal.RemoveListener(HandleCollision);
             _bubblesEngine.BubbleBubblePreCollidesSignal.RemoveListener(HandleCollision);
             _bubblesEngine.BubbleReachedScreenTopSignal.RemoveListener(HandleReachedScreenTop);
+            _levelBottomSensorEngine.GridNodeTriggerSignal.RemoveListener(HandleReachedLevelBottom);
+            _bubblesEngine.BubbleLiftingBalloonCollisionSignal.RemoveListener(HandleLiftingBalloonHit);
         }
 
         private void HandleCollision(BubbleData shotBubble, BubbleData gridBubble)
@@ -31,6 +36,19 @@ namespace alsanor.spiritbubbles.gameplay
             if (shotBubble.state == BubbleState.Shot && gridBubble.state == BubbleState.Grid)
             {
                 _commandFactory.Get<SnapShotBubbleCommand>().Execute(shotBubble, gridBubble);
+            }
+        }
+
+        private void HandleLiftingBalloonHit(BubbleData shotBubble, LiftingBalloonData balloon)
+        {
+            _gameplayNoAllocCommands.DestroyLiftingBalloonCommand.Execute(balloon);
+        }
+
+        private void HandleReachedLevelBottom(GridNodeData gridNode)
+        {
+            if (gridNode.BubbleData != null && gridNode.BubbleData.state == BubbleState.Shot)
+            {
+                HandleReachedScreenTop(gridNode.BubbleData);
             }
         }
 

@@ -51,16 +51,36 @@ namespace UnityEngine
             }
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type))
             {
-                // A prefab asset (the Spine character bundles) names its root component: {"component": "Full.Type.Name"}.
-                string componentName = (string)LitJson.JsonMapper.ToObject(File.ReadAllText(file))["component"];
-                Type componentType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(componentName)).First(t => t != null);
-                GameObject prefab = Engine.PrefabBuilder(componentType, Path.GetFileNameWithoutExtension(file));
+                // A prefab asset (the Spine character bundles) names its root component: {"component": "Full.Type.Name"},
+                // and may give the serialized fields of the parts under it: "parts": {"Full.Type.Name": {"field": value}}.
+                var json = LitJson.JsonMapper.ToObject(File.ReadAllText(file));
+                GameObject prefab = Engine.PrefabBuilder(TypeNamed((string)json["component"]), Path.GetFileNameWithoutExtension(file));
+                if (json.ContainsKey("parts"))
+                {
+                    foreach (string partName in json["parts"].Keys)
+                    {
+                        Type partType = TypeNamed(partName);
+                        foreach (Component part in prefab.GetComponentsInChildren<Component>(true).Where(partType.IsInstanceOfType))
+                        {
+                            foreach (string fieldName in json["parts"][partName].Keys)
+                            {
+                                var field = part.GetType().GetField(fieldName);
+                                field.SetValue(part, LitJson.JsonMapper.ToObject(json["parts"][partName][fieldName].ToJson(), field.FieldType));
+                            }
+                        }
+                    }
+                }
                 _loadedAssets.Add(prefab);
                 return type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
             }
             var asset = Resources.ReadAsset(File.ReadAllText(file), Path.GetFileNameWithoutExtension(file), type);
             _loadedAssets.Add(asset);
             return asset;
+        }
+
+        private static Type TypeNamed(string fullName)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).First(t => t != null);
         }
 
         public T[] LoadAllAssets<T>() where T : Object

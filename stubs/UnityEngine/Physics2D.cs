@@ -53,7 +53,6 @@ namespace UnityEngine
 
     public sealed class Rigidbody2D : Component
     {
-        internal const float Mass = 1f;
         internal Vector2 _force;
         internal float _torque;
         internal Vector2? _movePosition;
@@ -66,9 +65,13 @@ namespace UnityEngine
         }
 
         public Vector2 velocity { get; set; }
+        [SerializeField] private float m_Mass = 1f;
+        [SerializeField] private float m_LinearDrag;
+
+        public float mass { get { return m_Mass; } set { m_Mass = value; } }
         internal float angularVelocity { get; set; }
         internal float gravityScale { get; set; } = 1f;
-        public float drag { get; set; }
+        public float drag { get { return m_LinearDrag; } set { m_LinearDrag = value; } }
         public bool isKinematic { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
 
@@ -103,7 +106,7 @@ namespace UnityEngine
             _sleeping = false;
             if (mode == ForceMode2D.Impulse)
             {
-                velocity += force / Mass;
+                velocity += force / mass;
             }
             else
             {
@@ -560,9 +563,9 @@ namespace UnityEngine
             float w = body.angularVelocity;
             if (!body.isKinematic)
             {
-                v += (gravity * body.gravityScale + force / Rigidbody2D.Mass) * dt;
+                v += (gravity * body.gravityScale + force / body.mass) * dt;
                 v *= 1f / (1f + body.drag * dt);
-                w += torque / Rigidbody2D.Mass * Mathf.Rad2Deg * dt;
+                w += torque / body.mass * Mathf.Rad2Deg * dt;
             }
             if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0)
             {

@@ -75,6 +75,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J25_AShotTheStringBouncerSendsDownLeavesByTheLevelBottomAndTheNextOneFires()
+        {
+            string output = Play("harbour_201", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "touch 281 442", "release 281 442",
+                "wait 4", "touch 540 960", "release 540 960", "wait 4", "show");
+            HostRun.InOrder(output, "> release 540 960", "shotsLeftText = 18");
+        }
+
+        [Fact]
+        public void J25_AShotPopsTheLiftingBalloonInItsWay()
+        {
+            string output = Play("harbour_202", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "show", "touch 300 624", "release 300 624",
+                "wait 4", "show");
+            HostRun.InOrder(output, "shotsLeftText = 20", "> release 300 624", "Lifting balloon popped", "shotsLeftText = 19");
+            Assert.DoesNotContain("[Exception]", output);
+        }
+
+        [Fact]
+        public void J25_ThePigeonThrowsAHingeOnTheThirdShotThatMissesItsHouse()
+        {
+            string output = Play("harbour_108", new string[0], "touch 540 960", "release 540 960", "wait 4", "touch 540 960", "release 540 960",
+                "wait 4", "show", "touch 540 1400", "release 300 1000", "wait 4", "show");
+            HostRun.InOrder(output, "shotsLeftText = 3", "> release 300 1000", "Pigeon throws a hinge", "objectiveProgressLabel = 0/1");
+            Assert.DoesNotContain("Pigeon throws", output.Substring(0, output.IndexOf("> release 300 1000")));
+            Assert.DoesNotContain("[Exception]", output);
+        }
+
+        [Fact]
         public void J26_WithNoBombRushLeftTheShopSellsOneThatIsThenFiredAndDeducted()
         {
             var use = new[] { "tap GameplayUIRoot/bombRushBoostButton", "tap Gameplay/bombRushButtonEngine/inputButton" };

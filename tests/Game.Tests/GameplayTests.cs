@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         /// <summary>Starts a test level from the debug level list: 2 harbour_101 (wins in one shot), 3 harbour_102 (one shot,
-        /// loses), 4 fire, 5 pigeon house, 6 mine cart, 7 collectibles, and shoots once straight up.</summary>
+        /// loses), 4 fire, 5 pigeon house, 6 mine cart, 7 collectibles, 8 balloon, and shoots once straight up.</summary>
         private static string[] PlayListedLevel(int item, params string[] after)
         {
             var lines = new System.Collections.Generic.List<string>
@@ -72,14 +72,17 @@ namespace Game.Tests
             HostRun.InOrder(output, "> release 540 960", "objectiveProgressLabel = 1/1", "scoreLabel = 40");
         }
 
+        /// <summary>8 is the balloon: it hovers under its hinged bubbles until the shot clears them, then climbs three units.</summary>
         [Theory]
-        [InlineData(4)]
-        [InlineData(5)]
-        [InlineData(6)]
-        public void J24_TheObjectiveCountsInTheUIAndCompletesTheLevel(int item)
+        [InlineData(4, 1)]
+        [InlineData(5, 1)]
+        [InlineData(6, 1)]
+        [InlineData(8, 3)]
+        public void J24_TheObjectiveCountsInTheUIAndCompletesTheLevel(int item, int goal)
         {
             string output = new HostRun().Run(PlayListedLevel(item));
-            HostRun.InOrder(output, "objectiveProgressLabel = 0/1", "> release 540 960", "Scene loaded: GameplayResultsRoot", "objectiveProgressLabel = 1/1");
+            HostRun.InOrder(output, "objectiveProgressLabel = 0/" + goal, "> release 540 960", "Scene loaded: GameplayResultsRoot",
+                "objectiveProgressLabel = " + goal + "/" + goal);
             Assert.DoesNotContain("[Exception]", output);
         }
 
