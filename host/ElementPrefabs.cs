@@ -75,6 +75,7 @@ namespace Host
             flame.size = new Vector2(3f, 0.6f);
             flame.offset = new Vector2(2f, 0f);
             flame.isTrigger = true;
+            turbine.turbineFlameTrigger.gameObject.SetActive(false);
             root.turbineEngine.pool.prefab = turbine;
 
             root.objectiveBalloonEngine.balloonPrefab = ObjectiveBalloon(holder).gameObject;

@@ -132,7 +132,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         /// <summary>
         /// The shot flies at a constant speed, bouncing off walls and bouncers, until it touches a grid
-        /// bubble, comes near one of its own colour, or reaches the screen top.
+        /// bubble, comes near one of its own colour, or reaches spikes, a lifting balloon or the screen top.
         /// </summary>
         public void ShootBubble(BubbleData bubble, float angle, Vector3 startPosition)
         {
@@ -192,18 +192,19 @@ namespace alsanor.spiritbubbles.gameplay
 
         private void FixedUpdate()
         {
-            if (_shotBubble == null)
+            // The flight also ends where the grid took the shot in by other means, such as a sticky bubble it touched.
+            if (_shotBubble == null || _shotBubble.data == null || _shotBubble.data.state != BubbleState.Shot)
             {
+                _shotBubble = null;
                 return;
             }
             float distanceLeft = SHOT_SPEED * Time.fixedDeltaTime;
             BubbleData shot = _shotBubble.data;
-            for (int bounce = 0; bounce <= MAX_BOUNCES_PER_STEP && _shotBubble != null && distanceLeft > 0f; bounce++)
+            for (int bounce = 0; bounce <= MAX_BOUNCES_PER_STEP && _shotBubble != null && shot.state == BubbleState.Shot && distanceLeft > 0f; bounce++)
             {
                 Vector2 position = _shotBubble.transform.position;
                 RaycastHit2D hit;
                 BubbleBehaviour sameColorBubble = FindSameColorBubble(position, distanceLeft, shot.color);
-                PopLiftingBalloons(position, distanceLeft, shot);
                 if (!FindShotObstacle(position, distanceLeft, out hit))
                 {
                     _shotBubble.transform.position = position + _shotDirection * distanceLeft;
@@ -225,6 +226,14 @@ namespace alsanor.spiritbubbles.gameplay
                 {
                     _shotDirection = Vector2.Reflect(_shotDirection, hit.normal);
                 }
+                else if (hitObject.CompareTag(Tags.SPIKE))
+                {
+                    BubbleObstacleCollidesSignal.Dispatch(shot, ShotBubbleObstacleType.Spikes);
+                }
+                else if (TiedBalloon(hitObject) != null)
+                {
+                    BubbleLiftingBalloonCollisionSignal.Dispatch(shot, TiedBalloon(hitObject));
+                }
                 else
                 {
                     BubbleReachedScreenTopSignal.Dispatch(shot);
@@ -241,7 +250,9 @@ namespace alsanor.spiritbubbles.gameplay
                 bool isGridBubble = hitObject.CompareTag(Tags.BUBBLE) && hitObject.layer == LayerMask.NameToLayer(Layers.GRID);
                 bool isBoundary = hitObject.CompareTag(Tags.WALL) || hitObject.CompareTag(Tags.BOUNCER) || hitObject.layer == LayerMask.NameToLayer(Layers.SCREEN_TOP);
                 bool isLeavingBoundary = isBoundary && Vector2.Dot(_castHits[i].normal, _shotDirection) >= 0f;
-                if ((isGridBubble || isBoundary) && !isLeavingBoundary && !_castHits[i].collider.isTrigger)
+                // Like the aiming line, the shot ends at spikes and at lifting balloons (a trigger).
+                bool isEnd = hitObject.CompareTag(Tags.SPIKE) || TiedBalloon(hitObject) != null;
+                if (isEnd || ((isGridBubble || isBoundary) && !isLeavingBoundary && !_castHits[i].collider.isTrigger))
                 {
                     hit = _castHits[i];
                     return true;
@@ -251,20 +262,10 @@ namespace alsanor.spiritbubbles.gameplay
             return false;
         }
 
-        /// <summary>
-        /// The shot flies on through the lifting balloons in its way, reporting each one still tied to its node.
-        /// </summary>
-        private void PopLiftingBalloons(Vector2 position, float distance, BubbleData shot)
+        private static LiftingBalloonData TiedBalloon(GameObject hitObject)
         {
-            int count = Physics2D.CircleCastNonAlloc(position, _shotBubble.GetCollisionRadius(), _shotDirection, _castHits, distance, _shotCastMask);
-            for (int i = 0; i < count; i++)
-            {
-                LiftingBalloonColliderBehaviour balloon = _castHits[i].collider.GetComponent<LiftingBalloonColliderBehaviour>();
-                if (balloon != null && balloon.liftingBalloon.data != null)
-                {
-                    BubbleLiftingBalloonCollisionSignal.Dispatch(shot, balloon.liftingBalloon.data);
-                }
-            }
+            LiftingBalloonColliderBehaviour balloon = hitObject.GetComponent<LiftingBalloonColliderBehaviour>();
+            return balloon != null ? balloon.liftingBalloon.data : null;
         }
 
         private BubbleBehaviour FindSameColorBubble(Vector2 position, float distance, BubbleColor color)

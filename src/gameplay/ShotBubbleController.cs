@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
     /// Ends the flight of the shot bubble: it snaps to the grid bubble it touches or comes near
-    /// in its own colour, pops the lifting balloons it passes, or drops when it reaches the screen top or, sent down by a bouncer, the level bottom.
+    /// in its own colour, bursts on spikes, pops the lifting balloon it meets and drops, or drops when it reaches the
+    /// screen top or, sent down by a bouncer, the level bottom.
     /// </summary>
     public class ShotBubbleController : BaseCommandController
     {
@@ -20,6 +22,7 @@ namespace alsanor.spiritbubbles.gameplay
             _bubblesEngine.BubbleReachedScreenTopSignal.AddListener(HandleReachedScreenTop);
             _levelBottomSensorEngine.GridNodeTriggerSignal.AddListener(HandleReachedLevelBottom);
             _bubblesEngine.BubbleLiftingBalloonCollisionSignal.AddListener(HandleLiftingBalloonHit);
+            _bubblesEngine.BubbleObstacleCollidesSignal.AddListener(HandleObstacleHit);
         }
 
         protected override void OnDeconstruct()
@@ -29,6 +32,7 @@ namespace alsanor.spiritbubbles.gameplay
             _bubblesEngine.BubbleReachedScreenTopSignal.RemoveListener(HandleReachedScreenTop);
             _levelBottomSensorEngine.GridNodeTriggerSignal.RemoveListener(HandleReachedLevelBottom);
             _bubblesEngine.BubbleLiftingBalloonCollisionSignal.RemoveListener(HandleLiftingBalloonHit);
+            _bubblesEngine.BubbleObstacleCollidesSignal.RemoveListener(HandleObstacleHit);
         }
 
         private void HandleCollision(BubbleData shotBubble, BubbleData gridBubble)
@@ -42,6 +46,19 @@ namespace alsanor.spiritbubbles.gameplay
         private void HandleLiftingBalloonHit(BubbleData shotBubble, LiftingBalloonData balloon)
         {
             _gameplayNoAllocCommands.DestroyLiftingBalloonCommand.Execute(balloon);
+            HandleReachedScreenTop(shotBubble);
+        }
+
+        private void HandleObstacleHit(BubbleData shotBubble, ShotBubbleObstacleType obstacle)
+        {
+            if (obstacle == ShotBubbleObstacleType.Spikes)
+            {
+                _gameplayNoAllocCommands.BeginGameplayStateChangeCommand.Execute();
+                _gameplayNoAllocCommands.ExplodeGridNodesCommand.Execute(
+                    new ExplodeGridNodesEffectData(new List<GridNodeData> { shotBubble.GridNodeData }, GridNodesExplosionReason.ShotToSpikes));
+                _gameplayStateModel.isDirty = true;
+                _gameplayNoAllocCommands.EndGameplayStateChangeCommand.Execute();
+            }
         }
 
         private void HandleReachedLevelBottom(GridNodeData gridNode)

@@ -74,12 +74,14 @@ namespace Game.Tests
             Assert.DoesNotContain("[Exception]", output);
         }
 
+        /// <summary>Without the spikes in its way, the straight shot would reach the grid and win the level.</summary>
         [Fact]
-        public void J25_AShotTheStringBouncerSendsDownLeavesByTheLevelBottomAndTheNextOneFires()
+        public void J25_AShotTheStringBouncerSendsDownLeavesByTheLevelBottomAndTheNextBurstsOnTheSpikes()
         {
             string output = Play("harbour_201", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "touch 281 442", "release 281 442",
                 "wait 4", "touch 540 960", "release 540 960", "wait 4", "show");
-            HostRun.InOrder(output, "> release 540 960", "shotsLeftText = 18");
+            HostRun.InOrder(output, "> release 540 960", "objectiveProgressLabel = 0/1", "shotsLeftText = 18");
+            Assert.DoesNotContain("GameplayResultsRoot", output);
         }
 
         [Fact]
@@ -89,6 +91,22 @@ namespace Game.Tests
                 "wait 4", "show");
             HostRun.InOrder(output, "shotsLeftText = 20", "> release 300 624", "Lifting balloon popped", "shotsLeftText = 19");
             Assert.DoesNotContain("[Exception]", output);
+        }
+
+        /// <summary>The red match clears the bubble clogging the turbine; its flame then breaks the golden-hinged green bubble.</summary>
+        [Fact]
+        public void J25_AnUncloggedTurbineFiresAndItsFlameBreaksTheGoldenHinge()
+        {
+            string output = Play("harbour_210", new string[0], "show", "touch 540 960", "release 540 960", "wait 4", "show");
+            HostRun.InOrder(output, "objectiveProgressLabel = 0/1", "> release 540 960", "objectiveProgressLabel = 1/1");
+        }
+
+        /// <summary>The red match leaves both golden-hinged bubbles without neighbours: the free one's hinge breaks, the roped one's holds.</summary>
+        [Fact]
+        public void J25_ARopeKeepsItsBubbleOnTheGridWhenItsNeighboursExplode()
+        {
+            string output = Play("harbour_211", new string[0], "show", "touch 540 960", "release 540 960", "wait 4", "show");
+            HostRun.InOrder(output, "objectiveProgressLabel = 0/2", "> release 540 960", "objectiveProgressLabel = 1/2");
         }
 
         [Fact]
