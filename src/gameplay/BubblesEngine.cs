@@ -21,6 +21,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         public Signal<BubbleData, BubbleData> BubbleBubblePreCollidesSignal { get; private set; }
         public Signal<BubbleData, BubbleData> BubbleBubbleCollidesSignal { get; private set; }
+        public Signal<BubbleData, IronBubbleData> BubbleIronBubbleCollidesSignal { get; private set; }
         public Signal<BubbleData, LiftingBalloonData> BubbleLiftingBalloonCollisionSignal { get; private set; }
         public Signal<BubbleData, ShotBubbleObstacleType> BubbleObstacleCollidesSignal { get; private set; }
 
@@ -59,6 +60,7 @@ namespace alsanor.spiritbubbles.gameplay
             BubbleReachedScreenTopSignal = new Signal<BubbleData>();
             BubbleBubblePreCollidesSignal = new Signal<BubbleData, BubbleData>();
             BubbleBubbleCollidesSignal = new Signal<BubbleData, BubbleData>();
+            BubbleIronBubbleCollidesSignal = new Signal<BubbleData, IronBubbleData>();
             BubbleLiftingBalloonCollisionSignal = new Signal<BubbleData, LiftingBalloonData>();
             BubbleObstacleCollidesSignal = new Signal<BubbleData, ShotBubbleObstacleType>();
         }
@@ -132,7 +134,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         /// <summary>
         /// The shot flies at a constant speed, bouncing off walls and bouncers, until it touches a grid
-        /// bubble, comes near one of its own colour, or reaches spikes, a lifting balloon or the screen top.
+        /// bubble or iron bubble, comes near one of its own colour, or reaches spikes, a lifting balloon or the screen top.
         /// </summary>
         public void ShootBubble(BubbleData bubble, float angle, Vector3 startPosition)
         {
@@ -222,6 +224,10 @@ namespace alsanor.spiritbubbles.gameplay
                 {
                     BubbleBubbleCollidesSignal.Dispatch(shot, hitBubble.data);
                 }
+                else if (hitObject.GetComponent<IronBubbleBehaviour>() != null)
+                {
+                    BubbleIronBubbleCollidesSignal.Dispatch(shot, hitObject.GetComponent<IronBubbleBehaviour>().data);
+                }
                 else if (hitObject.CompareTag(Tags.WALL) || hitObject.CompareTag(Tags.BOUNCER))
                 {
                     _shotDirection = Vector2.Reflect(_shotDirection, hit.normal);
@@ -247,7 +253,7 @@ namespace alsanor.spiritbubbles.gameplay
             for (int i = 0; i < count; i++)
             {
                 GameObject hitObject = _castHits[i].collider.gameObject;
-                bool isGridBubble = hitObject.CompareTag(Tags.BUBBLE) && hitObject.layer == LayerMask.NameToLayer(Layers.GRID);
+                bool isGridBubble = (hitObject.CompareTag(Tags.BUBBLE) || hitObject.CompareTag(Tags.IRON_BUBBLE)) && hitObject.layer == LayerMask.NameToLayer(Layers.GRID);
                 bool isBoundary = hitObject.CompareTag(Tags.WALL) || hitObject.CompareTag(Tags.BOUNCER) || hitObject.layer == LayerMask.NameToLayer(Layers.SCREEN_TOP);
                 bool isLeavingBoundary = isBoundary && Vector2.Dot(_castHits[i].normal, _shotDirection) >= 0f;
                 // Like the aiming line, the shot ends at spikes and at lifting balloons (a trigger).

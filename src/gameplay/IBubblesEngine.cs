@@ -12,6 +12,8 @@ namespace alsanor.spiritbubbles.gameplay
       
       Signal<BubbleData, BubbleData> BubbleBubbleCollidesSignal { get; }
 
+      Signal<BubbleData, IronBubbleData> BubbleIronBubbleCollidesSignal { get; }
+
       Signal<BubbleData, LiftingBalloonData> BubbleLiftingBalloonCollisionSignal { get; }
       
       Signal<BubbleData, ShotBubbleObstacleType> BubbleObstacleCollidesSignal { get; }

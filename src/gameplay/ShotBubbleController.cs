@@ -4,8 +4,8 @@ using alsanor.spiritbubbles.foundation;
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
-    /// Ends the flight of the shot bubble: it snaps to the grid bubble it touches or comes near
-    /// in its own colour, bursts on spikes, pops the lifting balloon it meets and drops, or drops when it reaches the
+    /// Ends the flight of the shot bubble: it snaps to the grid bubble or iron bubble it touches, or to the bubble
+    /// it comes near in its own colour, bursts on spikes, pops the lifting balloon it meets and drops, or drops when it reaches the
     /// screen top or, sent down by a bouncer, the level bottom.
     /// </summary>
     public class ShotBubbleController : BaseCommandController
@@ -19,6 +19,7 @@ namespace alsanor.spiritbubbles.gameplay
         {
             _bubblesEngine.BubbleBubbleCollidesSignal.AddListener(HandleCollision);
             _bubblesEngine.BubbleBubblePreCollidesSignal.AddListener(HandleCollision);
+            _bubblesEngine.BubbleIronBubbleCollidesSignal.AddListener(HandleIronCollision);
             _bubblesEngine.BubbleReachedScreenTopSignal.AddListener(HandleReachedScreenTop);
             _levelBottomSensorEngine.GridNodeTriggerSignal.AddListener(HandleReachedLevelBottom);
             _bubblesEngine.BubbleLiftingBalloonCollisionSignal.AddListener(HandleLiftingBalloonHit);
@@ -29,6 +30,7 @@ namespace alsanor.spiritbubbles.gameplay
         {
             _bubblesEngine.BubbleBubbleCollidesSignal.RemoveListener(HandleCollision);
             _bubblesEngine.BubbleBubblePreCollidesSignal.RemoveListener(HandleCollision);
+            _bubblesEngine.BubbleIronBubbleCollidesSignal.RemoveListener(HandleIronCollision);
             _bubblesEngine.BubbleReachedScreenTopSignal.RemoveListener(HandleReachedScreenTop);
             _levelBottomSensorEngine.GridNodeTriggerSignal.RemoveListener(HandleReachedLevelBottom);
             _bubblesEngine.BubbleLiftingBalloonCollisionSignal.RemoveListener(HandleLiftingBalloonHit);
@@ -39,7 +41,15 @@ namespace alsanor.spiritbubbles.gameplay
         {
             if (shotBubble.state == BubbleState.Shot && gridBubble.state == BubbleState.Grid)
             {
-                _commandFactory.Get<SnapShotBubbleCommand>().Execute(shotBubble, gridBubble);
+                _commandFactory.Get<SnapShotBubbleCommand>().Execute(shotBubble, gridBubble.GridNodeData);
+            }
+        }
+
+        private void HandleIronCollision(BubbleData shotBubble, IronBubbleData ironBubble)
+        {
+            if (shotBubble.state == BubbleState.Shot && !ironBubble.GridNodeData.isDropped)
+            {
+                _commandFactory.Get<SnapShotBubbleCommand>().Execute(shotBubble, ironBubble.GridNodeData);
             }
         }
 

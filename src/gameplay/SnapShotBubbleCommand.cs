@@ -4,7 +4,7 @@ using alsanor.spiritbubbles.foundation;
 namespace alsanor.spiritbubbles.gameplay
 {
     /// <summary>
-    /// Snaps the shot bubble into the hex slot beside the grid bubble it met and joins it to its
+    /// Snaps the shot bubble into the hex slot beside the grid node it met and joins it to its
     /// neighbours. With three or more of its colour connected, the group explodes.
     /// </summary>
     public class SnapShotBubbleCommand : BaseCommand
@@ -16,12 +16,12 @@ namespace alsanor.spiritbubbles.gameplay
         [Inject] public ScoreModel _scoreModel { private get; set; }
         [Inject] public GameplayNoAllocCommands _gameplayNoAllocCommands { private get; set; }
 
-        public void Execute(BubbleData shotBubble, BubbleData gridBubble)
+        public void Execute(BubbleData shotBubble, GridNodeData gridNode)
         {
             _gameplayNoAllocCommands.BeginGameplayStateChangeCommand.Execute();
 
             GridNodeData shotNode = shotBubble.GridNodeData;
-            _gridNodeEngine.SnapGridNode(shotNode, gridBubble.GridNodeData);
+            _gridNodeEngine.SnapGridNode(shotNode, gridNode);
             shotBubble.state = BubbleState.Grid;
             _gameplayNoAllocCommands.CreateConnectionsCommand.Execute(new List<GridNodeData> { shotNode });
             if (!shotNode.IsConnectedToOtherNodes)

@@ -109,6 +109,15 @@ namespace Game.Tests
             HostRun.InOrder(output, "objectiveProgressLabel = 0/2", "> release 540 960", "objectiveProgressLabel = 1/2");
         }
 
+        /// <summary>Past the two iron bubbles, the straight shot would match the golden-hinged reds above them and win.</summary>
+        [Fact]
+        public void J25_AShotSnapsToTheIronBubblesInItsWay()
+        {
+            string output = Play("harbour_212", new string[0], "touch 540 960", "release 540 960", "wait 4", "show");
+            HostRun.InOrder(output, "> release 540 960", "objectiveProgressLabel = 0/1", "shotsLeftText = 2");
+            Assert.DoesNotContain("GameplayResultsRoot", output);
+        }
+
         [Fact]
         public void J25_ThePigeonThrowsAHingeOnTheThirdShotThatMissesItsHouse()
         {
