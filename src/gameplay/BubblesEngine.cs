@@ -220,13 +220,15 @@ namespace alsanor.spiritbubbles.gameplay
                 distanceLeft -= hit.distance;
                 GameObject hitObject = hit.collider.gameObject;
                 BubbleBehaviour hitBubble = hitObject.GetComponent<BubbleBehaviour>();
+                IronBubbleBehaviour hitIronBubble = hitObject.GetComponent<IronBubbleBehaviour>();
+                LiftingBalloonData hitBalloon = TiedBalloon(hitObject);
                 if (hitBubble != null)
                 {
                     BubbleBubbleCollidesSignal.Dispatch(shot, hitBubble.data);
                 }
-                else if (hitObject.GetComponent<IronBubbleBehaviour>() != null)
+                else if (hitIronBubble != null)
                 {
-                    BubbleIronBubbleCollidesSignal.Dispatch(shot, hitObject.GetComponent<IronBubbleBehaviour>().data);
+                    BubbleIronBubbleCollidesSignal.Dispatch(shot, hitIronBubble.data);
                 }
                 else if (hitObject.CompareTag(Tags.WALL) || hitObject.CompareTag(Tags.BOUNCER))
                 {
@@ -236,9 +238,9 @@ namespace alsanor.spiritbubbles.gameplay
                 {
                     BubbleObstacleCollidesSignal.Dispatch(shot, ShotBubbleObstacleType.Spikes);
                 }
-                else if (TiedBalloon(hitObject) != null)
+                else if (hitBalloon != null)
                 {
-                    BubbleLiftingBalloonCollisionSignal.Dispatch(shot, TiedBalloon(hitObject));
+                    BubbleLiftingBalloonCollisionSignal.Dispatch(shot, hitBalloon);
                 }
                 else
                 {

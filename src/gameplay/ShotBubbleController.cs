@@ -20,7 +20,7 @@ namespace alsanor.spiritbubbles.gameplay
             _bubblesEngine.BubbleBubbleCollidesSignal.AddListener(HandleCollision);
             _bubblesEngine.BubbleBubblePreCollidesSignal.AddListener(HandleCollision);
             _bubblesEngine.BubbleIronBubbleCollidesSignal.AddListener(HandleIronCollision);
-            _bubblesEngine.BubbleReachedScreenTopSignal.AddListener(HandleReachedScreenTop);
+            _bubblesEngine.BubbleReachedScreenTopSignal.AddListener(DropShot);
             _levelBottomSensorEngine.GridNodeTriggerSignal.AddListener(HandleReachedLevelBottom);
             _bubblesEngine.BubbleLiftingBalloonCollisionSignal.AddListener(HandleLiftingBalloonHit);
             _bubblesEngine.BubbleObstacleCollidesSignal.AddListener(HandleObstacleHit);
@@ -31,7 +31,7 @@ namespace alsanor.spiritbubbles.gameplay
             _bubblesEngine.BubbleBubbleCollidesSignal.RemoveListener(HandleCollision);
             _bubblesEngine.BubbleBubblePreCollidesSignal.RemoveListener(HandleCollision);
             _bubblesEngine.BubbleIronBubbleCollidesSignal.RemoveListener(HandleIronCollision);
-            _bubblesEngine.BubbleReachedScreenTopSignal.RemoveListener(HandleReachedScreenTop);
+            _bubblesEngine.BubbleReachedScreenTopSignal.RemoveListener(DropShot);
             _levelBottomSensorEngine.GridNodeTriggerSignal.RemoveListener(HandleReachedLevelBottom);
             _bubblesEngine.BubbleLiftingBalloonCollisionSignal.RemoveListener(HandleLiftingBalloonHit);
             _bubblesEngine.BubbleObstacleCollidesSignal.RemoveListener(HandleObstacleHit);
@@ -56,7 +56,7 @@ namespace alsanor.spiritbubbles.gameplay
         private void HandleLiftingBalloonHit(BubbleData shotBubble, LiftingBalloonData balloon)
         {
             _gameplayNoAllocCommands.DestroyLiftingBalloonCommand.Execute(balloon);
-            HandleReachedScreenTop(shotBubble);
+            DropShot(shotBubble);
         }
 
         private void HandleObstacleHit(BubbleData shotBubble, ShotBubbleObstacleType obstacle)
@@ -75,11 +75,11 @@ namespace alsanor.spiritbubbles.gameplay
         {
             if (gridNode.BubbleData != null && gridNode.BubbleData.state == BubbleState.Shot)
             {
-                HandleReachedScreenTop(gridNode.BubbleData);
+                DropShot(gridNode.BubbleData);
             }
         }
 
-        private void HandleReachedScreenTop(BubbleData shotBubble)
+        private void DropShot(BubbleData shotBubble)
         {
             _gameplayNoAllocCommands.BeginGameplayStateChangeCommand.Execute();
             BubbleDataHelper.MakeFalling(shotBubble);
