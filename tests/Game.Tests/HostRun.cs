@@ -51,16 +51,26 @@ namespace Game.Tests
         /// </summary>
         public static strange.extensions.injector.api.ICrossContextInjectionBinder LaunchInProcess(string name)
         {
-            foreach (var go in UnityEngine.Engine.AllGameObjects())
-            {
-                UnityEngine.Object.DestroyImmediate(go);
-            }
-            strange.extensions.context.impl.Context.firstContext = null;
+            ClearEngine();
             UnityEngine.Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")));
             UnityEngine.Engine.SceneBuilder = Host.SceneTable.Build;
             Host.SceneTable.Build("Launcher");
             UnityEngine.Engine.RunUntilIdle();
             return strange.extensions.context.impl.Context.firstContext.injectionBinder;
+        }
+
+        /// <summary>
+        /// Destroys what an earlier in-process test left running (its objects and their coroutines, a level that
+        /// paused the game) and the first context, and sets the time scale back to its start value.
+        /// </summary>
+        public static void ClearEngine()
+        {
+            foreach (var go in UnityEngine.Engine.AllGameObjects())
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+            }
+            strange.extensions.context.impl.Context.firstContext = null;
+            UnityEngine.Time.timeScale = 1f;
         }
 
         /// <summary>Asserts that the texts appear in the output in this order, and returns the output.</summary>

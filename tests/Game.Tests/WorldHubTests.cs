@@ -13,6 +13,7 @@ namespace Game.Tests
     {
         public WorldHubTests()
         {
+            HostRun.ClearEngine();
             Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), "hub-" + Guid.NewGuid().ToString("N")));
         }
 
