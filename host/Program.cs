@@ -11,7 +11,7 @@ namespace Host
     /// <summary>
     /// Plays Unity's part: sets the data and save folders, holds the scene table, creates the launcher scene, runs
     /// the player loop and feeds input lines (from a script file given as argument, or standard input):
-    /// show | tap PATH | type PATH TEXT | touch X Y | drag X Y | release X Y | back | pause | resume | wait SECONDS | quit
+    /// show | tap PATH (a button or toggle) | type PATH TEXT | touch X Y | drag X Y | release X Y | back | pause | resume | wait SECONDS | quit
     /// </summary>
     public static class Program
     {
@@ -121,12 +121,9 @@ namespace Host
         private static void Show()
         {
             Console.WriteLine("scenes: " + string.Join(", ", SceneManager.OpenSceneNames));
-            var seen = new Dictionary<string, int>();
-            foreach (var button in ActiveButtons())
+            foreach (var button in Numbered(ActiveButtons()))
             {
-                string path = PathOf(button.transform);
-                seen[path] = seen.TryGetValue(path, out int count) ? count + 1 : 0;
-                Console.WriteLine("button: " + path + (seen[path] > 0 ? "#" + seen[path] : string.Empty));
+                Console.WriteLine("button: " + button);
             }
             foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
             {
@@ -136,6 +133,29 @@ namespace Host
             {
                 Console.WriteLine("text: " + PathOf(text.transform) + " = " + text.text);
             }
+            foreach (var field in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>().Where(f => f.isActiveAndEnabled))
+            {
+                Console.WriteLine("field: " + PathOf(field.transform) + " = " + field.text);
+            }
+            var toggles = ActiveToggles();
+            foreach (var (toggle, path) in toggles.Zip(Numbered(toggles)))
+            {
+                Console.WriteLine("toggle: " + path + " = " + (toggle.isOn ? "on" : "off"));
+            }
+        }
+
+        /// <summary>The paths of the selectables, "PATH#n" for the n-th of several at one path.</summary>
+        private static List<string> Numbered(UnityEngine.UI.Selectable[] selectables)
+        {
+            var seen = new Dictionary<string, int>();
+            var paths = new List<string>();
+            foreach (var selectable in selectables)
+            {
+                string path = PathOf(selectable.transform);
+                seen[path] = seen.TryGetValue(path, out int count) ? count + 1 : 0;
+                paths.Add(path + (seen[path] > 0 ? "#" + seen[path] : string.Empty));
+            }
+            return paths;
         }
 
         private static UnityEngine.UI.Button[] ActiveButtons()
@@ -143,7 +163,15 @@ namespace Host
             return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().Where(b => b.isActiveAndEnabled && b.interactable).ToArray();
         }
 
-        /// <summary>"PATH#n" taps the n-th of several active buttons at the same path, as `show` numbers them.</summary>
+        private static UnityEngine.UI.Toggle[] ActiveToggles()
+        {
+            return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Toggle>().Where(t => t.isActiveAndEnabled && t.interactable).ToArray();
+        }
+
+        /// <summary>
+        /// "PATH#n" taps the n-th of several active buttons (or toggles, which flip) at the same path, as `show`
+        /// numbers them.
+        /// </summary>
         private static void Tap(string path)
         {
             int index = 0;
@@ -153,12 +181,32 @@ namespace Host
                 path = path.Substring(0, hash);
             }
             var button = ActiveButtons().Where(b => PathOf(b.transform) == path).Skip(index).FirstOrDefault();
-            if (button == null)
+            var toggle = ActiveToggles().Where(t => PathOf(t.transform) == path).Skip(index).FirstOrDefault();
+            if (button != null)
+            {
+                Handle(() => button.onClick.Invoke());
+            }
+            else if (toggle != null)
+            {
+                Handle(() => toggle.isOn = !toggle.isOn);
+            }
+            else
             {
                 Console.WriteLine("? no active button at " + path);
-                return;
             }
-            button.onClick.Invoke();
+        }
+
+        /// <summary>As Unity's event system does, an exception in the game's handler is logged and play goes on.</summary>
+        private static void Handle(Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         /// <summary>"type PATH TEXT": the player writes TEXT into the active input field at PATH and ends the editing.</summary>
@@ -172,8 +220,11 @@ namespace Host
                 Console.WriteLine("? no active input field at " + parts[0]);
                 return;
             }
-            field.text = parts.Length > 1 ? parts[1] : string.Empty;
-            field.onEndEdit.Invoke(field.text);
+            Handle(() =>
+            {
+                field.text = parts.Length > 1 ? parts[1] : string.Empty;
+                field.onEndEdit.Invoke(field.text);
+            });
         }
     }
 }

@@ -66,6 +66,22 @@ namespace Host
             { "ExtraShotsPackageButton.bubbleSprites", 4 },
         };
 
+        /// <summary>Objects that a scene holds beside its root's fields: the object's name and its components, by scene.</summary>
+        private static readonly Dictionary<string, (string, Type[])> SceneObjects = new Dictionary<string, (string, Type[])>
+        {
+            { "City", ("versionPanel", new[] { typeof(Versioning.PanelVersionNumber) }) },
+            { "DebugOptionsRoot", ("sbsUserIdField", new[] { typeof(UnityEngine.UI.InputField), typeof(alsanor.spiritbubbles.application.DebugOptionsSBSUserIdInput) }) },
+        };
+
+        /// <summary>Fields ("Type.field") whose object sits inside the panel of another field, which the root shows and hides.</summary>
+        private static readonly Dictionary<string, string> InPanel = new Dictionary<string, string>
+        {
+            { "OutOfLivesRoot.buyExtendedLivesButton", "buyExtendedLivesPanel" },
+            { "OutOfLivesRoot.extendedLivesButtonLabel", "buyExtendedLivesPanel" },
+            { "OutOfLivesRoot.extendedLivesButtonPriceLabel", "buyExtendedLivesPanel" },
+            { "OutOfLivesRoot.watchVideoButton", "watchVideoPanel" },
+        };
+
         /// <summary>Components the game casts to RectTransform: their objects get one.</summary>
         private static readonly HashSet<string> RectTypes = new HashSet<string> { "WorldHubMiniaturePage", "CityMiniatureContainer", "Button", "ResourceBarPanel", "DailyChallengePanel", "ResourceListPanel", "EpisodeRewardsPanel", "RawImage" };
 
@@ -135,10 +151,27 @@ namespace Host
                 panel.transform.position = (min + max) / 2f;
                 panel.AddComponent<UnityEngine.UI.Image>().color = Color.clear;
             }
+            if (SceneObjects.TryGetValue(sceneName, out var sceneObject))
+            {
+                var go = new GameObject(sceneObject.Item1, sceneObject.Item2);
+                go.transform.SetParent(root.transform, false);
+                foreach (var component in go.GetComponents<Component>())
+                {
+                    Fill(component, 1);
+                }
+            }
             if (rootComponent is alsanor.spiritbubbles.applicationlauncher.ApplicationLauncher launcher)
             {
                 root.AddComponent<alsanor.spiritbubbles.AchievementsService>().socialIdentityService = launcher.facebookService.socialIdentityService;
-                root.GetComponent<alsanor.spiritbubbles.application.AlsanorNetworkXLinkService>().trackingService = launcher.trackingService;
+                // One tracking service: the one the launcher initialises.
+                var xLinkService = root.GetComponent<alsanor.spiritbubbles.application.AlsanorNetworkXLinkService>();
+                UnityEngine.Object.DestroyImmediate(xLinkService.trackingService.gameObject);
+                xLinkService.trackingService = launcher.trackingService;
+            }
+            if (rootComponent is alsanor.spiritbubbles.foundation.SceneRoot || rootComponent is strange.extensions.context.impl.ContextView)
+            {
+                // Every ordinary button of a game scene plays its click sound.
+                root.AddComponent<alsanor.spiritbubbles.foundation.ButtonSoundInitializer>();
             }
             if (rootComponent is alsanor.spiritbubbles.application.TabbedShopRoot shop)
             {
@@ -222,6 +255,13 @@ namespace Host
                 if (value is UnityEngine.UI.Button button && LabelledButtons.Contains(field.DeclaringType.Name + "." + field.Name))
                 {
                     Blank(typeof(UnityEngine.UI.Text), "label", button.transform, depth);
+                }
+            }
+            foreach (var field in SerializedFields(component.GetType()))
+            {
+                if (InPanel.TryGetValue(field.DeclaringType.Name + "." + field.Name, out var panel))
+                {
+                    ((Component)field.GetValue(component)).transform.SetParent(((GameObject)component.GetType().GetField(panel).GetValue(component)).transform, false);
                 }
             }
         }

@@ -57,10 +57,14 @@ namespace Game.Tests
             Directory.CreateDirectory(run.SaveFolder);
             File.WriteAllText(Path.Combine(run.SaveFolder, "PlayerPrefs.json"), "{\"FUNNEL_STEPS_PERSISTENCE_KEY\":\"not json\"}");
 
-            var output = run.Run("tap ErrorOverlay/dismissButton", "quit");
+            var output = run.Run("tap ErrorOverlay/dismissButton", "tap City/cityRoot/debugOptionsButton", "tap DebugOptionsRoot/beatLevelsButtons0",
+                "tap ErrorOverlay/continueButton", "show", "quit");
 
             HostRun.InOrder(output, "[Exception] JsonException", "Scene loaded: ErrorOverlay", "Scene loaded: Application",
-                "> tap ErrorOverlay/dismissButton", "ApplicationController::Reset", "Scene loaded: Application");
+                "> tap ErrorOverlay/dismissButton", "ApplicationController::Reset", "Scene loaded: Application",
+                "> tap DebugOptionsRoot/beatLevelsButtons0", "[Exception] FormatException", "Scene loaded: ErrorOverlay",
+                "> tap ErrorOverlay/continueButton", "> show", "button: DebugOptionsRoot/closeButton", "> quit");
+            Assert.DoesNotContain("button: ErrorOverlay", output.Substring(output.LastIndexOf("> show")));
         }
 
         [Fact]
@@ -79,12 +83,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J6_SessionCallsCarryTheApplicationsGlobalParameters()
+        public void J6_SessionCallsCarryTheApplicationsGlobalParametersAndFunnelStepsGoOutOnce()
         {
-            var output = new HostRun().Run("pause", "resume", "quit");
+            var run = new HostRun();
+            var output = run.Run("tap CharacterSpeechFullScreenRoot/continueButton", "pause", "resume", "quit");
 
-            HostRun.InOrder(output, "Tracking: funnel {step_number=1000, step_description=loading_0", "> pause",
-                "Tracking: send {duration=", "hac=0, lives=3, max_lvs=3", "game_lng=", "> resume", "Tracking: pgr {", "hac=0");
+            HostRun.InOrder(output, "Tracking: funnel {step_number=1000, step_description=loading_0", "step_description=pockets_greetings_continue",
+                "> pause", "Tracking: send {duration=", "hac=0, lives=3, max_lvs=3", "game_lng=", "> resume", "Tracking: pgr {", "hac=0");
+            Assert.DoesNotContain("Tracking: funnel", run.Run("quit"));
         }
 
         [Fact]

@@ -78,7 +78,11 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectOfType<CityContextBootstrap>().context.injectionBinder.GetInstance<CommandFactory>().Get<T>();
         }
 
-        private static HostRun Player(int coins, int lives)
+        /// <summary>The first city's progress of a player who has beaten its first two levels.</summary>
+        private const string TwoLevelsBeaten = "\\\"1\\\": {\\\"levelsProgress\\\": {\\\"001-001-001\\\": {\\\"highestBeatenTier\\\": 1}, "
+            + "\\\"001-001-002\\\": {\\\"highestBeatenTier\\\": 1}}, \\\"buildingsProgress\\\": {}, \\\"gatheredResources\\\": {\\\"resources\\\": []}}";
+
+        private static HostRun Player(int coins, int lives, string cityProgresses = "")
         {
             var run = new HostRun();
             string sbs = Path.Combine(run.SaveFolder, "sbs");
@@ -88,7 +92,7 @@ namespace Game.Tests
                 + ", \\\"livesModel\\\": {\\\"lives\\\": " + lives + ", \\\"nextIncrementTime\\\": \\\"01/01/2100 00:00:00\\\"}}\"}");
             File.WriteAllText(Path.Combine(sbs, "bucket_user_progress.json"), "{\"u1\": \"{\\\"worldProgress\\\": {\\\"currentCity\\\": 1, "
                 + "\\\"citiesUnlocked\\\": 1, \\\"highestSeenCity\\\": 1}, \\\"tutorialsProgress\\\": {\\\"featuresUnlocked\\\": [\\\"FIREBALL_BOOST\\\"], "
-                + "\\\"tutorialsCompleted\\\": []}, \\\"cityProgresses\\\": {}}\"}");
+                + "\\\"tutorialsCompleted\\\": []}, \\\"cityProgresses\\\": {" + cityProgresses + "}}\"}");
             return run;
         }
 
@@ -114,6 +118,7 @@ namespace Game.Tests
                 "step=Bought", "Scene loaded: LivesRefilledRoot", "Scene loaded: CityStartLevelDialogNoTiersRoot",
                 "> tap CityStartLevelDialogNoTiersRoot/playButton", "Gameplay start");
             Assert.Contains("\\\"coins\\\":410,\\\"livesModel\\\":{\\\"lives\\\":2,", SavedInventory(run));
+            Assert.DoesNotContain("watchVideoButton", output);
         }
 
         [Fact]
@@ -173,9 +178,10 @@ namespace Game.Tests
         [Fact]
         public void J34_OutOfLivesAtTheLevelStartAWatchedVideoAdGivesALifeAndTheLevelStarts()
         {
-            var output = Player(0, 0).Run(Then("tap OutOfLivesRoot/watchVideoButton", "wait 3", "tap CityStartLevelDialogNoTiersRoot/playButton", "quit"));
+            var output = Player(0, 0, TwoLevelsBeaten).Run(Then("tap OutOfLivesRoot/watchVideoPanel/watchVideoButton", "wait 3",
+                "tap CityStartLevelDialogNoTiersRoot/playButton", "quit"));
 
-            HostRun.InOrder(output, "Scene loaded: OutOfLivesRoot", "button: OutOfLivesRoot/watchVideoButton", "Fyber: video finished",
+            HostRun.InOrder(output, "Scene loaded: OutOfLivesRoot", "button: OutOfLivesRoot/watchVideoPanel/watchVideoButton", "Fyber: video finished",
                 "user_action=completed, nlive=1", "Scene loaded: VideoAdSuccessfulRoot", "Scene loaded: CityStartLevelDialogNoTiersRoot",
                 "> tap CityStartLevelDialogNoTiersRoot/playButton", "Gameplay start");
         }

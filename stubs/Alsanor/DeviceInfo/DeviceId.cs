@@ -1,4 +1,4 @@
-// Stands in for the Alsanor SDK device id (Alsanor.DeviceInfo.DeviceId): an id made once per save folder and kept in a file there.
+// Stands in for the Alsanor SDK device id (Alsanor.DeviceInfo.DeviceId): a numeric id made once per save folder and kept in a file there.
 using System;
 using System.IO;
 
@@ -16,7 +16,7 @@ namespace Alsanor.DeviceInfo
                 if (!File.Exists(path))
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
-                    File.WriteAllText(path, Guid.NewGuid().ToString("N"));
+                    File.WriteAllText(path, Random.Shared.NextInt64(1, long.MaxValue).ToString());
                 }
                 return File.ReadAllText(path).Trim();
             }
