@@ -5,7 +5,7 @@ using alsanor.spiritbubbles.foundation;
 namespace alsanor.spiritbubbles.city
 {
     /// <summary>
-    /// Handles the city HUD: the CitySignals.fromUI buttons and the back key, which asks to quit.
+    /// Handles the city HUD: the CitySignals.fromUI buttons (settings, world, shop, debug) and the back key, which asks to quit.
     /// </summary>
     public class CityUIController : BaseCommandController, IBackButtonHandler
     {
@@ -20,6 +20,7 @@ namespace alsanor.spiritbubbles.city
 
         protected override void OnPostConstruct()
         {
+            _citySignals.fromUI.settingsButtonPressedSignal.AddListener(HandleSettingsButtonPressed);
             _citySignals.fromUI.worldButtonPressedSignal.AddListener(HandleWorldButtonPressed);
             _citySignals.fromUI.shopButtonPressedSignal.AddListener(HandleShopButtonPressed);
             _citySignals.fromUI.debugButtonPressedSignal.AddListener(HandleDebugButtonPressed);
@@ -28,10 +29,16 @@ namespace alsanor.spiritbubbles.city
 
         protected override void OnDeconstruct()
         {
+            _citySignals.fromUI.settingsButtonPressedSignal.RemoveListener(HandleSettingsButtonPressed);
             _citySignals.fromUI.worldButtonPressedSignal.RemoveListener(HandleWorldButtonPressed);
             _citySignals.fromUI.shopButtonPressedSignal.RemoveListener(HandleShopButtonPressed);
             _citySignals.fromUI.debugButtonPressedSignal.RemoveListener(HandleDebugButtonPressed);
             BackButtonHandler.PopBackButtonHandler(this);
+        }
+
+        private void HandleSettingsButtonPressed()
+        {
+            _commandFactory.Get<ShowModalDialogCommand<SettingsDialogRoot>>().ExecuteAsync();
         }
 
         private void HandleWorldButtonPressed()

@@ -68,18 +68,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J5_AudioSettingsKeptInPlayerPrefsSurviveARestart()
+        public void J5_MusicTurnedOffInTheSettingsDialogStaysOffAfterARestart()
         {
             var run = new HostRun();
-            Directory.CreateDirectory(run.SaveFolder);
             var prefs = Path.Combine(run.SaveFolder, "PlayerPrefs.json");
-            File.WriteAllText(prefs, "{\"AUDIO_LEVEL_PERSISTENCE_Music\":0}");
 
-            var output = run.Run("quit");
-
-            Assert.DoesNotContain("Audio Group State not found", output);
+            var output = run.Run("tap City/cityRoot/settingsButton", "tap SettingsDialogRoot/musicToggle", "tap SettingsDialogRoot/supportButton",
+                "tap SettingsDialogRoot/closeButton", "quit");
+            HostRun.InOrder(output, "Scene loaded: SettingsDialogRoot", "> tap SettingsDialogRoot/supportButton", "Helpshift: FAQs");
             Assert.Contains("\"AUDIO_LEVEL_PERSISTENCE_Music\":0", File.ReadAllText(prefs));
-            Assert.Contains("\"AUDIO_LEVEL_PERSISTENCE_SFX\":1", File.ReadAllText(prefs));
+            output += run.Run("tap City/cityRoot/settingsButton", "show", "quit");
+
+            HostRun.InOrder(output, "> show", "toggle: SettingsDialogRoot/musicToggle = off", "toggle: SettingsDialogRoot/sfxToggle = on");
+            Assert.DoesNotContain("Audio Group State not found", output);
         }
 
         [Fact]
