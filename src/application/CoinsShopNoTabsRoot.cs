@@ -29,6 +29,7 @@ namespace alsanor.spiritbubbles.application
         public override void OnPostConstruct()
         {
             base.OnPostConstruct();
+            coinShopTab.buyCoinsButton.coinsLabel.SetupWithUserInventory(_userDataModel.GetInventory());
 
             // The out-of-coins parts start hidden, and only ConfigureForOutOfCoins shows them.
             outOfCoinsHeaderLabel.gameObject.SetActive(false);

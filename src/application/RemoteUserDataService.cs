@@ -8,12 +8,15 @@ namespace alsanor.spiritbubbles.application
 {
     /// <summary>
     /// Keeps the user data in the server's key-value buckets. It remembers the server's copies as
-    /// last read or written; they are null until then, or when the server has none.
+    /// last read or written; they are null until then, or when the server has none. The shared
+    /// inventory is given only when a fetch found it changed since then, so the server's older copy
+    /// does not replace a newer local inventory.
     /// </summary>
     public class RemoteUserDataService
     {
         private JsonSerializedSBSData _progress;
         private JsonSerializedSBSData _inventory;
+        private bool _isInventoryNewer;
 
         public void Init()
         {
@@ -30,7 +33,11 @@ namespace alsanor.spiritbubbles.application
                 yield return null;
             }
             progress.OnFulfilled += data => _progress = data;
-            inventory.OnFulfilled += data => _inventory = data;
+            inventory.OnFulfilled += data =>
+            {
+                _isInventoryNewer = data != null && (_inventory == null || data.Serialize() != _inventory.Serialize());
+                _inventory = data;
+            };
         }
 
         public UserProgress GetProgress()
@@ -40,7 +47,7 @@ namespace alsanor.spiritbubbles.application
 
         public UserInventory GetSharedInventory()
         {
-            return _inventory == null ? null : JsonMapper.ToObject<UserInventory>(_inventory.Serialize());
+            return _isInventoryNewer ? JsonMapper.ToObject<UserInventory>(_inventory.Serialize()) : null;
         }
 
         /// <summary>

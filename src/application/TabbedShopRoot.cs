@@ -36,6 +36,7 @@ namespace alsanor.spiritbubbles.application
         public override void OnPostConstruct()
         {
             base.OnPostConstruct();
+            coinShopTab.buyCoinsButton.coinsLabel.SetupWithUserInventory(_userDataModel.GetInventory());
             SetupBoostShop();
             AddListeners();
             tabs.ShowCoinsTab();

@@ -13,6 +13,9 @@ namespace alsanor.spiritbubbles.gameplay
         public void Execute()
         {
             GameplayStartParameters parameters = _levelModel.gameplayParameters;
+            LocalHistory.Instance.lastPlayedLevelId = parameters.tierPath.ToFormattedId();
+            LocalHistory.Instance.roundsInCurrentSession++;
+            LocalHistory.Save();
             _trackingService.TrackStartOfRound(parameters.tierPath, parameters.levelName);
         }
     }

@@ -76,6 +76,7 @@ namespace Game.Tests
                 "touch 100 960", "drag 980 960", "release 980 960", "show", "tap CityStartLevelDialogNoTiersRoot/playButton", "quit");
 
             HostRun.InOrder(output, "HandleLevelSelected 001-001-002", "text: CityStartLevelDialogNoTiersRoot/titleLabel = Level 2",
+                "fireballBoostItem/unlockLevelLabel = Unlocks at level 13", "bombRushBoostItem/unlockLevelLabel = Unlocks at level 14",
                 "> release 980 960", "text: CityStartLevelDialogNoTiersRoot/titleLabel = Level 1", "level1_tapped_play",
                 "Loading level: harbour_001, nodePath: 001-001-001, tier: 1", "lives=2");
         }

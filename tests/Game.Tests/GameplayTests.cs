@@ -42,9 +42,11 @@ namespace Game.Tests
             string won = run.Run("tap CharacterSpeechFullScreenRoot/continueButton", "tap HighlightAreaRoot/continueButton",
                 "tap HighlightAreaRoot/continueButton", "tap GameplayObjectiveDialogRoot/okButton", "wait 1", "touch 540 960", "release 540 960",
                 "wait 3", "touch 540 960", "release 540 960", "wait 3", "show", "tap GameplayResultsRoot/continueButton", "wait 5", "show", "quit");
-            HostRun.InOrder(won, "Loading level: harbour_001", "objectiveProgressLabel = 1/1", "resourcesLabel = Common 6", "coinsLabel = 50",
+            HostRun.InOrder(won, "Loading level: harbour_001", "lvl_id=0010010011, round_id=0010010011", "objectiveProgressLabel = 1/1",
+                "resourcesLabel = Common 6", "coinsLabel = 50",
                 "> tap GameplayResultsRoot/continueButton", "Scene loaded: City", "HandleLevelSelected 001-001-002",
                 "resourceBarPanel/Common = 6", "resourceBarPanel/Coins = 50");
+            Assert.Contains("\"roundsInCurrentSession\":1,", System.IO.File.ReadAllText(System.IO.Path.Combine(run.SaveFolder, "local_history.json")));
 
             string again = run.Run("show", "quit");
             HostRun.InOrder(again, "button: City/cityEngine/Map/Level 001-001-002", "resourceBarPanel/Common = 6", "resourceBarPanel/Coins = 50");

@@ -130,7 +130,8 @@ namespace Game.Tests
 
             HostRun.InOrder(output, "Scene loaded: TabbedShopRoot", "button: TabbedShopRoot/tabs/boostShopTabButton", "priceLabel = $0.99",
                 "Scene loaded: BoostShopDialogRoot", "step=NotEnoughCoins", "Scene loaded: CoinsShopSuggestedItemsRoot",
-                "You need 60 more coins", "elementPrefab(Clone)/coinsLabel = 100", "elementPrefab(Clone)/coinsLabel = 550");
+                "CoinsShopSuggestedItemsRoot/coinShopTab/buyCoinsButton/coinsLabel = 20", "You need 60 more coins",
+                "elementPrefab(Clone)/coinsLabel = 100", "elementPrefab(Clone)/coinsLabel = 550");
         }
 
         [Fact]
@@ -166,6 +167,8 @@ namespace Game.Tests
             City<ShowCoinsShopCommand>().ExecuteAsync(new PaymentFlowTrackingData(new HardCurrencyFlowTrackingData("shop", "city", false)));
             Engine.RunUntilIdle();
             Tap("TabbedShopRoot/coinShopTab/contentPanel/elementPrefab(Clone)/buyButton");
+            Assert.Equal(alsanor.spiritbubbles.L.FormatNumber(coins + 100),
+                SceneRoot.GetInstance<TabbedShopRoot>().coinShopTab.buyCoinsButton.coinsLabel.GetComponent<TMPro.TextMeshProUGUI>().text);
             Tap("TabbedShopRoot/dismissButton");
 
             var saved = new UserDataModel();

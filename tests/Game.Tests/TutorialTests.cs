@@ -141,6 +141,16 @@ namespace Game.Tests
                 "in_dc=1", "> tap GameplayResultsRoot/continueButton", "Scene loaded: City", "dailyChallengePanel/countLabel = 1 of 3");
         }
 
+        [Fact]
+        public void J39_TheWinDailyChallengeCheatOutlastsTheCityReloadsSync()
+        {
+            var output = Player(2, model => model.progress.tutorialsProgress.featuresUnlocked.AddRange(
+                new[] { UnlockableFeatures.DAILY_CHALLENGE, UnlockableFeatures.REMOVE_HINGE_BOOST }))
+                .Run("tap City/cityRoot/debugOptionsButton", "tap DebugOptionsRoot/winDailyChallengeButton", "quit");
+
+            HostRun.InOrder(output, "> tap DebugOptionsRoot/winDailyChallengeButton", "Scene loaded: City", "Scene loaded: DailyChallengeRewardDialogRoot");
+        }
+
         [Theory]
         [InlineData(1, true, false, true)]   // running
         [InlineData(-1, true, false, false)] // past its local refresh time
