@@ -54,6 +54,7 @@ namespace Game.Tests
             ClearEngine();
             UnityEngine.Engine.Configure(AppContext.BaseDirectory, Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")));
             UnityEngine.Engine.SceneBuilder = Host.SceneTable.Build;
+            UnityEngine.Engine.PrefabBuilder = Host.SceneTable.BuildPrefab;
             Host.SceneTable.Build("Launcher");
             UnityEngine.Engine.RunUntilIdle();
             return strange.extensions.context.impl.Context.firstContext.injectionBinder;
