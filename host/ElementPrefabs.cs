@@ -79,6 +79,28 @@ namespace Host
             root.turbineEngine.pool.prefab = turbine;
 
             root.objectiveBalloonEngine.balloonPrefab = ObjectiveBalloon(holder).gameObject;
+            Fireball(root.fireballProjectileEngine.fireballBehaviourPool.prefab);
+        }
+
+        /// <summary>
+        /// The fireball's body, its physics collider (the one got by type, so added first), trigger, trigger reporter and speed
+        /// keeper on its own tagged object; its mass turns the launch impulse into 10 units a second.
+        /// </summary>
+        private static void Fireball(FireballBehaviour fireball)
+        {
+            foreach (var part in new Component[] { fireball.rigidBody2d, fireball.phyiscsCollider2d, fireball.triggerCollider2d, fireball.colliderEventsReporter, fireball.maintainSpeedBehaviour })
+            {
+                Object.DestroyImmediate(part.gameObject);
+            }
+            var go = fireball.gameObject;
+            go.tag = Tags.FIREBALL;
+            fireball.rigidBody2d = go.AddComponent<Rigidbody2D>();
+            fireball.rigidBody2d.mass = 35f;
+            fireball.phyiscsCollider2d = Circle(go);
+            fireball.triggerCollider2d = Circle(go);
+            fireball.triggerCollider2d.isTrigger = true;
+            fireball.colliderEventsReporter = go.AddComponent<ColliderEventsReporter>();
+            fireball.maintainSpeedBehaviour = go.AddComponent<MaintainSpeedBehaviour>();
         }
 
         /// <summary>

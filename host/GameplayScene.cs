@@ -72,6 +72,8 @@ namespace Host
             cannonBubble.appearance = Appearance(cannonBubble.transform, config);
             root.hingesEngine.hingePrefab = Hinge<HingeBehaviour>(holder.transform, "hinge");
             root.hingesEngine.goldenHingePrefab = Hinge<HingeBehaviour>(holder.transform, "goldenHinge");
+            root.hingesEngine.hingePrefab.gameObject.AddComponent<CircleCollider2D>();
+            root.hingesEngine.goldenHingePrefab.gameObject.AddComponent<CircleCollider2D>();
             root.hingesEngine.helicopterHingePrefab = HelicopterHinge(holder.transform, "helicopterHinge");
             root.hingesEngine.goldenHelicopterHingePrefab = HelicopterHinge(holder.transform, "goldenHelicopterHinge");
             ElementPrefabs.Setup(root, holder.transform);

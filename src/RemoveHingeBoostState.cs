@@ -146,16 +146,17 @@ public class RemoveHingeBoostState : BaseBoostState
 			// Set before the hinge goes, as the state change that follows hides its target and
 			// flags it as the removed one.
 			_removedHinge = hingeData;
+			Vector2 hingePosition = _hingesEngine.GetHingePosition(hingeData);
 			_gameplayNoAllocCommands.DestroyHingesCommand.Execute(hingeData);
 			if (alsanor.spiritbubbles.gameplay.config.HingeTypeHelper.IsHingeTypeHelicopter(hingeData.hingeType))
 			{
 				AudioEngine.Instance.PlaySFX(Sounds.Gameplay.GP_HELICOPTER_HINGES, false, 0, 1.6f);
-				_scrollingOverlayEffectsEngine.ReleaseHelicopter(_hingesEngine.GetHingePosition(hingeData));
+				_scrollingOverlayEffectsEngine.ReleaseHelicopter(hingePosition);
 			}
 			else
 			{
 				_gameplayNoAllocCommands.PlaySoundCommand.Execute(Sounds.Gameplay.REMOVE_HINGE_BOOST_UNHINGE);
-				_overlayEffectsEngine.DropHinge(_hingesEngine.GetHingePosition(hingeData));
+				_overlayEffectsEngine.DropHinge(hingePosition);
 			}
 			CountBoostAsUsed();
 			Complete();

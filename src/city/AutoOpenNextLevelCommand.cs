@@ -35,7 +35,7 @@ namespace alsanor.spiritbubbles.city
 			{
 				NodePath nextPath = _cityModel.GetNextLevelNode(results.startParameters.tierPath.nodePath);
 
-				if (results.isFirstWin && nextPath.IsValid() && ShouldAutoOpen(nextPath))
+				if (results.isFirstWin && nextPath.IsValid() && _cityModel.IsLevelUnlocked(nextPath) && ShouldAutoOpen(nextPath))
 				{
 					yield return _commandFactory.Get<HandleLevelSelectedCommand>().ExecuteAsync(nextPath, default(StartLevelDialogHighlightData), null);
 				}

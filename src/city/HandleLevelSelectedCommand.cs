@@ -154,7 +154,7 @@ namespace alsanor.spiritbubbles.city
                     dialogData.buildersPresence[tier] = builder;
                 }
             }
-            dialogData.oneTimeRewards = (_configService.GetConfig<BalancingGeneralConfig>()).GetAllRewards();
+            dialogData.oneTimeRewards = (_configService.GetConfig<BalancingGeneralConfig>()).GetAllRewards().GetRange(0, _currentLevelNodeConfig.tiers.Count);
             var resourceRewardTypes = _cityModel.GetResourceRewards(new TierPath(_currentNodePath, currentTier));
             dialogData.resourceRewardTypes = resourceRewardTypes;
             // Requires currentTier to be between 1 and tiers.Count, or the list indexer throws.

@@ -47,6 +47,7 @@ namespace alsanor.spiritbubbles.gameplay
         public MineCartObjectiveEngine mineCartObjectiveEngine;
         public PigeonHouseEngine pigeonHouseEngine;
         public OverlayEffectsEngine overlayEffectsEngine;
+        public TapTargetOverlayEngine tapTargetOverlayEngine;
         public ScrollingOverlayEffectsEngine scrollingOverlayEffectsEngine;
         public FireballCannonEngine fireballCannonEngine;
         public FireballProjectileEngine fireballProjectileEngine;
@@ -109,6 +110,7 @@ namespace alsanor.spiritbubbles.gameplay
             Bind<IMineCartObjectiveEngine>(mineCartObjectiveEngine);
             Bind<IPigeonHouseEngine>(pigeonHouseEngine);
             Bind<IOverlayEffectsEngine>(overlayEffectsEngine);
+            Bind<ITapTargetOverlayEngine>(tapTargetOverlayEngine);
             Bind<IScrollingOverlayEffectsEngine>(scrollingOverlayEffectsEngine);
             Bind<IFireballCannonEngine>(fireballCannonEngine);
             Bind<IFireballProjectileEngine>(fireballProjectileEngine);

@@ -68,6 +68,18 @@ namespace Game.Tests
             Assert.DoesNotContain("button: " + MAP + "Level 001-001-002", output);
         }
 
+        /// <summary>Level 4 stays locked behind the unbuilt roadblock at 001-001-003, so the first win of level 3 opens no dialog.</summary>
+        [Fact]
+        public void J10_AFirstWinOpensNoLockedNextLevel()
+        {
+            var output = Player(0, Levels(2)).Run("tap " + MAP + "Level 001-001-003", "tap CityStartLevelDialogNoTiersRoot/playButton",
+                "tap GameplayObjectiveDialogRoot/okButton", "wait 1", "touch 540 960", "release 540 960", "wait 3", "touch 540 960", "release 540 960",
+                "wait 3", "tap GameplayResultsRoot/continueButton", "wait 5", "quit");
+
+            HostRun.InOrder(output, "nodePath: 001-001-003", "> tap GameplayResultsRoot/continueButton", "No rate me");
+            Assert.DoesNotContain("HandleLevelSelected 001-001-004", output);
+        }
+
         [Fact]
         public void J11_ALevelNodeTouchedThenSwipedToThePreviousOneAndPlayedSpendsALifeAndAsksForGameplay()
         {

@@ -142,6 +142,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J26_TheFireballBurnsThroughTheGridAndWinsTheLevel()
+        {
+            string output = Play("harbour_208", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "tap GameplayUIRoot/fireballBoostButton",
+                "touch 540 1400", "release 540 1400", "wait 5", "show");
+            HostRun.InOrder(output, "> release 540 1400", "boost_type=Fireball", "objectiveProgressLabel = 1/1");
+            Assert.DoesNotContain("[Exception]", output);
+        }
+
+        [Fact]
         public void J27_OutOfShotsOffersThePackagesAndBuyingOneContinuesTheLevel()
         {
             string output = Play("harbour_206", new[] { "type DebugOptionsRoot/coinsField 1000" }, Shoot.Concat(new[]
@@ -158,6 +167,16 @@ namespace Game.Tests
             string output = Play("harbour_202", new string[0], "show");
             HostRun.InOrder(output, "[Breadcrumb] Tutorial: PopupHinge", "Scene loaded: HingeGameplayTutorialPopupAnimation",
                 "button: GameplayTutorialPopupRoot/closeButton", "GameplayTutorialPopupRoot/label = ");
+        }
+
+        /// <summary>The tap lands on the golden hinge's target, the highest of the three.</summary>
+        [Fact]
+        public void J29_AfterTheMagnetPopupTheBoostMarksTheHingesAndPullsTheTappedOne()
+        {
+            string output = Play("harbour_207", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "tap GameplayUIRoot/removeHingeBoostButton",
+                "touch 540 1018", "release 540 1018", "wait 3", "show");
+            HostRun.InOrder(output, "Tutorial: PopupRemoveHingeBoost", "> tap GameplayUIRoot/removeHingeBoostButton", "Tap target at (0.0, 10.6, 0.0)",
+                "> release 540 1018", "boost_type=RemoveHinge, boosts_left=2", "objectiveProgressLabel = 1/1");
         }
 
         [Theory]
