@@ -8,8 +8,8 @@ namespace Host
 {
     /// <summary>
     /// The least the blank Gameplay scene plays with: its prefabs kept under an inactive holder, one camera seeing
-    /// y 0..20 that the cannon, the walls, the screen top and the level-bottom sensor move with, and the bubble,
-    /// cannon-bubble and hinge prefabs built as the game's code uses them.
+    /// y 0..20 that the cannon, the walls and the screen top move with, the level-bottom sensor where the level ends
+    /// (just under the first screen), and the bubble, cannon-bubble and hinge prefabs built as the game's code uses them.
     /// </summary>
     public static class GameplayScene
     {
@@ -52,8 +52,7 @@ namespace Host
             Collider(camera.transform, "rightWall", new Vector2(6f, 0f), new Vector2(1f, 22f), Tags.WALL, Layers.DEFAULT);
             Collider(camera.transform, "screenTop", new Vector2(0f, 10.5f), new Vector2(13f, 1f), Tags.UNTAGGED, Layers.SCREEN_TOP);
             var levelBottom = root.levelBottomSensorEngine.gameObject;
-            levelBottom.transform.SetParent(camera.transform, false);
-            levelBottom.transform.localPosition = new Vector3(0f, -11f, 10f);
+            levelBottom.transform.position = new Vector3(0f, -1f, 0f);
             levelBottom.tag = Tags.LEVEL_BOTTOM;
             var sensor = levelBottom.AddComponent<BoxCollider2D>();
             sensor.size = new Vector2(30f, 1f);

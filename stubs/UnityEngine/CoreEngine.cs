@@ -729,29 +729,32 @@ namespace UnityEngine
             _startQueue.RemoveAll(mb => mb._destroyed);
         }
 
-        /// <summary>True while timed work is pending: a scene load, a destroy, a timed wait, or a stand-in's busy check.</summary>
-        public static bool IsBusy()
+        /// <summary>True while timed work is pending: a scene load, a destroy, a timed wait (when counted), or a stand-in's busy check.</summary>
+        public static bool IsBusy(bool countTimedWaits = true)
         {
             if (SceneManager.HasPendingLoads || _destroyQueue.Count > 0 || _startQueue.Any(mb => mb.isActiveAndEnabled))
             {
                 return true;
             }
-            if (_coroutines.Any(c => c._wait is WaitForSeconds || c._wait is WaitForSecondsRealtime || c._wait is AsyncOperation))
+            if (_coroutines.Any(c => c._wait is AsyncOperation || (countTimedWaits && (c._wait is WaitForSeconds || c._wait is WaitForSecondsRealtime))))
             {
                 return true;
             }
             return BusyChecks.Any(check => check());
         }
 
-        /// <summary>Runs frames until nothing timed is pending for a few frames, or maxSeconds of game time pass.</summary>
-        public static void RunUntilIdle(float maxSeconds = 60f)
+        /// <summary>
+        /// Runs frames until nothing timed is pending for a few frames, or maxSeconds of game time pass. Timed waits
+        /// count only for the first timedWaitSeconds: a repeating one (a ticking timer, an idle animation) never ends.
+        /// </summary>
+        public static void RunUntilIdle(float maxSeconds = 60f, float timedWaitSeconds = 10f)
         {
-            float end = Time.realtimeSinceStartup + maxSeconds;
+            float start = Time.realtimeSinceStartup;
             _idleFrames = 0;
-            while (_idleFrames < 5 && Time.realtimeSinceStartup < end && !QuitRequested)
+            while (_idleFrames < 5 && Time.realtimeSinceStartup < start + maxSeconds && !QuitRequested)
             {
                 Frame();
-                _idleFrames = IsBusy() ? 0 : _idleFrames + 1;
+                _idleFrames = IsBusy(Time.realtimeSinceStartup < start + timedWaitSeconds) ? 0 : _idleFrames + 1;
             }
         }
 

@@ -169,6 +169,15 @@ namespace Game.Tests
                 "button: GameplayTutorialPopupRoot/closeButton", "GameplayTutorialPopupRoot/label = ");
         }
 
+        [Fact]
+        public void J29_TheAimHereOverlayClosesAndTheNextShotBringsTheBubbleSwapTutorial()
+        {
+            string output = Play("harbour_205", new string[0], new[] { "show", "tap GameplayTutorialAimHereRoot/closeButton" }.Concat(Shoot).Concat(new[] { "show" }).ToArray());
+            HostRun.InOrder(output, "button: GameplayTutorialAimHereRoot/closeButton", "> tap GameplayTutorialAimHereRoot/closeButton", "> release 300 1000",
+                "Tutorial: OverlayBubbleSwap", "shotsLeftText = 19");
+            Assert.DoesNotContain("GameplayTutorialAimHereRoot/closeButton", output.Substring(output.IndexOf("> release 300 1000")));
+        }
+
         /// <summary>The tap lands on the golden hinge's target, the highest of the three.</summary>
         [Fact]
         public void J29_AfterTheMagnetPopupTheBoostMarksTheHingesAndPullsTheTappedOne()
@@ -296,6 +305,28 @@ namespace Game.Tests
             }
             finally
             {
+                Remove(bubbles);
+            }
+        }
+
+        /// <summary>The opening fly-by of a level 30 rows high starts 14 units up and scrolls back over the bottom row.</summary>
+        [Fact]
+        public void TheFlyByOfATallLevelLeavesItsBottomRowOnTheGrid()
+        {
+            var bubbles = GridBubbles(4, 5);
+            var scroll = Binder.GetInstance<ILevelScrollEngine>();
+            try
+            {
+                SceneTable.Build("GameplayScrollSkipDialogRoot");
+                scroll.Setup(HexGrid.RowToWorldY(29) + HexGrid.CELL_SIZE, ObjectiveType.GoldenHinges);
+                Get<ShowLevelOverviewCommand>().ExecuteAsync();
+                Engine.RunFor(8f);
+
+                Assert.Equal(new[] { false, false }, bubbles.Select(b => b.GridNodeData.isDropped));
+            }
+            finally
+            {
+                scroll.Setup(0f, ObjectiveType.GoldenHinges);
                 Remove(bubbles);
             }
         }
