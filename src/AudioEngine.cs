@@ -202,7 +202,7 @@ public class AudioEngine : MonoBehaviour, IAudioEngine, IBaseEngine {
 	/// from 0.5s to 1.0s.
 	/// </summary>
 	public IEnumerator StopSFXWithFadeOutRoutine(string soundId, float duration) {
-		foreach (AudioSource audioSource in _sfxAudioSources) {
+		foreach (AudioSource audioSource in new List<AudioSource>(_sfxAudioSources)) {
 			if (audioSource.clip != null && audioSource.clip.name == soundId) {
 				StartCoroutine(FadeAudioSourceVolume(audioSource, audioSource.volume, 0, duration));
 				yield return new WaitForSeconds(duration);
@@ -272,7 +272,7 @@ public class AudioEngine : MonoBehaviour, IAudioEngine, IBaseEngine {
 	private IEnumerator FadeMusicRoutine(string soundId, int variationIndex, float endVolume) {
 		AudioClip audioClip = FindAudioClip(soundId, variationIndex);
 		if (audioClip != null) {
-			foreach (AudioSource audioSource in _musicAudioSources) {
+			foreach (AudioSource audioSource in new List<AudioSource>(_musicAudioSources)) {
 				if (audioSource.clip == audioClip) {
 					StartCoroutine(FadeAudioSourceVolume(audioSource,audioSource.volume, 0f, crossFadeDuration));
 					yield return new WaitForSeconds(crossFadeDuration);
