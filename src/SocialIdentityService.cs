@@ -164,13 +164,13 @@ namespace alsanor.spiritbubbles
 			// From here on, validations stay silent until ValidateIdentities is called with silent
 			// set to false.
 			_googlePlayIdentityProvider.Silent = true;
-			// IdentityChangedToNew is not listed here, so it turns syncing off even though
-			// SetLoginStatus logs it in.
+			// Every result that SetLoginStatus logs in also turns syncing on.
 			switch (result)
 			{
 				case IdentityResult.IdentityVerified:
 				case IdentityResult.IdentityVerifiedFirstTime:
 				case IdentityResult.IdentityChanged:
+				case IdentityResult.IdentityChangedToNew:
 				case IdentityResult.IdentityChangedFromNone:
 				ShouldTrySyncUserData = true;
 					break;

@@ -126,6 +126,27 @@ namespace Game.Tests
             service.Logout();
         }
 
+        [Fact]
+        public void GooglePlayLoginWithAnotherUnlinkedAccountSwitchesToANewUserAndSyncsIt()
+        {
+            StartPlayer();
+            string firstUser = SBS.Authentication.GetUserContext().user_id;
+            var service = new GameObject("identity").AddComponent<SocialIdentityService>();
+            service.Initialize();
+            service.Login();
+            Engine.RunUntilIdle();
+            service.Logout();
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "social.json"), "{\"googlePlay\":{\"id\":\"g2\",\"name\":\"Player\"}}");
+
+            service.Login();
+            Engine.RunUntilIdle();
+
+            Assert.Equal(LoginState.LoggedIn, service.LoginState);
+            Assert.True(service.ShouldTrySyncUserData);
+            Assert.NotEqual(firstUser, SBS.Authentication.GetUserContext().user_id);
+            service.Logout();
+        }
+
         private static IInjectionBinder FacebookBindings()
         {
             var binder = new InjectionBinder();
