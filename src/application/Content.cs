@@ -21,7 +21,7 @@ namespace alsanor.spiritbubbles.application
         public static string Normalize(string s)
         {
             // Lower-cases and turns spaces into underscores: "Old Town" becomes "old_town".
-            return s.ToLower().Replace(" ", "_");
+            return s.ToLowerInvariant().Replace(" ", "_");
         }
 
         public static string SceneAssetBundle(string cityId, string sceneId)
