@@ -118,16 +118,23 @@ namespace alsanor.spiritbubbles.application
 			// A missing file, another format version or a null parse leaves the model unchanged.
 			if(_fileStorage.Exists(FACEBOOK_DATA_FILE_NAME))
 			{
-				SbsRichData data = _fileStorage.Load(FACEBOOK_DATA_FILE_NAME);
-				if(data.FormatVersion == FORMAT_VERSION)
+				try
 				{
-					string json = data.Data;
-
-					CachedData cachedData = JsonMapper.ToObject<CachedData>(json);
-					if(cachedData != null)
+					SbsRichData data = _fileStorage.Load(FACEBOOK_DATA_FILE_NAME);
+					if(data.FormatVersion == FORMAT_VERSION)
 					{
-						cachedData.ApplyToFacebookModel(facebookModel);
+						string json = data.Data;
+
+						CachedData cachedData = JsonMapper.ToObject<CachedData>(json);
+						if(cachedData != null)
+						{
+							cachedData.ApplyToFacebookModel(facebookModel);
+						}
 					}
+				}
+				catch(System.Exception e)
+				{
+					SBDebug.LogError(e);
 				}
 			}
 		}
