@@ -110,6 +110,10 @@ namespace alsanor.spiritbubbles.application
 
 		public void TrackEndOfRound(city.TierPath tierPath, string levelName, int score, RoundTracker.RoundOutcome outcome, Dictionary<string, object> data = null)
 		{
+			if (data == null)
+			{
+				data = new Dictionary<string, object>();
+			}
 			tierPath.AddParametersToTrackingCall(data);
 			var realId = tierPath.ToFormattedId();
 
