@@ -37,7 +37,7 @@ namespace alsanor.spiritbubbles.city {
 
       // CityRoot is bound and injected only after Start, once the context's own bindings exist.
       // The binder did not create it, so its OnPostConstruct is called here by hand.
-      _injectionBinder.Bind<CityRoot>().To(cityRoot);
+      _injectionBinder.Bind<CityRoot>().ToValue(cityRoot);
       _injectionBinder.injector.Inject(cityRoot);
       cityRoot.OnPostConstruct();
     }
