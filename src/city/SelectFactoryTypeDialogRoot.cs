@@ -57,6 +57,7 @@ namespace alsanor.spiritbubbles.city
                     // agree.
                     int price = _cityModel.GetFactoryUpgradeTier(0, resourceType).priceCoins;
                     factoryItem.Configure(price, resourceSprite, factorySprite, resourceType);
+                    factoryItem.onBuildSignal.RemoveListener(HandleBuildButtonClicked);
                     factoryItem.onBuildSignal.AddListener(HandleBuildButtonClicked);
                 }
                 else {
