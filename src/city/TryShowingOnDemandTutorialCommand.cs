@@ -33,7 +33,7 @@ namespace alsanor.spiritbubbles.city
             if (validTutorial != null)
             {
                 _tutorialsModel.currentOnDemandTutorialContext = tutorialContext;
-                StartCoroutine(TutorialRoutine(validTutorial));
+                yield return StartCoroutine(TutorialRoutine(validTutorial));
                 _tutorialsModel.currentOnDemandTutorialContext = null;
                 DidShowTutorial = true;
             }
