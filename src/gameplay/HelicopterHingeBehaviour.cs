@@ -74,7 +74,7 @@ namespace alsanor.spiritbubbles.gameplay {
 
         void FixedUpdate() {
             // Runs only while the bubble is simulated. Culled nodes are kinematic.
-            if (!_bubbleRigid.isKinematic) {
+            if (_bubbleRigid != null && !_bubbleRigid.isKinematic) {
                 Vector2 velocity = rigidbody2DHere.velocity;
 
                 // The correction grows with the square of vertical speed: at vy = -2 it is 1 +
