@@ -60,7 +60,7 @@ namespace alsanor.spiritbubbles.gameplay
                     GetWeightedRandomColor(),
                     GetWeightedRandomColor(),
                     GetWeightedRandomColor(),
-                    GetWeightedRandomColor()
+                    GetRandomColor()
                 },
                 price = _configService.GetConfig<ExtraShotsConfig>().defaultCost
             };
