@@ -67,7 +67,7 @@ namespace alsanor.spiritbubbles.gameplay
 
             base.context.Start();
 
-            _injectionBinder.Bind<GameplayRoot>().To(gameplayRoot);
+            _injectionBinder.Bind<GameplayRoot>().ToValue(gameplayRoot);
             _injectionBinder.injector.Inject(gameplayRoot);
             gameplayRoot.OnPostConstruct();
         }

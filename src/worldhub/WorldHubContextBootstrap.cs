@@ -31,7 +31,7 @@ namespace alsanor.spiritbubbles.worldhub
 
 			context.Start();
 
-			_injectionBinder.Bind<WorldHubRoot>().To(worldHubRoot);
+			_injectionBinder.Bind<WorldHubRoot>().ToValue(worldHubRoot);
 			_injectionBinder.injector.Inject(worldHubRoot);
 			worldHubRoot.OnPostConstruct();
 		}

@@ -3,8 +3,6 @@ namespace strange.extensions.injector.api
 {
     public interface IInjectionBinding
     {
-        IInjectionBinding To(object value);
-
         IInjectionBinding ToValue(object value);
 
         IInjectionBinding ToSingleton();

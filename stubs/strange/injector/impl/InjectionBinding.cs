@@ -20,11 +20,6 @@ namespace strange.extensions.injector.impl
             _type = type;
         }
 
-        public IInjectionBinding To(object value)
-        {
-            return ToValue(value);
-        }
-
         public IInjectionBinding ToValue(object value)
         {
             _isValue = true;
