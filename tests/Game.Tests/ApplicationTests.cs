@@ -13,7 +13,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The Application scene as the host starts it: J2 scene switching, J3 errors, J5 audio, J6 analytics, and
+    /// The Application scene as the host starts it: scene switching, errors, audio, analytics, and
     /// the injection, dialog and input rules they rest on (in-process rules run on the context the launcher built).
     /// </summary>
     public class ApplicationTests
@@ -42,7 +42,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J2_TheWorldButtonReplacesTheCityWithTheWorldHub()
+        public void TheWorldButtonReplacesTheCityWithTheWorldHub()
         {
             var output = new HostRun().Run("tap City/cityRoot/worldButton", "show", "quit");
 
@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_AnErrorOpensTheOverlayAndDismissRestartsTheApplication()
+        public void AnErrorOpensTheOverlayAndDismissRestartsTheApplication()
         {
             var run = new HostRun();
             Directory.CreateDirectory(run.SaveFolder);
@@ -68,7 +68,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J5_MusicTurnedOffInTheSettingsDialogStaysOffAfterARestart()
+        public void MusicTurnedOffInTheSettingsDialogStaysOffAfterARestart()
         {
             var run = new HostRun();
             var prefs = Path.Combine(run.SaveFolder, "PlayerPrefs.json");
@@ -84,7 +84,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J6_SessionCallsCarryTheApplicationsGlobalParametersAndFunnelStepsGoOutOnce()
+        public void SessionCallsCarryTheApplicationsGlobalParametersAndFunnelStepsGoOutOnce()
         {
             var run = new HostRun();
             var output = run.Run("tap CharacterSpeechFullScreenRoot/continueButton", "pause", "resume", "quit");

@@ -58,7 +58,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J10_CityOpensWithMapResourceBarAndWorkingHudButtons()
+        public void CityOpensWithMapResourceBarAndWorkingHudButtons()
         {
             var output = Player(120, Levels(0)).Run("show", "tap City/cityRoot/shopButton", "back", "tap City/cityRoot/worldButton", "quit");
 
@@ -70,7 +70,7 @@ namespace Game.Tests
 
         /// <summary>Level 4 stays locked behind the unbuilt roadblock at 001-001-003, so the first win of level 3 opens no dialog.</summary>
         [Fact]
-        public void J10_AFirstWinOpensNoLockedNextLevel()
+        public void AFirstWinOpensNoLockedNextLevel()
         {
             var output = Player(0, Levels(2)).Run("tap " + MAP + "Level 001-001-003", "tap CityStartLevelDialogNoTiersRoot/playButton",
                 "tap GameplayObjectiveDialogRoot/okButton", "wait 1", "touch 540 960", "release 540 960", "wait 3", "touch 540 960", "release 540 960",
@@ -81,7 +81,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J11_ALevelNodeTouchedThenSwipedToThePreviousOneAndPlayedSpendsALifeAndAsksForGameplay()
+        public void ALevelNodeTouchedThenSwipedToThePreviousOneAndPlayedSpendsALifeAndAsksForGameplay()
         {
             // The map centres the last unlocked level, 001-001-002, on the 1080x1920 screen.
             var output = Player(0, Levels(1)).Run("touch 540 960", "release 540 960", "show",
@@ -94,7 +94,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J12_FactoryIsBuiltForCoinsCollectedUpgradedAndAnUnaffordableUpgradeRefused()
+        public void FactoryIsBuiltForCoinsCollectedUpgradedAndAnUnaffordableUpgradeRefused()
         {
             var run = Player(500, Levels(1));
             var output = run.Run("tap " + MAP + "Building 001-001-001", "tap BuildFactoryDialogRoot/buildButton",
@@ -109,7 +109,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J13_MonumentsAreBuiltWithResourcesAndTheLastOneUnlocksTheNextCity()
+        public void MonumentsAreBuiltWithResourcesAndTheLastOneUnlocksTheNextCity()
         {
             var run = Player(0, Levels(6, "001-001-020"), new Resource(Resource.Type.Common, 206), new Resource(Resource.Type.Rare, 100), new Resource(Resource.Type.Epic, 50));
             var output = run.Run("tap " + MAP + "Building 001-001-004", "tap BuildMonumentDialogRoot/buildButton",
@@ -122,7 +122,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J14_RoadblockRestaurantAndTraderAreDoneOnceAndAnUnaffordableTradeIsRefused()
+        public void RoadblockRestaurantAndTraderAreDoneOnceAndAnUnaffordableTradeIsRefused()
         {
             var output = Player(0, Levels(3, "001-002-001", "001-002-002"), new Resource(Resource.Type.Common, 2)).Run(
                 "tap " + MAP + "Building 001-001-003", "tap BuildRoadblockDialogRoot/buildButton",
@@ -139,7 +139,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J15_ShowMeOpensARecommendedLevelForTheMissingResources()
+        public void ShowMeOpensARecommendedLevelForTheMissingResources()
         {
             var output = Player(0, Levels(6)).Run("tap " + MAP + "Building 001-001-006", "tap BuildMonumentDialogRoot/showMeButton", "quit");
 
@@ -148,7 +148,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J20_AResolvedIdentityReloadsTheCity()
+        public void AResolvedIdentityReloadsTheCity()
         {
             var output = Player(0, Levels(0)).Run("tap " + MAP + "Level 001-001-001",
                 "tap CityStartLevelDialogNoTiersRoot/googlePlayLoginButton/googlePlayLoginButton", "quit");

@@ -13,7 +13,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Level elements, boosts, out of shots and in-game tutorials (J25-J27, J29). The rules run on the
+    /// Level elements, boosts, out of shots and in-game tutorials. The rules run on the
     /// Gameplay context that the launcher and the Gameplay scene build in this process.
     /// </summary>
     public class ElementTests
@@ -67,7 +67,7 @@ namespace Game.Tests
         private static readonly string[] Shoot = { "touch 540 1400", "release 300 1000", "wait 4" };
 
         [Fact]
-        public void J25_AStoryElementIsBuiltAndALogicSwitchTurnsItOnAfterTheFirstShot()
+        public void AStoryElementIsBuiltAndALogicSwitchTurnsItOnAfterTheFirstShot()
         {
             string output = Play("harbour_204", new string[0], Shoot);
             HostRun.InOrder(output, "Story element Boat placed at (3.0, 5.0, 0.0)", "> release 300 1000", "Story element Boat on");
@@ -76,7 +76,7 @@ namespace Game.Tests
 
         /// <summary>Without the spikes in its way, the straight shot would reach the grid and win the level.</summary>
         [Fact]
-        public void J25_AShotTheStringBouncerSendsDownLeavesByTheLevelBottomAndTheNextBurstsOnTheSpikes()
+        public void AShotTheStringBouncerSendsDownLeavesByTheLevelBottomAndTheNextBurstsOnTheSpikes()
         {
             string output = Play("harbour_201", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "touch 281 442", "release 281 442",
                 "wait 4", "touch 540 960", "release 540 960", "wait 4", "show");
@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J25_AShotPopsTheLiftingBalloonInItsWay()
+        public void AShotPopsTheLiftingBalloonInItsWay()
         {
             string output = Play("harbour_202", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "show", "touch 300 624", "release 300 624",
                 "wait 4", "show");
@@ -95,7 +95,7 @@ namespace Game.Tests
 
         /// <summary>The red match clears the bubble clogging the turbine; its flame then breaks the golden-hinged green bubble.</summary>
         [Fact]
-        public void J25_AnUncloggedTurbineFiresAndItsFlameBreaksTheGoldenHinge()
+        public void AnUncloggedTurbineFiresAndItsFlameBreaksTheGoldenHinge()
         {
             string output = Play("harbour_210", new string[0], "show", "touch 540 960", "release 540 960", "wait 4", "show");
             HostRun.InOrder(output, "objectiveProgressLabel = 0/1", "> release 540 960", "objectiveProgressLabel = 1/1");
@@ -103,7 +103,7 @@ namespace Game.Tests
 
         /// <summary>The red match leaves both golden-hinged bubbles without neighbours: the free one's hinge breaks, the roped one's holds.</summary>
         [Fact]
-        public void J25_ARopeKeepsItsBubbleOnTheGridWhenItsNeighboursExplode()
+        public void ARopeKeepsItsBubbleOnTheGridWhenItsNeighboursExplode()
         {
             string output = Play("harbour_211", new string[0], "show", "touch 540 960", "release 540 960", "wait 4", "show");
             HostRun.InOrder(output, "objectiveProgressLabel = 0/2", "> release 540 960", "objectiveProgressLabel = 1/2");
@@ -111,7 +111,7 @@ namespace Game.Tests
 
         /// <summary>Past the two iron bubbles, the straight shot would match the golden-hinged reds above them and win.</summary>
         [Fact]
-        public void J25_AShotSnapsToTheIronBubblesInItsWay()
+        public void AShotSnapsToTheIronBubblesInItsWay()
         {
             string output = Play("harbour_212", new string[0], "touch 540 960", "release 540 960", "wait 4", "show");
             HostRun.InOrder(output, "> release 540 960", "objectiveProgressLabel = 0/1", "shotsLeftText = 2");
@@ -119,7 +119,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J25_ThePigeonThrowsAHingeOnTheThirdShotThatMissesItsHouse()
+        public void ThePigeonThrowsAHingeOnTheThirdShotThatMissesItsHouse()
         {
             string output = Play("harbour_108", new string[0], "touch 540 960", "release 540 960", "wait 4", "touch 540 960", "release 540 960",
                 "wait 4", "show", "touch 540 1400", "release 300 1000", "wait 4", "show");
@@ -129,7 +129,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J26_WithNoBombRushLeftTheShopSellsOneThatIsThenFiredAndDeducted()
+        public void WithNoBombRushLeftTheShopSellsOneThatIsThenFiredAndDeducted()
         {
             var use = new[] { "tap GameplayUIRoot/bombRushBoostButton", "tap Gameplay/bombRushButtonEngine/inputButton" };
             string output = Play("harbour_209", new[] { "type DebugOptionsRoot/coinsField 1000" }, new[]
@@ -142,7 +142,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J26_TheFireballBurnsThroughTheGridAndWinsTheLevel()
+        public void TheFireballBurnsThroughTheGridAndWinsTheLevel()
         {
             string output = Play("harbour_208", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "tap GameplayUIRoot/fireballBoostButton",
                 "touch 540 1400", "release 540 1400", "wait 5", "show");
@@ -151,7 +151,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J27_OutOfShotsOffersThePackagesAndBuyingOneContinuesTheLevel()
+        public void OutOfShotsOffersThePackagesAndBuyingOneContinuesTheLevel()
         {
             string output = Play("harbour_206", new[] { "type DebugOptionsRoot/coinsField 1000" }, Shoot.Concat(new[]
             {
@@ -162,7 +162,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J29_TheHingePopupShowsAtTheStartOfItsLevel()
+        public void TheHingePopupShowsAtTheStartOfItsLevel()
         {
             string output = Play("harbour_202", new string[0], "show");
             HostRun.InOrder(output, "[Breadcrumb] Tutorial: PopupHinge", "Scene loaded: HingeGameplayTutorialPopupAnimation",
@@ -170,7 +170,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J29_TheAimHereOverlayClosesAndTheNextShotBringsTheBubbleSwapTutorial()
+        public void TheAimHereOverlayClosesAndTheNextShotBringsTheBubbleSwapTutorial()
         {
             string output = Play("harbour_205", new string[0], new[] { "show", "tap GameplayTutorialAimHereRoot/closeButton" }.Concat(Shoot).Concat(new[] { "show" }).ToArray());
             HostRun.InOrder(output, "button: GameplayTutorialAimHereRoot/closeButton", "> tap GameplayTutorialAimHereRoot/closeButton", "> release 300 1000",
@@ -180,7 +180,7 @@ namespace Game.Tests
 
         /// <summary>The tap lands on the golden hinge's target, the highest of the three.</summary>
         [Fact]
-        public void J29_AfterTheMagnetPopupTheBoostMarksTheHingesAndPullsTheTappedOne()
+        public void AfterTheMagnetPopupTheBoostMarksTheHingesAndPullsTheTappedOne()
         {
             string output = Play("harbour_207", new string[0], "tap GameplayTutorialPopupRoot/closeButton", "tap GameplayUIRoot/removeHingeBoostButton",
                 "touch 540 1018", "release 540 1018", "wait 3", "show");

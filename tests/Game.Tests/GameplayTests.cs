@@ -19,7 +19,7 @@ namespace Game.Tests
         };
 
         [Fact]
-        public void J21_LevelStartsFromTheMapWithItsObjective()
+        public void LevelStartsFromTheMapWithItsObjective()
         {
             string output = new HostRun().Run(StartFirstLevel[0], StartFirstLevel[1], StartFirstLevel[2], "show", "quit");
             HostRun.InOrder(output, "Scene loaded: Gameplay", "Scene loaded: GameplayUIRoot", "[Breadcrumb] Gameplay start",
@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J22_TapAboveTheCannonShootsABubbleIntoTheGrid()
+        public void TapAboveTheCannonShootsABubbleIntoTheGrid()
         {
             string output = new HostRun().Run(StartFirstLevel[0], StartFirstLevel[1], StartFirstLevel[2],
                 "tap GameplayObjectiveDialogRoot/okButton", "wait 1", "touch 540 960", "release 540 960", "wait 2", "show", "quit");
@@ -36,7 +36,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J10_TwoStraightShotsWinTheFirstLevelAndTheCitySavesItsRewardsAndOpensTheNext()
+        public void TwoStraightShotsWinTheFirstLevelAndTheCitySavesItsRewardsAndOpensTheNext()
         {
             var run = new HostRun();
             string won = run.Run("tap CharacterSpeechFullScreenRoot/continueButton", "tap HighlightAreaRoot/continueButton",
@@ -68,7 +68,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J23_AMatchExplodesAndTheCollectibleItHeldDropsAndScores()
+        public void AMatchExplodesAndTheCollectibleItHeldDropsAndScores()
         {
             string output = new HostRun().Run(PlayListedLevel(7));
             HostRun.InOrder(output, "> release 540 960", "objectiveProgressLabel = 1/1", "scoreLabel = 40");
@@ -80,7 +80,7 @@ namespace Game.Tests
         [InlineData(5, 1)]
         [InlineData(6, 1)]
         [InlineData(8, 3)]
-        public void J24_TheObjectiveCountsInTheUIAndCompletesTheLevel(int item, int goal)
+        public void TheObjectiveCountsInTheUIAndCompletesTheLevel(int item, int goal)
         {
             string output = new HostRun().Run(PlayListedLevel(item));
             HostRun.InOrder(output, "objectiveProgressLabel = 0/" + goal, "> release 540 960", "Scene loaded: GameplayResultsRoot",
@@ -89,7 +89,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J28_AWinReturnsToTheCityAndALossOffersExtraShotsThenRetry()
+        public void AWinReturnsToTheCityAndALossOffersExtraShotsThenRetry()
         {
             string won = new HostRun().Run(PlayListedLevel(2, "tap GameplayResultsRoot/continueButton", "wait 5", "show"));
             HostRun.InOrder(won, "> release 540 960", "Scene loaded: GameplayResultsRoot", "> tap GameplayResultsRoot/continueButton",

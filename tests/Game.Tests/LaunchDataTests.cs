@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J1_LaunchReachesTheCityAndASecondRunStartsFromTheSavedProgress()
+        public void LaunchReachesTheCityAndASecondRunStartsFromTheSavedProgress()
         {
             var run = new HostRun();
             var first = run.Run("quit");
@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J7_ARequiredUpdateBlocksTheLaunchWithItsPrompt()
+        public void ARequiredUpdateBlocksTheLaunchWithItsPrompt()
         {
             var run = new HostRun();
             Seed(run, "remote_config_" + SbsEnvironment.ID_CI + ".json", "{\"GeneralConfig\": {\"forceUpdateTo\": \"99.0.0\"}}");
@@ -62,7 +62,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J8_ServerGrantedCoinsAreAppliedOnceAndSaved()
+        public void ServerGrantedCoinsAreAppliedOnceAndSaved()
         {
             var run = new HostRun();
             Seed(run, "user.json", "{\"user_id\": \"u1\"}");
@@ -74,7 +74,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J9_TheCurrentCitysBundlesAndBackgroundLoad()
+        public void TheCurrentCitysBundlesAndBackgroundLoad()
         {
             var output = new HostRun().Run("quit");
             HostRun.InOrder(output, "harbour__config", "harbour__levels", "Scene loaded: City");

@@ -39,7 +39,7 @@ namespace Game.Tests
     }
 
     /// <summary>
-    /// Lives, coins, shops, in-app purchases and video ads (J30-J34), from the host's start; the rules run on the
+    /// Lives, coins, shops, in-app purchases and video ads, from the host's start; the rules run on the
     /// contexts the launcher builds in this process.
     /// </summary>
     public class ShopTests : IClassFixture<ShopGame>
@@ -109,7 +109,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J30_OutOfLivesAtTheLevelStartTheRefillWithCoinsFillsTheLivesAndTheLevelStarts()
+        public void OutOfLivesAtTheLevelStartTheRefillWithCoinsFillsTheLivesAndTheLevelStarts()
         {
             var run = Player(500, 0);
             var output = run.Run(Then("tap OutOfLivesRoot/refillLivesButton", "wait 3", "tap CityStartLevelDialogNoTiersRoot/playButton", "quit"));
@@ -122,7 +122,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J31_TheCoinShopOpensWithItsTabsAndAShortfallOpensTheSuggestedPacks()
+        public void TheCoinShopOpensWithItsTabsAndAShortfallOpensTheSuggestedPacks()
         {
             var output = Player(20, 3).Run("tap City/cityRoot/shopButton", "show", "tap TabbedShopRoot/tabs/boostShopTabButton",
                 "tap TabbedShopRoot/boostShopTab/contentPanel/elementPrefab(Clone)/buyButton",
@@ -135,7 +135,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J32_ABoostBoughtWithCoinsIsAddedAndSaved()
+        public void ABoostBoughtWithCoinsIsAddedAndSaved()
         {
             var run = Player(100, 3);
             var output = run.Run("tap City/cityRoot/shopButton", "tap TabbedShopRoot/tabs/boostShopTabButton",
@@ -149,7 +149,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J33_AStorePurchaseIsUnpaidAndEndsInTheFailureDialog()
+        public void AStorePurchaseIsUnpaidAndEndsInTheFailureDialog()
         {
             var output = new HostRun().Run("tap City/cityRoot/shopButton",
                 "tap TabbedShopRoot/coinShopTab/contentPanel/elementPrefab(Clone)/buyButton", "show", "quit");
@@ -160,7 +160,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J33_APaidPurchaseIsValidatedCreditedAndSaved()
+        public void APaidPurchaseIsValidatedCreditedAndSaved()
         {
             int coins = Inventory.coins;
             StubStore.PayNextPurchase();
@@ -179,7 +179,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J34_OutOfLivesAtTheLevelStartAWatchedVideoAdGivesALifeAndTheLevelStarts()
+        public void OutOfLivesAtTheLevelStartAWatchedVideoAdGivesALifeAndTheLevelStarts()
         {
             var output = Player(0, 0, TwoLevelsBeaten).Run(Then("tap OutOfLivesRoot/watchVideoPanel/watchVideoButton", "wait 3",
                 "tap CityStartLevelDialogNoTiersRoot/playButton", "quit"));

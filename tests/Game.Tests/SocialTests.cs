@@ -16,7 +16,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Facebook, social identity, achievements, support and notifications (J19, J35-J37).
+    /// Facebook, social identity, achievements, support and notifications.
     /// </summary>
     public class SocialTests
     {
@@ -36,7 +36,7 @@ namespace Game.Tests
         private const string StartLevelDialog = "CityStartLevelDialogNoTiersRoot/";
 
         [Fact]
-        public void J35_FacebookLoginInTheStartLevelDialogShowsTheFriendsAndLogoutHidesThem()
+        public void FacebookLoginInTheStartLevelDialogShowsTheFriendsAndLogoutHidesThem()
         {
             var run = new HostRun();
             Directory.CreateDirectory(Path.Combine(run.SaveFolder, "sbs"));
@@ -57,7 +57,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J36_TheGooglePlayButtonOfTheStartLevelDialogSignsIn()
+        public void TheGooglePlayButtonOfTheStartLevelDialogSignsIn()
         {
             var output = new HostRun().Run("tap City/cityEngine/Map/Level 001-001-001",
                 "tap " + StartLevelDialog + "googlePlayLoginButton/googlePlayLoginButton", "show", "quit");
@@ -70,7 +70,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void J19_ALevelAchievementIsReportedOnlyWhileSignedIn(bool signedIn)
+        public void ALevelAchievementIsReportedOnlyWhileSignedIn(bool signedIn)
         {
             var lines = new List<string> { "tap City/cityRoot/debugOptionsButton", "type DebugOptionsRoot/beatLevelsBranchField 1",
                 "type DebugOptionsRoot/beatLevelsFromField 1", "type DebugOptionsRoot/beatLevelsToField 1",

@@ -11,7 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// City tutorials (J16), the daily challenge (J17) and the prompts (J18), from the host's start, and the rules
+    /// City tutorials, the daily challenge and the prompts, from the host's start, and the rules
     /// they rest on.
     /// </summary>
     public class TutorialTests
@@ -35,7 +35,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J16_ANewPlayerIsWelcomedThenTapsTheHighlightedFirstLevelAndPlay()
+        public void ANewPlayerIsWelcomedThenTapsTheHighlightedFirstLevelAndPlay()
         {
             var run = new HostRun();
             var output = run.Run("show", "tap CharacterSpeechFullScreenRoot/continueButton", "show",
@@ -99,7 +99,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J17_TheDailyChallengeShowsInTheBarAndPaysItsRewardWhenItsLevelsAreCleared()
+        public void TheDailyChallengeShowsInTheBarAndPaysItsRewardWhenItsLevelsAreCleared()
         {
             var output = Player(2, model =>
             {
@@ -142,7 +142,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J39_TheWinDailyChallengeCheatOutlastsTheCityReloadsSync()
+        public void TheWinDailyChallengeCheatOutlastsTheCityReloadsSync()
         {
             var output = Player(2, model => model.progress.tutorialsProgress.featuresUnlocked.AddRange(
                 new[] { UnlockableFeatures.DAILY_CHALLENGE, UnlockableFeatures.REMOVE_HINGE_BOOST }))
@@ -202,7 +202,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J18_BackInTheCityAsksToQuitAndQuitEndsTheGame()
+        public void BackInTheCityAsksToQuitAndQuitEndsTheGame()
         {
             var output = Player(1).Run("back", "show", "tap QuitDialogRoot/cancelButton", "back", "tap QuitDialogRoot/quitButton", "quit");
 
@@ -211,7 +211,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J18_TheServerTriggersTheRatingPromptAndADislikeLeadsToFeedback()
+        public void TheServerTriggersTheRatingPromptAndADislikeLeadsToFeedback()
         {
             var run = Player(1);
             File.WriteAllText(Path.Combine(run.SaveFolder, "command_bucket.json"), "[{\"type\":" + (int)SbsCommandType.TriggerRateScreen + "}]");
