@@ -730,7 +730,7 @@ namespace UnityEngine
         }
 
         /// <summary>True while timed work is pending: a scene load, a destroy, a timed wait (when counted), or a stand-in's busy check.</summary>
-        public static bool IsBusy(bool countTimedWaits = true)
+        public static bool IsBusy(bool countTimedWaits)
         {
             if (SceneManager.HasPendingLoads || _destroyQueue.Count > 0 || _startQueue.Any(mb => mb.isActiveAndEnabled))
             {
